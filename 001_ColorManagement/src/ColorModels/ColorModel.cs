@@ -1,0 +1,8 @@
+namespace ColorManagement.ColorModels;
+
+/// <summary>
+/// Common base type for all colour value types. It holds no state.
+/// </summary>
+public abstract class ColorModel : IColorModel
+{
+}

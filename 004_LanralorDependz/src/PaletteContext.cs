@@ -1,0 +1,9 @@
+namespace Lanralor.Dependz;
+
+/// <summary>
+/// Holds the palette configuration after user overrides; Palette.InitializeContext sets it.
+/// </summary>
+public class PaletteContext : IPaletteContext
+{
+    public IPaletteConfiguration OverriddenConfiguration { get; set; } = null!;
+}

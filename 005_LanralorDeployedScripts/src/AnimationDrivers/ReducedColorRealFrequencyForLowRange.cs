@@ -1,0 +1,16 @@
+using Lanralor.Dependz;
+using Lanralor.DeployedScripts.DeployedScripts.Abstracts.AnimationDrivers;
+
+namespace Lanralor.DeployedScripts.AnimationDrivers
+{
+    public class ReducedColorRealFrequencyForLowRange : RangeColorReducerRealFrequency
+    {
+        /// <summary>
+        /// Selects the low range reducer as the one whose real frequency is animated.
+        /// </summary>
+        protected override IColorReducerConfiguration GetColorReducer(IFluonConfiguration fcFrame)
+        {
+            return fcFrame.LowRangeColorReducer;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Lanralor.Dependz;
+using Lanralor.Dependz.AnimationDrivers;
+using Lanralor.Dependz.Configuration;
+using Got.Libraries;
+
+namespace Lanralor.DeployedScripts.AnimationDrivers
+{
+    public class ScanOriginInPlaneYZ : ScanOriginInPlane
+    {
+        /// <summary>
+        /// Scans in the YZ plane, axes 1 and 2.
+        /// </summary>
+        protected override int Axis1 => 1;
+        protected override int Axis2 => 2;
+    }
+}

@@ -1,0 +1,13 @@
+using Lanralor.Dependz;
+using Lanralor.Dependz.AnimationDrivers;
+
+namespace Lanralor.DeployedScripts.AnimationDrivers
+{
+    public class TranslateFluonGeneratorM2AlongAxisX : TranslateFluonGeneratorM2AlongAxis
+    {
+        /// <summary>
+        /// Axis 0 is X.
+        /// </summary>
+        protected override int AxisIndex => 0;
+    }
+}

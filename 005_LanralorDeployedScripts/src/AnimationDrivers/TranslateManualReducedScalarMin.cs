@@ -1,0 +1,22 @@
+namespace Lanralor.DeployedScripts.AnimationDrivers
+{
+    /// <summary>
+    /// Writes the per-frame progress value into ManualReducedScalarMin.
+    /// </summary>
+    public class TranslateManualReducedScalarMin
+        : Dependz.AnimationDrivers.TranslateScalar<
+            Dependz.Configuration.DummyScriptConfiguration
+        >
+    {
+        protected override void
+        SetScalar(
+            Dependz.IFluonContext fx,
+            Dependz.IFluonConfiguration fcFrame,
+            Dependz.IAnimationThreadConfiguration atc,
+            double progress
+        )
+        {
+            fcFrame.ManualReducedScalarMin = progress;
+        }
+    }
+}

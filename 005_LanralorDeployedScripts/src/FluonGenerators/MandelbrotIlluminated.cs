@@ -1,0 +1,51 @@
+using Lanralor.Dependz;
+using Lanralor.Dependz.Contexts;
+using Lanralor.DeployedScripts.DeployedScripts.Abstracts.FluonGenerators;
+using Got.Libraries;
+
+
+namespace Lanralor.DeployedScripts.FluonGenerators
+{
+    /// <summary>
+    /// Starts from m1; after that the pixel x is the added constant, so m1 is only the seed.
+    /// </summary>
+    public class MandelbrotIlluminated : IlluminatedIteratedFluonGenerator
+    {
+        public override string Description => "Illuminated: (y ^ s1 + m1) ^ s2; y0 = m1";
+
+
+        protected override Mdn InitializeCodomain( IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x )
+        {
+            return fc.FluonGeneratorM1;
+        }
+
+
+        protected override Mdn ProcessCodomainIteration( IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x, Mdn y,
+            ref DummyCarryState carryState )
+        {
+            double s1 = fc.FluonGeneratorS1;
+            double s2 = fc.FluonGeneratorS2;
+
+            // The local named m1 actually holds the pixel, so the added constant is x.
+            Mdn m1 = x;
+
+
+            // Exact comparison with 1: any other s2, however close, takes the general path at the
+            // bottom.
+            if ( s2 == 1 )
+            {
+                if ( s1 == 2 && y.Dimensions == 3 )
+                {
+                    // Special case for s1 = 2 in three dimensions; it must give the same result as
+                    // the general path below.
+                    return y.OptimizedSqrAdd3D( m1 );
+                }
+
+                return y.OptimizedPowDnD1A( s1 ) + m1;
+            }
+
+
+            return ( y.OptimizedPowDnD1A( s1 ) + m1 ).OptimizedPowDnD1A( s2 );
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using Lanralor.Dependz;
+using Lanralor.DeployedScripts.Libraries;
+
+namespace Lanralor.DeployedScripts.Palettes;
+
+/// <summary>
+/// Mellow caramel and Sapphire with the V5_SmallSmall variant. This is the same tone pair as
+/// ChocolateDusk.
+/// </summary>
+public class ChocolateMidnight : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+{
+  protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
+  {
+    // Only the variant changes here. The rest of the base configuration is left as it was.
+    var paletteConfiguration = base.GetPaletteConfiguration( fc );
+    paletteConfiguration.PaletteVariant = PaletteVariant.V5_SmallSmall;
+    return paletteConfiguration;
+  }
+
+  protected override IBitonalGradientPaletteConfiguration GetSpecificConfiguration( IFluonConfiguration fc, IPaletteContext paletteContext )
+  {
+    var bgpc = base.GetSpecificConfiguration( fc, paletteContext );
+    var cm = paletteContext.OC.ColorModel.Value;
+    bgpc.MellowCaramelTone1( cm );
+    bgpc.SapphireTone2( cm );
+
+    return bgpc;
+  }
+}

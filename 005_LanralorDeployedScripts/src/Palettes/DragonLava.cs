@@ -1,0 +1,29 @@
+using Lanralor.Dependz;
+using Lanralor.DeployedScripts.Libraries;
+
+namespace Lanralor.DeployedScripts.Palettes;
+
+/// <summary>
+/// Ruby and Caramel with the V9_AltBig variant. The Caramel tone gets the extra argument 300, as in
+/// DragonFire.
+/// </summary>
+public class DragonLava : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+{
+  protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
+  {
+    var paletteConfiguration = base.GetPaletteConfiguration( fc );
+    paletteConfiguration.PaletteVariant = PaletteVariant.V9_AltBig;
+    return paletteConfiguration;
+  }
+
+  protected override IBitonalGradientPaletteConfiguration GetSpecificConfiguration( IFluonConfiguration fc, IPaletteContext paletteContext )
+  {
+    var bgpc = base.GetSpecificConfiguration( fc, paletteContext );
+    var cm = paletteContext.OC.ColorModel.Value;
+    bgpc.RubyTone1( cm );
+    // The same 300 argument is used by DragonFire and GoldenDragon.
+    bgpc.CaramelTone2( cm, 300 );
+
+    return bgpc;
+  }
+}

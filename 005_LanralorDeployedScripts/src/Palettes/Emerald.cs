@@ -1,0 +1,14 @@
+using Lanralor.Dependz;
+
+namespace Lanralor.DeployedScripts.Palettes;
+
+/// <summary>
+/// Single-tone gradient whose hue is fixed for every colour model.
+/// </summary>
+public class Emerald : MonotonalGradientPalette<Configuration.DummyScriptConfiguration>
+{
+  protected override int ToneHue( ColorModelName colorModel )
+  {
+    return 3600;
+  }
+}

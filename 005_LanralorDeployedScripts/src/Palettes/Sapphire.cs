@@ -1,0 +1,10 @@
+namespace Lanralor.DeployedScripts.Palettes;
+
+/// <summary>
+/// Single-hue gradient at hue 6000.
+/// </summary>
+public class Sapphire : MonotonalGradientPalette<DummyScriptConfiguration>
+{
+    protected override int ToneHue(ColorModelName colorModel)
+        => 6000;
+}

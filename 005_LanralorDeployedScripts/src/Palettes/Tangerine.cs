@@ -1,0 +1,10 @@
+namespace Lanralor.DeployedScripts.Palettes;
+
+/// <summary>
+/// Single-hue gradient at hue 850.
+/// </summary>
+public class Tangerine : MonotonalGradientPalette<DummyScriptConfiguration>
+{
+    protected override int ToneHue(ColorModelName colorModel)
+        => 850;
+}

@@ -1,0 +1,19 @@
+using Lanralor.Dependz;
+
+namespace Lanralor.Processing;
+public class ColorExtractorScriptConfigurationEditor : ScriptConfigurationEditor
+{
+    /// <summary>
+    /// Takes the name and script from the fluon configuration and context; the container argument
+    /// is ignored.
+    /// </summary>
+    protected override string GetScriptName(IFluonConfiguration fluonConfiguration, IScriptConfigurationContainer configurationContainer)
+    {
+        return fluonConfiguration.ColorExtractorName;
+    }
+
+    protected override IScript GetScript(IFluonContext fluonContext, IScriptConfigurationContainer configurationContainer)
+    {
+        return fluonContext.ColorExtractor;
+    }
+}

@@ -1,0 +1,196 @@
+using System.Reflection;
+using System.Runtime.Loader;
+using System.Text;
+using Got.Libraries;
+using Got.Libraries.Extensions;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
+using Microsoft.CodeAnalysis.Emit;
+
+namespace Lanralor.Processing
+{
+	/// <summary>
+	/// Compiles a script file and its includes into an in-memory assembly and returns a new
+	/// instance of the requested script type from it.
+	/// </summary>
+	public static class ScriptManager
+	{
+		public const String FileNameFilter = "*.cs";
+		public const String FileNameFilterName = "Script files|" + FileNameFilter;
+
+		public static readonly String[] AssemblyReferenceFileNames = new String[] {
+			"Lanralor.Dependz.dll",
+			"ColorManagement.dll"
+		};
+
+		private static readonly IList<String> AssemblyReferences        = new List<String>();
+		/// <summary>
+		/// Keyed by file name only, with the timestamp of that one file; changes in an included
+		/// file alone do not trigger a recompile.
+		/// </summary>
+		private static readonly Dictionary<String, CachedCompiledData> CachedCompiledDatas = new Dictionary<String, CachedCompiledData>();
+
+		static ScriptManager()
+		{
+			foreach(var assemblyReferenceFileName in AssemblyReferenceFileNames)
+			{
+				// Bare names resolve against AssemblyUtil.Path; names with a folder are used as
+				// given.
+				if(Path.GetDirectoryName(assemblyReferenceFileName).IsEmpty())
+					AssemblyReferences.Add(Path.Combine(AssemblyUtil.Path, assemblyReferenceFileName));
+				else
+					AssemblyReferences.Add(assemblyReferenceFileName);
+			}
+
+			AssemblyReferences.Add(typeof(Object).GetTypeInfo().Assembly.Location);
+
+			// The core framework folder is found from a type living there, so these references
+			// follow the running runtime.
+			var coreFolderPath = Path.GetDirectoryName(typeof(System.Runtime.GCSettings).GetTypeInfo().Assembly.Location);
+
+			AssemblyReferences.Add(Path.Combine(coreFolderPath, "System.Collections.dll"));
+			AssemblyReferences.Add(Path.Combine(coreFolderPath, "System.Runtime.dll"));
+			AssemblyReferences.Add(Path.Combine(coreFolderPath, "System.ComponentModel.Primitives.dll"));
+			AssemblyReferences.Add(Path.Combine(coreFolderPath, "System.Diagnostics.TraceSource.dll"));
+		}
+
+		public static TInstance Get<TInstance>(String fileName) where TInstance : Lanralor.Dependz.IScript
+		{
+			if(fileName.IsEmpty()) throw new ArgumentNullException(nameof(fileName));
+
+			var timestamp = FileUtil.GetLastModifiedTime(fileName);
+
+			// Recompiles when uncached or when the file's modification time differs from the
+			// cached one.
+			if(!CachedCompiledDatas.TryGetValue(fileName, out var compiledData) || timestamp != compiledData.TimeStamp)
+			{
+				var scripts = ScriptLoader.Load(fileName);
+				var compiledAssembly = Compile<TInstance>(scripts);
+
+				// Each recompile loads a further assembly into the default context.
+				CachedCompiledDatas.Remove(fileName);
+
+				compiledData = new CachedCompiledData(timestamp, compiledAssembly);
+
+				CachedCompiledDatas.Add(fileName, compiledData);
+			}
+
+			// Every call creates a new instance, even on a cache hit.
+			return GetNewScriptInstance<TInstance>(compiledData.CompiledAssembly);
+		}
+
+		private static Assembly Compile<TInstance>(IEnumerable<String> scripts) where TInstance : Lanralor.Dependz.IScript
+		{
+			if(scripts == null || !scripts.Any()) throw new ArgumentNullException(nameof(scripts));
+
+			var assemblyReferences = AssemblyReferences
+				.Select(x => MetadataReference.CreateFromFile(x))
+				.ToArray();
+			// A random name per compile, so repeated loads into the same context get distinct
+			// assembly names.
+			var assemblyName       = Path.GetRandomFileName();
+			var encoding           = Encoding.UTF8;
+			// Every syntax tree shares this one path, so diagnostics cannot tell which script they
+			// came from.
+			var sourceCodePath     = assemblyName + ".cs";
+			var compilationOptions = new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary);
+			var syntaxTrees        = new List<SyntaxTree>();
+
+			foreach(var script in scripts)
+			{
+				var syntaxTree = CSharpSyntaxTree.ParseText(script, path: sourceCodePath, encoding: encoding);
+				syntaxTrees.Add(syntaxTree);
+			}
+
+			var compilation    = CSharpCompilation.Create(assemblyName, syntaxTrees, assemblyReferences, compilationOptions);
+			using var byteCode = new MemoryStream();
+
+			var result = compilation.Emit(byteCode);
+
+			if(!result.Success)
+			{
+				// Only errors and warnings promoted to errors go into the exception message.
+				var failureDiagnostics = result
+					.Diagnostics
+					.Where(diagnostic => diagnostic.IsWarningAsError || diagnostic.Severity == DiagnosticSeverity.Error);
+
+				var sb = new StringBuilder();
+
+				foreach(var diagnostic in failureDiagnostics)
+				{
+					sb.AppendLine($"{diagnostic.Id}: {diagnostic.GetMessage()}");
+				}
+
+				throw new ApplicationException(sb.ToString());
+			}
+
+			// Emit leaves the stream positioned at its end; loading must start from the beginning.
+			byteCode.Seek(0, SeekOrigin.Begin);
+
+			var compiledAssembly = AssemblyLoadContext.Default.LoadFromStream(byteCode);
+
+			return compiledAssembly;
+		}
+
+		private static TInstance GetNewScriptInstance<TInstance>(Assembly compiledAssembly) where TInstance : Lanralor.Dependz.IScript
+		{
+			var instance = typeof(TInstance).IsInterface ?
+				GetInterfaceInstance<TInstance>(compiledAssembly) : GetClassInstance<TInstance>(compiledAssembly);
+
+			if(instance == null) throw new ApplicationException($"Failed to instantiate an object with the type \"{typeof(TInstance).Name}\" from the compiled assembly \"{compiledAssembly.GetName().Name}\".");
+
+			return instance;
+		}
+
+		private static TInstance GetInterfaceInstance<TInstance>(Assembly compiledAssembly) where TInstance : Lanralor.Dependz.IScript
+		{
+			if(compiledAssembly == null) throw new ArgumentNullException(nameof(compiledAssembly));
+
+			var exportedTypes = compiledAssembly.GetExportedTypes();
+
+			foreach(var type in exportedTypes)
+			{
+				var isAbstract = type.IsAbstract;
+
+				if(isAbstract) continue;
+
+				// Matches the interface by simple name only, so a same-named interface from
+				// another namespace also matches.
+				var typeOfTInstance = type.GetInterface(typeof(TInstance).Name);
+
+				if(typeOfTInstance == null) continue;
+
+				// Needs a public parameterless constructor; the first matching exported type wins.
+				var tInstance = (TInstance)Activator.CreateInstance(type);
+
+				return tInstance;
+			}
+
+			throw new InvalidOperationException($"Missing type derived from interface \"{typeof(TInstance).Name}\"");
+		}
+
+		private static TInstance GetClassInstance<TInstance>(Assembly compiledAssembly) where TInstance : Lanralor.Dependz.IScript
+		{
+			if(compiledAssembly == null) throw new ArgumentNullException(nameof(compiledAssembly));
+
+			var exportedTypes = compiledAssembly.GetExportedTypes();
+
+			foreach(var type in exportedTypes)
+			{
+				var isAbstract = type.IsAbstract;
+
+				if(isAbstract) continue;
+
+				var isSubclassOfTInstance = type.IsSubclassOf(typeof(TInstance));
+
+				if(!isSubclassOfTInstance) continue;
+
+				var tInstance = (TInstance)Activator.CreateInstance(type);
+
+				return tInstance;
+			}
+
+			throw new InvalidOperationException($"Missing type derived from class \"{typeof(TInstance).Name}\"");
+		}
+	}
+}
