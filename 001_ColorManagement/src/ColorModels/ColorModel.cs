@@ -6,3 +6,10 @@ namespace ColorManagement.ColorModels;
 public abstract class ColorModel : IColorModel
 {
 }
+
+/// <summary>
+/// Marker for every colour model, the value types and their interfaces alike.
+/// </summary>
+public interface IColorModel
+{
+}

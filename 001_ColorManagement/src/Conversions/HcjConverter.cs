@@ -313,7 +313,7 @@ namespace ColorManagement.Conversions
       return new Hcj( jch.h / 360, jch.C / 100, jch.J / 100 );
     }
 
-    public static IRgbScalar ToRgb( IHcj hcj, ColorSpaceName colorSpaceName, bool bringInGamut )
+    public static IRgbScalar ToRgb( IHcj hcj, ColorSpaceName colorSpaceName = default, bool bringInGamut = true )
     {
       if ( bringInGamut )
       { // this fixes ToRgb(FromRgb(x)) != x

@@ -51,7 +51,7 @@ public static class HcluvConverter
     /// When bringInGamut is true, chroma is reduced here before the Luv build, and the flag is also
     /// forwarded to LuvConverter.ToRgb.
     /// </summary>
-    public static IRgbScalar ToRgb(IHcl hcl, ColorSpaceName colorSpaceName, bool bringInGamut)
+    public static IRgbScalar ToRgb(IHcl hcl, ColorSpaceName colorSpaceName = default, bool bringInGamut = true)
     {
         if (bringInGamut)
         {

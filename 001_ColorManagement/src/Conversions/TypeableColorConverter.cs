@@ -235,7 +235,7 @@ public static class TypeableColorConverter
         return FromHsv(value);
     }
 
-    public static IRgb16Bits ParseAnyIntoRgb16Bits(ITypeableColor color, ColorSpaceName colorSpaceName)
+    public static IRgb16Bits ParseAnyIntoRgb16Bits(this ITypeableColor color, ColorSpaceName colorSpaceName = default)
     {
         // Goes through the typed RGB code, so the result carries that code's rounding to
         // IntegerMax steps.
@@ -252,7 +252,7 @@ public static class TypeableColorConverter
     /// The text is trimmed and upper-cased first, so lowercase letters and surrounding spaces are
     /// accepted. An empty or blank input fails with the format message, not an index error.
     /// </summary>
-    public static ITypeableRgb ParseAnyIntoTypeableRgb(string color, ColorSpaceName colorSpaceName)
+    public static ITypeableRgb ParseAnyIntoTypeableRgb(string color, ColorSpaceName colorSpaceName = default)
     {
         color = color.Trim().ToUpper();
         if (color.Length < 1)
@@ -301,7 +301,7 @@ public static class TypeableColorConverter
     /// Same dispatch rules as the RGB overload. Only the step that turns the parsed value into the
     /// target model differs.
     /// </summary>
-    public static ITypeableHsl ParseAnyIntoTypeableHsl(string color, ColorSpaceName colorSpaceName)
+    public static ITypeableHsl ParseAnyIntoTypeableHsl(string color, ColorSpaceName colorSpaceName = default)
     {
         color = color.Trim().ToUpper();
         if (color.Length < 1)
@@ -339,7 +339,7 @@ public static class TypeableColorConverter
         return ParseAnyIntoTypeableHcj(color.Value, colorSpaceName);
     }
 
-    public static ITypeableHcj ParseAnyIntoTypeableHcj(string color, ColorSpaceName colorSpaceName)
+    public static ITypeableHcj ParseAnyIntoTypeableHcj(string color, ColorSpaceName colorSpaceName = default)
     {
         color = color.Trim().ToUpper();
         if (color.Length < 1)
@@ -382,7 +382,7 @@ public static class TypeableColorConverter
     /// C-L and C-J. A code that matches more than one test can therefore resolve to a different
     /// model here than elsewhere.
     /// </summary>
-    public static ITypeableHcl ParseAnyIntoTypeableHcl(string color, ColorSpaceName colorSpaceName)
+    public static ITypeableHcl ParseAnyIntoTypeableHcl(string color, ColorSpaceName colorSpaceName = default)
     {
         color = color.Trim().ToUpper();
         if (color.Length < 1)
@@ -420,7 +420,7 @@ public static class TypeableColorConverter
         return ParseAnyIntoTypeableHsv(color.Value, colorSpaceName);
     }
 
-    public static ITypeableHsv ParseAnyIntoTypeableHsv(string color, ColorSpaceName colorSpaceName)
+    public static ITypeableHsv ParseAnyIntoTypeableHsv(string color, ColorSpaceName colorSpaceName = default)
     {
         color = color.Trim().ToUpper();
         if (color.Length < 1)

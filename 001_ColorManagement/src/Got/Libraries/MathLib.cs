@@ -551,7 +551,7 @@ namespace Got.Libraries
     }
     public static bool IsInteger(this double value)
     {
-      return double.IsInteger(value);
+      return !double.IsInfinity(value) && Math.Floor(value) == value;
     }
     public static int Limit(this int x, int min, int max)
     {
@@ -993,7 +993,7 @@ namespace Got.Libraries
     }
     public static double ScaleUnitaryAcceleration(this double x, BoundariesAccelerationMode accelerationMode, double acceleration)
     {
-      if (accelerationMode == BoundariesAccelerationMode.Unchanged || acceleration == 0d)
+      if (accelerationMode == BoundariesAccelerationMode.None || acceleration == 0d)
         return x;
 
       if (x < 0d || x > 1d)
@@ -1134,6 +1134,10 @@ namespace Got.Libraries
     public static double Sqr(this double x)
     {
       return x * x;
+    }
+    public static double Half(this double x)
+    {
+      return x / 2d;
     }
     public static double Sqrt(this double x, NegativeMode mode)
     {

@@ -919,7 +919,7 @@ namespace Got.Libraries
             angles[0] = MathLib.Random(0, MathLib.Pi2);
             for (int i = 1; i < dimensions - 1; i++)
             {
-                angles[i] = MathLib.Random(-MathLib.PiDiv2, MathLib.PiDiv2);
+                angles[i] = MathLib.Random(-MathLib.Pi1_2, MathLib.Pi1_2);
             }
 
             return new Mpf(radius, angles, operationFlags);
@@ -997,12 +997,12 @@ namespace Got.Libraries
                 // mirrored to pi - u, and the pending flip carries down. Above that it becomes u -
                 // 2pi, and one more turn is counted so the period still matches. Example: u = 5.0
                 // gives 5.0 - 2pi = about -1.283 and the period goes up by 1.
-                if (u <= MathLib.PiDiv2)
+                if (u <= MathLib.Pi1_2)
                 {
                     angles[i - 1] = u;
                     anglePropagations[i - 2] = false;
                 }
-                else if (u < MathLib.Pi3Div2)
+                else if (u < MathLib.Pi3_2)
                 {
                     angles[i - 1] = MathLib.Pi - u;
                     // Once set, the flip is never cleared inside this loop. Every lower angle is
