@@ -65,5 +65,6 @@ namespace Lanralor.Dependz
         ReducedColorOffset,
         ColorExtractorS1,
         ColorExtractorS2,
+        Position,
         }
     }

@@ -224,6 +224,14 @@ namespace Lanralor.Dependz
                 : default(int?));
         }
 
+        [JsonIgnore]
+        [Browsable(false)]
+        public int BrightStandardValue => 10000;
+
+        [JsonIgnore]
+        [Browsable(false)]
+        public int BrightHalfStandardValue => BrightStandardValue / 2;
+
         /// <summary>
         /// This gives a fresh instance with every property set, suitable as a base for Override.
         /// </summary>

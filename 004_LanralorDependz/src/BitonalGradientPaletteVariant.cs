@@ -1,4 +1,4 @@
-using Lanralor.Got;
+using Got.Libraries;
 
 using System;
 using System.Linq;
@@ -730,7 +730,7 @@ public class BitonalGradientPaletteVariant
         // With no listed or configured tint lightness, the tint falls back to full 10000.
         var l = PaletteExtensions.Override(10000, TintLightness, GPX.OC.TintLightness);
 
-        return PaletteExtensions.GetMarkFromTypeableColorForEdgeOrTint(inflC, h, s, l, PX.OC.ColorModel!.Value, forTint: true);
+        return PaletteExtensions.GetMarkFromTypeableColorForEdgeOrTint(inflC, h, s, l, PX.OC.ColorModel!.Value, isTint: true);
     }
 
     private IGradientPaletteMark GetMarkFromTypeableColorTone1(double inflection, int? h, int s, int l)

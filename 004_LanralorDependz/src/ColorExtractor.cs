@@ -1,4 +1,3 @@
-using ColorManagement.RGB;
 using Lanralor.Dependz.Color;
 
 namespace Lanralor.Dependz

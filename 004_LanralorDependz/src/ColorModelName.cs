@@ -15,6 +15,7 @@ namespace Lanralor.Dependz
         Hsl,
         Hsv,
         Hcj,
-        Hcl
+        Hcl,
+        Oklch
         }
     }

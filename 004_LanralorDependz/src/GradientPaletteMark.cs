@@ -67,7 +67,7 @@ namespace Lanralor.Dependz
         public override string ToString()
         {
             return $"{IsActive} | F{Inflection:0.##} |" +
-                $" {TypeableColorConverter.ToTextAllFormats(Color, ColorSpaceName.None)} | {(IsTint ? "Tint" : "")}";
+                $" {TypeableColorConverter.ToTextAllFormats(Color, DependzConstants.ColorSpace)} | {(IsTint ? "Tint" : "")}";
         }
     }
 

@@ -151,6 +151,14 @@ namespace Lanralor.Dependz
 
         int? TintHueOrToneHue1OrToneHue2 { get; }
 
+        /// <summary>
+        /// The full value of a saturation or lightness (10000), and its half (5000), that palettes
+        /// fall back to when no value is set.
+        /// </summary>
+        int BrightStandardValue { get; }
+
+        int BrightHalfStandardValue { get; }
+
 
 
         IBitonalGradientPaletteConfiguration Clone();

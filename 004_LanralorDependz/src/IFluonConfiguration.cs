@@ -39,7 +39,11 @@ public enum PaletteVariant {
     EdgesBrightMiddleSoft,
     EdgesFullMiddleSharp,
     EdgesFullMiddleSoft,
-    Enlighten
+    Enlighten,
+    Monotonal,
+    Straight,
+    Grayscale20,
+    VAlt
 }
 
 public enum ReducedColorKaleidoscopeMode {
@@ -50,7 +54,8 @@ public enum ReducedColorKaleidoscopeMode {
     MirrorHalves,
     ReverseHalvesMirrorHalves,
     ReverseAllMirrorHalves,
-    ReverseAllReverseHalvesMirrorHalves
+    ReverseAllReverseHalvesMirrorHalves,
+    Horrible
 }
 
 public enum RgbLuminanceAdjustmentForGradientsMode {

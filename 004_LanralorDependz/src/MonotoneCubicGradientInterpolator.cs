@@ -59,7 +59,7 @@ namespace Lanralor.Dependz
             double g,
             double b)
         {
-            var rgb = RgbScalar.FromRgbScalar(r, g, b);
+            IRgbScalar rgb = RgbScalar.FromRgbScalar(r, g, b);
 
             // The Double modes convert to linear RGB first and re-encode the result with the
             // colour space's gamma. Any other mode value throws.

@@ -6,4 +6,5 @@ namespace Lanralor.Dependz;
 public class PaletteContext : IPaletteContext
 {
     public IPaletteConfiguration OverriddenConfiguration { get; set; } = null!;
+    public IPaletteConfiguration OC => OverriddenConfiguration;
 }

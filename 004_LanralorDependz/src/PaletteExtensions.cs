@@ -24,7 +24,7 @@ namespace Lanralor.Dependz
         /// <summary>
         /// A null override keeps the value; otherwise the override wins.
         /// </summary>
-        public static T Override<T> (T value, T? overrideValue) where T: struct
+        public static T Override<T> (this T value, T? overrideValue) where T: struct
         {
             if (overrideValue == null)
                 return value;
@@ -36,7 +36,7 @@ namespace Lanralor.Dependz
         /// Overrides apply left to right, so the last non-null one wins: Override(5, 7, null) is 7
         /// and Override(5, 7, 9) is 9.
         /// </summary>
-        public static T Override<T>(T value, T? overrideValue1, T? overrideValue2) where T : struct
+        public static T Override<T>(this T value, T? overrideValue1, T? overrideValue2) where T : struct
         {
             return Override<T>(Override<T>(value, overrideValue1), overrideValue2);
         }
@@ -45,7 +45,7 @@ namespace Lanralor.Dependz
         /// Same left-to-right rule, with three overrides; the result stays null only when the value
         /// and all three overrides are null.
         /// </summary>
-        public static T? Override<T>(T? value, T? overrideValue1, T? overrideValue2, T? overrideValue3) where T : struct
+        public static T? Override<T>(this T? value, T? overrideValue1, T? overrideValue2, T? overrideValue3) where T : struct
         {
             return Override<T>(Override<T>(Override<T>(value, overrideValue1), overrideValue2), overrideValue3);
         }
@@ -53,7 +53,7 @@ namespace Lanralor.Dependz
         /// <summary>
         /// Nullable form: null is returned only when both the value and the override are null.
         /// </summary>
-        public static T? Override<T> (T? value, T? overrideValue) where T : struct
+        public static T? Override<T> (this T? value, T? overrideValue) where T : struct
         {
             if (overrideValue == null)
             {
@@ -66,7 +66,7 @@ namespace Lanralor.Dependz
             return overrideValue.Value;
         }
 
-        public static T? Override<T>(T? value, T? overrideValue1, T? overrideValue2) where T : struct
+        public static T? Override<T>(this T? value, T? overrideValue1, T? overrideValue2) where T : struct
         {
             return Override<T>(Override<T>(value, overrideValue1), overrideValue2);
         }
@@ -276,7 +276,7 @@ namespace Lanralor.Dependz
 
             // A negative range counts like its absolute value. Zero means no limit, so the nearer
             // neighbour is always returned.
-            inflectionRange = Abs(inflectionRange);
+            inflectionRange = MathLib.Abs(inflectionRange);
 
             for (int i = 0; i <= marks.Count - 2; i++)
             {
@@ -358,7 +358,7 @@ namespace Lanralor.Dependz
             return new GradientPaletteMark(inflection, color, isTint);
         }
 
-        public static IGradientPaletteMark GetMarkFromTypeableColorForEdgeOrTint(double inflection, int h, int s, int l, ColorModelName colorModelName, bool isTint)
+        public static IGradientPaletteMark GetMarkFromTypeableColorForEdgeOrTint(double inflection, int h, int s, int l, ColorModelName colorModelName, bool isTint = false)
         {
             // The zero shadow and highlight powers, with midpoint 0.5 and 0.5, are passed to the
             // curve before conversion. Values above 10000 are clamped to 1 first.

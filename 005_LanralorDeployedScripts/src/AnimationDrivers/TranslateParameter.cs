@@ -23,7 +23,7 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
             Dependz.IAnimationThreadConfiguration atc
         )
         {
-            if (atc.AnimatedParameter == Dependz.AnimatedConfigurationParameter.Undefined)
+            if (atc.AnimatedParameter == Dependz.AnimatedConfigurationParameter.None)
             {
                 throw
                     new System.InvalidOperationException(
@@ -60,19 +60,19 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
             {
                 // Repeated here because this static method can be called without Validate having
                 // run first.
-                case Dependz.AnimatedConfigurationParameter.Undefined:
+                case Dependz.AnimatedConfigurationParameter.None:
                     throw
                         new System.InvalidOperationException(
                             "A fluon configuration parameter to animate must be specified."
                         );
                 // DomainOriginM1, M2 and M3 address axes 0, 1 and 2 of the domain origin.
-                case Dependz.AnimatedConfigurationParameter.DomainOriginM1:
+                case Dependz.AnimatedConfigurationParameter.DomainOrigin_X:
                     fc.DomainOrigin.SetOnAxis( 0, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.DomainOriginM2:
+                case Dependz.AnimatedConfigurationParameter.DomainOrigin_Y:
                     fc.DomainOrigin.SetOnAxis( 1, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.DomainOriginM3:
+                case Dependz.AnimatedConfigurationParameter.DomainOrigin_Z:
                     fc.DomainOrigin.SetOnAxis( 2, progress );
                     break;
                 case Dependz.AnimatedConfigurationParameter.DomainProjectorS1:
@@ -81,22 +81,22 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
                 case Dependz.AnimatedConfigurationParameter.DomainProjectorS2:
                     fc.DomainProjectorS2 = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.DomainProjectorM1M1:
+                case Dependz.AnimatedConfigurationParameter.DomainProjectorM1_X:
                     fc.DomainProjectorM1.SetOnAxis( 0, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.DomainProjectorM1M2:
+                case Dependz.AnimatedConfigurationParameter.DomainProjectorM1_Y:
                     fc.DomainProjectorM1.SetOnAxis( 1, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.DomainProjectorM1M3:
+                case Dependz.AnimatedConfigurationParameter.DomainProjectorM1_Z:
                     fc.DomainProjectorM1.SetOnAxis( 2, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.DomainProjectorM2M1:
+                case Dependz.AnimatedConfigurationParameter.DomainProjectorM2_X:
                     fc.DomainProjectorM2.SetOnAxis( 0, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.DomainProjectorM2M2:
+                case Dependz.AnimatedConfigurationParameter.DomainProjectorM2_Y:
                     fc.DomainProjectorM2.SetOnAxis( 1, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.DomainProjectorM2M3:
+                case Dependz.AnimatedConfigurationParameter.DomainProjectorM2_Z:
                     fc.DomainProjectorM2.SetOnAxis( 2, progress );
                     break;
                 case Dependz.AnimatedConfigurationParameter.FluonGeneratorS1:
@@ -105,22 +105,22 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
                 case Dependz.AnimatedConfigurationParameter.FluonGeneratorS2:
                     fc.FluonGeneratorS2 = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM1M1:
+                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM1_X:
                     fc.FluonGeneratorM1.SetOnAxis( 0, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM1M2:
+                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM1_Y:
                     fc.FluonGeneratorM1.SetOnAxis( 1, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM1M3:
+                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM1_Z:
                     fc.FluonGeneratorM1.SetOnAxis( 2, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM2M1:
+                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM2_X:
                     fc.FluonGeneratorM2.SetOnAxis( 0, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM2M2:
+                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM2_Y:
                     fc.FluonGeneratorM2.SetOnAxis( 1, progress );
                     break;
-                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM2M3:
+                case Dependz.AnimatedConfigurationParameter.FluonGeneratorM2_Z:
                     fc.FluonGeneratorM2.SetOnAxis( 2, progress );
                     break;
                 case Dependz.AnimatedConfigurationParameter.MdnEscaperS1:
@@ -170,49 +170,49 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
                     break;
                 // The three colour reducers share one set of fields; each case writes into the
                 // sub-configuration for its range.
-                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducerS1:
+                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducer_S1:
                     fc.LowRangeColorReducer.S1 = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducerS2:
+                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducer_S2:
                     fc.LowRangeColorReducer.S2 = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducerFrequency:
+                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducer_Frequency:
                     fc.LowRangeColorReducer.Frequency = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducerUnescapedPixelsFrequency:
+                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducer_UnescapedPixelsFrequency:
                     fc.LowRangeColorReducer.UnescapedPixelsFrequency = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducerUnescapedPixelsReducedColorOffset:
+                case Dependz.AnimatedConfigurationParameter.LowRangeColorReducer_UnescapedPixelsReducedColorOffset:
                     fc.LowRangeColorReducer.UnescapedPixelsReducedColorOffset = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducerS1:
+                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducer_S1:
                     fc.HighRangeColorReducer.S1 = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducerS2:
+                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducer_S2:
                     fc.HighRangeColorReducer.S2 = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducerFrequency:
+                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducer_Frequency:
                     fc.HighRangeColorReducer.Frequency = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducerUnescapedPixelsFrequency:
+                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducer_UnescapedPixelsFrequency:
                     fc.HighRangeColorReducer.UnescapedPixelsFrequency = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducerUnescapedPixelsReducedColorOffset:
+                case Dependz.AnimatedConfigurationParameter.HighRangeColorReducer_UnescapedPixelsReducedColorOffset:
                     fc.HighRangeColorReducer.UnescapedPixelsReducedColorOffset = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducerS1:
+                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducer_S1:
                     fc.InfiniteRangeColorReducer.S1 = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducerS2:
+                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducer_S2:
                     fc.InfiniteRangeColorReducer.S2 = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducerFrequency:
+                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducer_Frequency:
                     fc.InfiniteRangeColorReducer.Frequency = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducerUnescapedPixelsFrequency:
+                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducer_UnescapedPixelsFrequency:
                     fc.InfiniteRangeColorReducer.UnescapedPixelsFrequency = progress;
                     break;
-                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducerUnescapedPixelsReducedColorOffset:
+                case Dependz.AnimatedConfigurationParameter.InfiniteRangeColorReducer_UnescapedPixelsReducedColorOffset:
                     fc.InfiniteRangeColorReducer.UnescapedPixelsReducedColorOffset = progress;
                     break;
                 case Dependz.AnimatedConfigurationParameter.ReducedColorOffset:

@@ -13,7 +13,7 @@ namespace Lanralor.DeployedScripts.Palettes
         {
             ColorModelName cm = PX.OC.ColorModel.Value;
 
-            if (cm == ColorModelName.HSL)
+            if (cm == ColorModelName.Hsl)
             {
                 return new GradientPaletteMarkList {
                     Hsl( 0.000,  830, 10000, 10000 ),

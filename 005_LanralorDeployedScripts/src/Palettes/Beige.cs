@@ -39,7 +39,7 @@ namespace Lanralor.DeployedScripts.Palettes
 
             // The marks are symmetric about 0.5, with the tint at the centre and the edge colour
             // at both ends; only HSL is supported.
-            if (cm == ColorModelName.HSL)
+            if (cm == ColorModelName.Hsl)
             {
                 return new BitonalGradientPaletteVariant(fc, PX, BGPC, new BitonalGradientPaletteToneMarkDatas
                 {
@@ -58,7 +58,7 @@ namespace Lanralor.DeployedScripts.Palettes
                     { 0.9, h, 10000, 9000 },
 
                     { 1,   h, se, le },
-                }, to180: true
+                }, lightnessCanBeScaled: true
                 ).ToMarkList();
             }
 

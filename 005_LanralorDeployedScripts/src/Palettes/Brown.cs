@@ -39,7 +39,7 @@ namespace Lanralor.DeployedScripts.Palettes
 
             // Hue 0 is used throughout, and the marks mirror each other around the 0.5 tint; only
             // HSL is supported.
-            if (cm == ColorModelName.HSL)
+            if (cm == ColorModelName.Hsl)
             {
                 return new BitonalGradientPaletteVariant(fc, PX, BGPC, new BitonalGradientPaletteToneMarkDatas
                 {
@@ -53,7 +53,7 @@ namespace Lanralor.DeployedScripts.Palettes
                     { 0.65, h, 3000, 6000 },
                     { 0.9, h, 3500, 1500 },
                     { 1,   h, se, le },
-                }, to180: true
+                }, lightnessCanBeScaled: true
                 ).ToMarkList();
             }
 

@@ -14,7 +14,7 @@ public class CaramelLava : BitonalGradientPalette<Configuration.DummyScriptConfi
     // The base configuration is built first, and only the variant is changed. Every other setting
     // is kept as the base returned it.
     var paletteConfiguration = base.GetPaletteConfiguration( fc );
-    paletteConfiguration.PaletteVariant = PaletteVariant.V2_BigMid;
+    paletteConfiguration.PaletteVariant = PaletteVariant.CaramelLava;
     return paletteConfiguration;
   }
 

@@ -13,7 +13,7 @@ public class ChocolateDusk : BitonalGradientPalette<Configuration.DummyScriptCon
   {
     // Only the variant changes here. The rest of the base configuration is left as it was.
     var paletteConfiguration = base.GetPaletteConfiguration( fc );
-    paletteConfiguration.PaletteVariant = PaletteVariant.V3_SmallMid;
+    paletteConfiguration.PaletteVariant = PaletteVariant.ChocolateDusk;
     return paletteConfiguration;
   }
 

@@ -13,7 +13,7 @@ public class ChocolateEclipse : BitonalGradientPalette<Configuration.DummyScript
   {
     // Only the variant changes here. The rest of the base configuration is left as it was.
     var paletteConfiguration = base.GetPaletteConfiguration( fc );
-    paletteConfiguration.PaletteVariant = PaletteVariant.V4_SmallBig;
+    paletteConfiguration.PaletteVariant = PaletteVariant.ChocolateEclipse;
     return paletteConfiguration;
   }
 

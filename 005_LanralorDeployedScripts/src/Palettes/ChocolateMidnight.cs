@@ -13,7 +13,7 @@ public class ChocolateMidnight : BitonalGradientPalette<Configuration.DummyScrip
   {
     // Only the variant changes here. The rest of the base configuration is left as it was.
     var paletteConfiguration = base.GetPaletteConfiguration( fc );
-    paletteConfiguration.PaletteVariant = PaletteVariant.V5_SmallSmall;
+    paletteConfiguration.PaletteVariant = PaletteVariant.ChocolateMidnight;
     return paletteConfiguration;
   }
 

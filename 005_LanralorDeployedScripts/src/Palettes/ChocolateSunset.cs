@@ -13,7 +13,7 @@ public class ChocolateSunset : BitonalGradientPalette<Configuration.DummyScriptC
   {
     // Only the variant changes here. The rest of the base configuration is left as it was.
     var paletteConfiguration = base.GetPaletteConfiguration( fc );
-    paletteConfiguration.PaletteVariant = PaletteVariant.V7_MidSmall;
+    paletteConfiguration.PaletteVariant = PaletteVariant.ChocolateSunset;
     return paletteConfiguration;
   }
 

@@ -12,7 +12,7 @@ public class DragonFire : BitonalGradientPalette<Configuration.DummyScriptConfig
   protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
   {
     var paletteConfiguration = base.GetPaletteConfiguration( fc );
-    paletteConfiguration.PaletteVariant = PaletteVariant.V8_AltSmall;
+    paletteConfiguration.PaletteVariant = PaletteVariant.DragonFire;
     return paletteConfiguration;
   }
 

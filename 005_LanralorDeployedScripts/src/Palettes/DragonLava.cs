@@ -12,7 +12,7 @@ public class DragonLava : BitonalGradientPalette<Configuration.DummyScriptConfig
   protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
   {
     var paletteConfiguration = base.GetPaletteConfiguration( fc );
-    paletteConfiguration.PaletteVariant = PaletteVariant.V9_AltBig;
+    paletteConfiguration.PaletteVariant = PaletteVariant.DragonLava;
     return paletteConfiguration;
   }
 

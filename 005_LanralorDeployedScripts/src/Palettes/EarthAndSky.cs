@@ -34,7 +34,7 @@ public class EarthAndSky : MonotoneCubicGradientPalette<Configuration.DummyScrip
     {
       // These literal hues 1200, 0000 and 7400 are the Luvw results of Hue1, Hue2 and Hue3. Change
       // both places together.
-      case ColorModelName.Luvw:
+      case ColorModelName.Hcl:
         return new GradientPaletteMarkList
         {
           Hsl( 0.00, 1200, 0000, 10000, false ),
@@ -47,7 +47,7 @@ public class EarthAndSky : MonotoneCubicGradientPalette<Configuration.DummyScrip
         };
       // The Jch marks go through the hue helpers. They keep the Luvw positions but use different
       // lightness values.
-      case ColorModelName.Jch:
+      case ColorModelName.Hcj:
         return new GradientPaletteMarkList
         {
           Hcj( 0.00, Hue1( cm ), 0000, 10000, false ),

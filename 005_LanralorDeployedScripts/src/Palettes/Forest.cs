@@ -34,7 +34,7 @@ public class Forest : BitonalGradientPalette<Configuration.DummyScriptConfigurat
     var cm = PX.OC.ColorModel.Value;
     switch( cm )
     {
-      case ColorModelName.Luvw:
+      case ColorModelName.Hcl:
         // The marks are written as fractions 0..1 with hue, saturation and lightness on a 0..10000
         // scale. The mark at 0.6000 is the one flagged true.
         return new BitonalGradientPaletteVariant( fc, PX, BGPC,

@@ -65,7 +65,7 @@ public class ForestDream : BitonalGradientPalette<Configuration.DummyScriptConfi
     // Only Luvw is supported. The marks switch from hue h1 to h2 between 0.6000 and 0.7500.
     switch( cm )
     {
-      case ColorModelName.Luvw:
+      case ColorModelName.Hcl:
         return new BitonalGradientPaletteVariant( fc, PX, BGPC,
           new BitonalGradientPaletteToneMarkDatas
           {

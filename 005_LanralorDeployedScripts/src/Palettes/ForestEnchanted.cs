@@ -33,7 +33,7 @@ public class ForestEnchanted : BitonalGradientPalette<Configuration.DummyScriptC
     var cm = PX.OC.ColorModel.Value;
     switch( cm )
     {
-      case ColorModelName.Luvw:
+      case ColorModelName.Hcl:
         return new BitonalGradientPaletteVariant( fc, PX, BGPC,
           new BitonalGradientPaletteToneMarkDatas
           {

@@ -12,7 +12,7 @@ public class GoldenDragon : BitonalGradientPalette<Configuration.DummyScriptConf
   protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
   {
     var paletteConfiguration = base.GetPaletteConfiguration( fc );
-    paletteConfiguration.PaletteVariant = PaletteVariant.V8_AltSmall;
+    paletteConfiguration.PaletteVariant = PaletteVariant.DragonFire;
     return paletteConfiguration;
   }
 

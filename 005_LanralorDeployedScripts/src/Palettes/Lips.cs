@@ -12,7 +12,7 @@ public class Lips : BitonalGradientPalette<DummyScriptConfiguration>
 
         var colorModel = paletteContext.OC.ColorModel.Value;
 
-        if (PX.OC.PaletteVariant == PaletteVariant.Normal)
+        if (PX.OC.PaletteVariant == PaletteVariant.Specific)
         {
             // Tone presets are applied only for the Normal variant, so other variants keep the
             // base configuration tones.

@@ -11,7 +11,7 @@ public class Lipstick : BitonalGradientPalette<DummyScriptConfiguration>
 
         var colorModel = paletteContext.OC.ColorModel.Value;
 
-        if (PX.OC.PaletteVariant == PaletteVariant.Normal)
+        if (PX.OC.PaletteVariant == PaletteVariant.Specific)
         {
             conf.VermilionTone1(colorModel);
             conf.TawnyTone2(colorModel);

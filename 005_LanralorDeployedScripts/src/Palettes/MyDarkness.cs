@@ -34,7 +34,7 @@ public class MyDarkness : BitonalGradientPalette<DummyScriptConfiguration>
 
         var colorModel = paletteContext.OC.ColorModel.Value;
 
-        if (PX.OC.PaletteVariant == PaletteVariant.Normal)
+        if (PX.OC.PaletteVariant == PaletteVariant.Specific)
         {
             conf.TangerineTone1(colorModel);
             // Applied after the first tone is set, so the monotonal form is built from the

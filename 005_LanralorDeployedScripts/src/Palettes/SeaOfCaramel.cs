@@ -11,7 +11,7 @@ public class SeaOfCaramel : BitonalGradientPalette<DummyScriptConfiguration>
 
         var colorModel = paletteContext.OC.ColorModel.Value;
 
-        if (PX.OC.PaletteVariant == PaletteVariant.Normal)
+        if (PX.OC.PaletteVariant == PaletteVariant.Specific)
         {
             conf.RubyTone1(colorModel);
             conf.CaramelTone2(colorModel);

@@ -42,7 +42,7 @@ namespace Lanralor.DeployedScripts.Palettes
 
          switch( colorModel )
          {
-            case ColorModelName.HSB:
+            case ColorModelName.Hsv:
                var hsbVariant = new BitonalGradientPaletteVariant( fc , PX , BGPC , new BitonalGradientPaletteToneMarkDatas()
                {
                   { 0.0 , hue , innerSaturation , innerLightness },

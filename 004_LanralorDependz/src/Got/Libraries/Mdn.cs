@@ -913,10 +913,10 @@ namespace Got.Libraries
         if (power == 15) return mdn7.OptimizedMul(mdn8);
         if (power == 16) return mdn8.OptimizedMul(mdn8);
       }
-      // Any mode other than Additive or Subtractive throws here.
+      // Any mode other than Absolute or SignedOfAbsolute throws here.
       switch (mode) {
-        case NegativeMode.Additive: return (Mdn)PolarForm.PowDnD1A(power);
-        case NegativeMode.Subtractive: return (Mdn)PolarForm.PowDnD1S(power);
+        case NegativeMode.Absolute: return (Mdn)PolarForm.PowDnD1A(power);
+        case NegativeMode.SignedOfAbsolute: return (Mdn)PolarForm.PowDnD1S(power);
         default: throw new ArgumentOutOfRangeException(nameof(mode));
       }
     }
@@ -924,13 +924,13 @@ namespace Got.Libraries
     /// <summary>Returns the power of this Mdn by the specified value (on D1), using the optimized algorithm for complex numbers by integer powers (up to 16), if possible with additive radius.</summary>
     public Mdn OptimizedPowDnD1A(double power)
     {
-      return OptimizedPowDnD1(power, NegativeMode.Additive);
+      return OptimizedPowDnD1(power, NegativeMode.Absolute);
     }
 
     /// <summary>Returns the power of this Mdn by the specified value (on D1), using the optimized algorithm for complex numbers by integer powers (up to 16), if possible with subtractive radius.</summary>
     public Mdn OptimizedPowDnD1S(double power)
     {
-      return OptimizedPowDnD1(power, NegativeMode.Subtractive);
+      return OptimizedPowDnD1(power, NegativeMode.SignedOfAbsolute);
     }
 
     /// <summary>Returns the square of this Mdn plus the specified one as a new Mdn in 3D.</summary>
@@ -970,7 +970,7 @@ namespace Got.Libraries
     }
 
     /// <summary>Returns the power of this Mdn (radius) by the specified Mpf, and eventually forces it as a monodimensional form angle.</summary>
-    public Mpf PowA(Mpf mpf, bool enforceDimensionalCorrectness)
+    public Mpf PowA(Mpf mpf, bool enforceDimensionalCorrectness = false)
     {
       return PolarForm.PowA(mpf, enforceDimensionalCorrectness);
     }
@@ -999,7 +999,7 @@ namespace Got.Libraries
     }
 
     /// <summary>Returns the sin of this Mdn as an Mpf.</summary>
-    public Mpf Sin(bool enforceDimensionalCorrectness) { return PolarForm.Sin(enforceDimensionalCorrectness); }
+    public Mpf Sin(bool enforceDimensionalCorrectness = false) { return PolarForm.Sin(enforceDimensionalCorrectness); }
 
     /// <summary>Returns the sinh of this Mdn as an Mpf.</summary>
     public Mpf Sinh(bool enforceDimensionalCorrectness) { return PolarForm.Sinh(enforceDimensionalCorrectness); }

@@ -1,0 +1,15 @@
+namespace Lanralor.Dependz.AnimationDrivers
+    {
+    /// <summary>
+    /// This abstract Animation Driver scans a rectangle with the FluonGenerator M2's coordinates
+    /// on two axes that the subclass fixes.
+    /// </summary>
+    public abstract class ScanFluonGeneratorM2InPlane : ScanInPlane
+        {
+        public override void AffectFluonConfigurationOfFrame( IFluonContext fx, IFluonConfiguration fcSegment, IFluonConfiguration fcFrame, IAnimationThreadConfiguration atc, IAnimationFrameContext afx )
+            {
+            ( double x, double y ) = GetPointInRectangle( atc, afx );
+            fcFrame.FluonGeneratorM2.SetOnAxes( Axis1, x, Axis2, y );
+            }
+        }
+    }

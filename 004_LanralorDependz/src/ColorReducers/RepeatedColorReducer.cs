@@ -1,0 +1,18 @@
+namespace Lanralor.Dependz.ColorReducers
+{
+    /// <summary>
+    /// Provides the base abstract class for a color reducer that repeats the unitary interval
+    /// periodically over its input, so it accepts values above 1.
+    /// </summary>
+    /// <typeparam name="TScriptConfiguration">Type of the script configuration that is specific to the used scripts.</typeparam>
+    public abstract class RepeatedColorReducer<TScriptConfiguration> : ColorReducer<TScriptConfiguration>
+        where TScriptConfiguration : class, IScriptConfiguration
+    {
+        public override bool SupportsSupraunitaryInputValues => true;
+
+        public override double ReduceToUnitary( IFluonContext fx, IFluonConfiguration fc, IPixelContext px, IColorReducerConfiguration crp, double x )
+            => ApplyUnitaryRepeater( fx, fc, crp, x );
+
+        protected abstract double ApplyUnitaryRepeater( IFluonContext fx, IFluonConfiguration fc, IColorReducerConfiguration crp, double x );
+    }
+}
