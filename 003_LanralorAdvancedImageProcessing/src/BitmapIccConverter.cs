@@ -9,14 +9,15 @@ public static class BitmapIccConverter
 {
     /// <summary>
     /// Takes a WPF bitmap in any pixel format and returns the colours recalculated from the source
-    /// ICC profile to the target one, as a 16-bit-per-channel ImageSharp image.
+    /// ICC profile to the target one, as a 16-bit-per-channel ImageSharp image. Its name differs
+    /// from the ImageSharp overload's, so that calling that one needs no WPF type (Mono lacks WPF).
     /// </summary>
-    public static Image<Rgb48> ConvertBetweenIccProfilesToImageSharp48(BitmapSource sourceImage, Uri sourceIccProfileUri, Uri targetIccProfileUri)
+    public static Image<Rgb48> ConvertBitmapBetweenIccProfilesToImageSharp48(BitmapSource sourceImage, Uri sourceIccProfileUri, Uri targetIccProfileUri)
     {
         return sourceImage.ConvertBetweenIccProfiles48(sourceIccProfileUri, targetIccProfileUri).ToImageSharp48();
     }
 
-    public static Image<Rgb48> ConvertBetweenIccProfilesToImageSharp48(Image<Rgb48> image,
+    public static Image<Rgb48> ConvertBetweenIccProfilesToImageSharp48(this Image<Rgb48> image,
         Uri sourceIccProfileUri, Uri targetIccProfileUri)
     {
         // The image goes through WPF and back because the profile conversion here is done only by

@@ -25,7 +25,7 @@ namespace Lanralor
         {
             // Items follow the enum's numeric value order, and members sharing a value resolve to
             // the same field name.
-            return Enum.GetValues<FluonGenerationMode>().Select(
+            return Enum.GetValues(typeof(FluonGenerationMode)).Cast<FluonGenerationMode>().Select(
                 delegate(FluonGenerationMode value)
                 {
                     // Every enum member needs a DescriptionAttribute; a member without one leaves

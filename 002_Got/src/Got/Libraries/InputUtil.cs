@@ -45,7 +45,14 @@ namespace Got.Libraries
 			// https://docs.microsoft.com/en-us/windows/desktop/api/winuser/nf-winuser-getkeystate
 			// https://pinvoke.net/default.aspx/user32.getkeystate
 
-			return ((NativeApiUtil.GetKeyState((int)key) & 0x8000) != 0);
+			try
+			{
+				return ((NativeApiUtil.GetKeyState((int)key) & 0x8000) != 0);
+			}
+			catch (TypeLoadException) // no user32 (Mono): only the modifier keys can be read
+			{
+				return (Control.ModifierKeys & (key == Keys.ShiftKey ? Keys.Shift : key == Keys.ControlKey ? Keys.Control : key == Keys.Menu ? Keys.Alt : key)) != 0;
+			}
 		}
 
 

@@ -18,7 +18,7 @@ namespace Got.Libraries
 			Alg.GetBytes(
 				bytes);
 			return BitConverter.ToUInt32(
-				bytes) / 4294967296.0;
+				bytes, 0) / 4294967296.0;
 		}
 
 		public static byte[] GetArray(
@@ -44,8 +44,8 @@ namespace Got.Libraries
 			Alg.GetBytes(
 				bytes);
 			return
-				Convert.ToHexString(
-					bytes);
+				BitConverter.ToString(
+					bytes).Replace("-", "");
 		}
 	}
 }

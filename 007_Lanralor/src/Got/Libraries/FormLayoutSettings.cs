@@ -110,8 +110,7 @@ namespace Got.Libraries
 			// rcNormalPosition holds the restored bounds even while the window is maximized, so
 			// the size survives maximizing.
 			var wp = new NativeApi.NativeApiUtil.WINDOWPLACEMENT();
-			NativeApi.NativeApiUtil.GetWindowPlacement(
-				TargetForm.Handle,
+			GetWindowPlacement(
 				ref wp);
 			IsMaximized = wp.showCmd == ShowMaximized;
 			FormLeft = wp.rcNormalPosition.Left;
@@ -138,8 +137,7 @@ namespace Got.Libraries
 			// Manual start position stops Windows Forms from overriding the placement set below.
 			TargetForm.StartPosition = FormStartPosition.Manual;
 			var wp = new NativeApi.NativeApiUtil.WINDOWPLACEMENT();
-			NativeApi.NativeApiUtil.GetWindowPlacement(
-				TargetForm.Handle,
+			GetWindowPlacement(
 				ref wp);
 			// Forms that cannot be resized keep their current size; only the saved position is
 			// used.
@@ -154,9 +152,41 @@ namespace Got.Libraries
 			wp.rcNormalPosition.Top = FormTop;
 			wp.rcNormalPosition.Right = FormRight;
 			wp.rcNormalPosition.Bottom = FormBottom;
-			NativeApi.NativeApiUtil.SetWindowPlacement(
-				TargetForm.Handle,
+			SetWindowPlacement(
 				ref wp);
+		}
+
+		/// <summary>
+		/// Without user32 (Mono), the placement is read from and applied to the form's own bounds
+		/// and state.
+		/// </summary>
+		private void GetWindowPlacement(
+			ref NativeApi.NativeApiUtil.WINDOWPLACEMENT wp)
+		{
+			try {
+				NativeApi.NativeApiUtil.GetWindowPlacement(
+					TargetForm.Handle,
+					ref wp);
+			} catch (TypeLoadException) {
+				var bounds = TargetForm.WindowState == FormWindowState.Normal ? TargetForm.Bounds : TargetForm.RestoreBounds;
+				wp.showCmd = TargetForm.WindowState == FormWindowState.Maximized ? ShowMaximized : NativeApi.NativeApiUtil.SW_NORMAL;
+				wp.rcNormalPosition = new NativeApi.NativeApiUtil.RECT { Left = bounds.Left, Top = bounds.Top, Right = bounds.Right, Bottom = bounds.Bottom };
+			}
+		}
+
+		private void SetWindowPlacement(
+			ref NativeApi.NativeApiUtil.WINDOWPLACEMENT wp)
+		{
+			try {
+				NativeApi.NativeApiUtil.SetWindowPlacement(
+					TargetForm.Handle,
+					ref wp);
+			} catch (TypeLoadException) {
+				TargetForm.Bounds = System.Drawing.Rectangle.FromLTRB(wp.rcNormalPosition.Left, wp.rcNormalPosition.Top, wp.rcNormalPosition.Right, wp.rcNormalPosition.Bottom);
+				if (wp.showCmd == ShowMaximized) {
+					TargetForm.WindowState = FormWindowState.Maximized;
+				}
+			}
 		}
 
 		/// <summary>

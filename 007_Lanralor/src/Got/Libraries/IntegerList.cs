@@ -38,8 +38,10 @@ namespace Got.Libraries
 			// first bad one.
 			var list =
 				listText.Split(
-					separator:	',',
-					options:	StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+					separator:	new[] { ',' },
+					options:	StringSplitOptions.RemoveEmptyEntries)
+					.Select(x => x.Trim())
+					.Where(x => x.Length > 0)
 					.Select(x => ImageSizeParser.Parse(
 						x,
 						min,

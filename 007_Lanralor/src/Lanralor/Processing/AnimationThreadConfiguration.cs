@@ -257,7 +257,7 @@ namespace Lanralor.Processing
         /// Constant kept alongside the attribute so that the getter default and the grid default
         /// can't drift apart.
         /// </summary>
-        public const BoundariesAccelerationMode BoundariesAccelerationModeDef = BoundariesAccelerationMode.LeftExcluded;
+        public const BoundariesAccelerationMode BoundariesAccelerationModeDef = BoundariesAccelerationMode.End;
         private BoundariesAccelerationMode? _BoundariesAccelerationMode;
         [DefaultValue(BoundariesAccelerationModeDef)]
         [Description("The segment / thread boundaries to decelerate. Acceleration doesn't affect: MaximumIterations, ZoomXXX.")]

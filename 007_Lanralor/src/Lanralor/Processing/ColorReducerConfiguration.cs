@@ -103,7 +103,7 @@ public abstract class ColorReducerConfiguration : IColorReducerConfiguration, IS
 		}
 	}
 
-	[DefaultValue(ReducedColorKaleidoscopeMode.NoKaleidoscope)]
+	[DefaultValue(ReducedColorKaleidoscopeMode.None)]
 	[NotifyParentProperty(true)]
 	[AutoRecolorOnConfigurationChange]
 	[Description("The kaleidoscope for the reduced color. Useful for bitonal gradient palettes (with a tint mark). If this value is modified, the fluon is recolored instead of regenerated.")]

@@ -8,7 +8,7 @@ using System.Linq;
 using Newtonsoft.Json;
 
 using Got.Libraries;
-using Got.Libraries.ConditionalNamespaces;
+using Got.Libraries.Extensions;
 using Got.Libraries.PropertyGrid;
 
 using ColorManagement.ColorModels;
@@ -44,15 +44,15 @@ namespace Lanralor.Processing
 
       public const String DomainProjectorNameDef = "";
 
-      public const String FluonGeneratorNameDef = "Axes - Palette";
+      public const String FluonGeneratorNameDef = "Palette";
 
       public const String MdnEscaperNameDef = "";
 
       public const String MdnReducerNameDef = "Cartesian1";
       public const String MdnPerturbatorNameDef = "";
-      public const TransferFunction ReducedMdnInnerTransferFunctionDef = TransferFunction.None;
-      public const TransferFunction ReducedMdnMiddleTransferFunctionDef = TransferFunction.None;
-      public const TransferFunction ReducedMdnOuterTransferFunctionDef = TransferFunction.None;
+      public const TransferFunction ReducedMdnInnerTransferFunctionDef = TransferFunction.Unchanged;
+      public const TransferFunction ReducedMdnMiddleTransferFunctionDef = TransferFunction.Unchanged;
+      public const TransferFunction ReducedMdnOuterTransferFunctionDef = TransferFunction.Unchanged;
 
       public const String ScalarReducerNameDef = "";
 
@@ -83,7 +83,7 @@ namespace Lanralor.Processing
       public const Int32 NumberOfAnimationThreads = 3;
       public const Double AnimationPosterGlobalFrameFractionDef = 0.0;
       public const String AnimationDriverNameDef = "TranslateParameter";
-      public const AnimatedConfigurationParameter AnimatedParameterDef = AnimatedConfigurationParameter.F1_DomainProjector_S1;
+      public const AnimatedConfigurationParameter AnimatedParameterDef = AnimatedConfigurationParameter.DomainProjectorS1;
 
       #region Private fields
 
@@ -2817,7 +2817,7 @@ namespace Lanralor.Processing
 
          if (MdnFirstAngleMustBePositiveOnAtanDef)
          {
-            result |= MdnOperationFlags.MdnFirstAngleMustBePositiveOnAtan;
+            result |= MdnOperationFlags.FirstAngleMustBePositiveOnAtan;
          }
 
          return result;
@@ -2833,12 +2833,12 @@ namespace Lanralor.Processing
 
          if (this.MdnFirstAngleMustBePositiveOnAtan)
          {
-            operationFlags |= MdnOperationFlags.MdnFirstAngleMustBePositiveOnAtan;
+            operationFlags |= MdnOperationFlags.FirstAngleMustBePositiveOnAtan;
          }
 
          if (this.MdnReduceBeforeSelectOperations)
          {
-            operationFlags |= MdnOperationFlags.MdnReduceBeforeSelectOperations;
+            operationFlags |= MdnOperationFlags.ReduceBeforeSelectOperations;
          }
 
          this.DomainOrigin.OperationFlags = operationFlags;

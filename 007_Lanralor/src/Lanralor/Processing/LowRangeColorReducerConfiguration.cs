@@ -1,4 +1,5 @@
 using Got.Libraries;
+using Got.Libraries.Extensions;
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;

@@ -15,10 +15,10 @@ namespace Lanralor.Processing
 		public const String IncludePaletteDirectiveStart = "// #pal ";
 
 		/// <summary>
-		/// A directive's path ends at the first ';' or carriage return; with neither, it runs to
-		/// the end of the text.
+		/// A directive's path ends at the first ';', carriage return or line feed; with none, it
+		/// runs to the end of the text.
 		/// </summary>
-		public static readonly Char[] IncludeScriptDirectiveEnd = new Char[] { ';', '\r' };
+		public static readonly Char[] IncludeScriptDirectiveEnd = new Char[] { ';', '\r', '\n' };
 
 		public static IEnumerable<String> Load(String filePath)
 		{

@@ -1,5 +1,4 @@
 using System.Reflection;
-using System.Runtime.Loader;
 using System.Text;
 using Got.Libraries;
 using Got.Libraries.Extensions;
@@ -34,10 +33,11 @@ namespace Lanralor.Processing
 		{
 			foreach(var assemblyReferenceFileName in AssemblyReferenceFileNames)
 			{
-				// Bare names resolve against AssemblyUtil.Path; names with a folder are used as
-				// given.
+				// Bare names resolve against the folder of this program, where the build puts both
+				// dlls (also when the entry assembly is another host's); names with a folder are
+				// used as given.
 				if(Path.GetDirectoryName(assemblyReferenceFileName).IsEmpty())
-					AssemblyReferences.Add(Path.Combine(AssemblyUtil.Path, assemblyReferenceFileName));
+					AssemblyReferences.Add(Path.Combine(Path.GetDirectoryName(typeof(ScriptManager).Assembly.Location), assemblyReferenceFileName));
 				else
 					AssemblyReferences.Add(assemblyReferenceFileName);
 			}
@@ -45,13 +45,15 @@ namespace Lanralor.Processing
 			AssemblyReferences.Add(typeof(Object).GetTypeInfo().Assembly.Location);
 
 			// The core framework folder is found from a type living there, so these references
-			// follow the running runtime.
+			// follow the running runtime; its facades sit in the Facades subfolder.
 			var coreFolderPath = Path.GetDirectoryName(typeof(System.Runtime.GCSettings).GetTypeInfo().Assembly.Location);
+			var facadesFolderPath = Path.Combine(coreFolderPath, "Facades");
 
-			AssemblyReferences.Add(Path.Combine(coreFolderPath, "System.Collections.dll"));
-			AssemblyReferences.Add(Path.Combine(coreFolderPath, "System.Runtime.dll"));
-			AssemblyReferences.Add(Path.Combine(coreFolderPath, "System.ComponentModel.Primitives.dll"));
-			AssemblyReferences.Add(Path.Combine(coreFolderPath, "System.Diagnostics.TraceSource.dll"));
+			AssemblyReferences.Add(Path.Combine(coreFolderPath, "System.dll"));
+			AssemblyReferences.Add(Path.Combine(facadesFolderPath, "System.Collections.dll"));
+			AssemblyReferences.Add(Path.Combine(facadesFolderPath, "System.Runtime.dll"));
+			AssemblyReferences.Add(Path.Combine(facadesFolderPath, "System.ComponentModel.Primitives.dll"));
+			AssemblyReferences.Add(Path.Combine(facadesFolderPath, "System.Diagnostics.TraceSource.dll"));
 		}
 
 		public static TInstance Get<TInstance>(String fileName) where TInstance : Lanralor.Dependz.IScript
@@ -67,7 +69,7 @@ namespace Lanralor.Processing
 				var scripts = ScriptLoader.Load(fileName);
 				var compiledAssembly = Compile<TInstance>(scripts);
 
-				// Each recompile loads a further assembly into the default context.
+				// Each recompile loads a further assembly into the application domain.
 				CachedCompiledDatas.Remove(fileName);
 
 				compiledData = new CachedCompiledData(timestamp, compiledAssembly);
@@ -86,7 +88,7 @@ namespace Lanralor.Processing
 			var assemblyReferences = AssemblyReferences
 				.Select(x => MetadataReference.CreateFromFile(x))
 				.ToArray();
-			// A random name per compile, so repeated loads into the same context get distinct
+			// A random name per compile, so repeated loads into the same domain get distinct
 			// assembly names.
 			var assemblyName       = Path.GetRandomFileName();
 			var encoding           = Encoding.UTF8;
@@ -127,7 +129,7 @@ namespace Lanralor.Processing
 			// Emit leaves the stream positioned at its end; loading must start from the beginning.
 			byteCode.Seek(0, SeekOrigin.Begin);
 
-			var compiledAssembly = AssemblyLoadContext.Default.LoadFromStream(byteCode);
+			var compiledAssembly = Assembly.Load(byteCode.ToArray());
 
 			return compiledAssembly;
 		}

@@ -80,7 +80,7 @@ namespace Got.Libraries.Instrumentation
                 result.Append("\n" + indent + item.Description + "\n");
             }
             string text = result.ToString();
-            if (General.Util.HasText(text)) text = "\n" + text;
+            if (Util.HasText(text)) text = "\n" + text;
             return text;
         }
     }

@@ -28,13 +28,13 @@ namespace Got.Libraries.Instrumentation
 
                 if (ShowInnerMessages)
                 {
-                    if (Got.Libraries.General.Util.HasText(message)) message += "\n\n";
-                    message = message + Got.Libraries.General.Util.GetInnerMessages(exception);
+                    if (Got.Libraries.Instrumentation.Util.HasText(message)) message += "\n\n";
+                    message = message + Got.Libraries.Instrumentation.Util.GetInnerMessages(exception);
                 }
                 else
                 {
                     // Specifying a null value for the 'message' parameter does not work
-                    if (!Got.Libraries.General.Util.HasText(message)) message = exception.Message;
+                    if (!Got.Libraries.Instrumentation.Util.HasText(message)) message = exception.Message;
                 }
 
                 if (allowCancelThrow) message = message + "\n\n(Press \"Cancel\" to ignore the error)";

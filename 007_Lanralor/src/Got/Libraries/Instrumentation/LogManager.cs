@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Windows.Forms;
 #endif
 using System.IO;
-using Got.Libraries.General;
 
 namespace Got.Libraries.Instrumentation
 {

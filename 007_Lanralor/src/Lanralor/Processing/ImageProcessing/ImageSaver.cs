@@ -185,7 +185,7 @@ namespace Lanralor.Processing.ImageProcessing
 				}
 				JpegEncoder jpegEncoder = new JpegEncoder
 				{
-					ColorType = new Nullable<JpegEncodingColor>(JpegEncodingColor.YCbCrRatio444),
+					ColorType = new Nullable<JpegColorType>(JpegColorType.YCbCrRatio444),
 					Quality = new Nullable<int>(95)
 				};
 				image2.SaveAsJpeg(filePath, jpegEncoder);

@@ -103,7 +103,7 @@ namespace Lanralor.Processing.ImageProcessing
             ColorManagement.ColorModels.IHcj backgroundBaseHcjColor = ColorManagement.Conversions.HcjConverter.FromRgb(backgroundBaseColor.ToRgbScalar());
 
             ColorManagement.ColorModels.IHcj backgroundShiftedHcjColor = new ColorManagement.ColorModels.Hcj(backgroundBaseHcjColor.H, backgroundBaseHcjColor.C, MathLib.Limit(backgroundBaseHcjColor.J + shift, 0, 1));
-            ColorManagement.ColorModels.IRgb backgroundShiftedRgbColor = ColorManagement.Conversions.HcjConverter.ToRgb(backgroundShiftedHcjColor);
+            ColorManagement.ColorModels.IRgbScalar backgroundShiftedRgbColor = ColorManagement.Conversions.HcjConverter.ToRgb(backgroundShiftedHcjColor);
             PixelRgbColor backgroundColor = PixelRgbColor.FromRgbScalar(backgroundShiftedRgbColor);
 
             return backgroundColor;
@@ -162,7 +162,7 @@ namespace Lanralor.Processing.ImageProcessing
             }
 
             ColorManagement.ColorModels.IHcj lowContrastHcjRegular = new ColorManagement.ColorModels.Hcj(hue, chroma, contrastLightness);
-            ColorManagement.ColorModels.IRgb lowContrastRgbColorRegular = ColorManagement.Conversions.HcjConverter.ToRgb(lowContrastHcjRegular);
+            ColorManagement.ColorModels.IRgbScalar lowContrastRgbColorRegular = ColorManagement.Conversions.HcjConverter.ToRgb(lowContrastHcjRegular);
             PixelRgbColor lowContrastColorRegular = PixelRgbColor.FromRgbScalar(lowContrastRgbColorRegular);
 
             return lowContrastColorRegular;

@@ -57,7 +57,7 @@ namespace Lanralor.Processing.ImageProcessing
             Font font = new Font(family, fontSize, fontStyle);
             TextOptions to = new TextOptions(font);
 
-            FontRectangle textSize = TextMeasurer.Measure(signature, to);
+            FontRectangle textSize = TextMeasurer.MeasureSize(signature, to);
 
             Point return_position = GetRenderAreaAnchorPosition(swc.RenderAreaAnchor, textSize, renderArea, swc.HorizontalPaddingPercentageFromRenderWidth, swc.VerticalPaddingPercentageFromRenderWidth);
         
@@ -104,7 +104,7 @@ namespace Lanralor.Processing.ImageProcessing
             int fontSize = ComputeFontSize(renderArea.Width, percentage);
             TextOptions to = new TextOptions(new Font(family, fontSize, fontStyle));
 
-            FontRectangle textSize = TextMeasurer.Measure(signature, to);
+            FontRectangle textSize = TextMeasurer.MeasureSize(signature, to);
             Point return_position = GetRenderAreaAnchorPosition(swc.RenderAreaAnchor, textSize, renderArea, swc.HorizontalPaddingPercentageFromRenderWidth, swc.VerticalPaddingPercentageFromRenderWidth);
 
             // Unless allowed, the frame's chroma is dropped so only the pixels under the text

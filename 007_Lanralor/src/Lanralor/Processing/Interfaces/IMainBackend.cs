@@ -35,7 +35,7 @@ namespace Lanralor.Processing.Interfaces
         void ReportFluonConfigurationNameAndChangedStatus();
         void StopFluonGeneration();
         void UpdateFluonMouseInfo(int column, int row);
-        void ZoomStratum(int centerColumn, int centerRow, bool zoomIn, double zoomScale, double forceStratumWidth, double forceStratumHeight, RenderSizeMode? nonNftRenderSizeMode);
+        void ZoomStratum(int centerColumn, int centerRow, bool zoomIn, double zoomScale, double forceStratumWidth, double forceStratumHeight, RenderSizeMode? nonNftRenderSizeMode = null);
     }
 
     /// <summary>

@@ -1,3 +1,9 @@
+using System.Drawing;
+using System.Text;
+using ColorManagement.Conversions;
+using Lanralor.Dependz;
+using Lanralor.Dependz.Color;
+
 namespace Lanralor.Processing.Libraries;
 
 public static class PaletteExtensions
@@ -37,7 +43,7 @@ public static class PaletteExtensions
   }
 
   public static ManualGradientPalette? GetManualGradientPalette(
-    IFluonConfiguration fluonConfiguration,
+    this IFluonConfiguration fluonConfiguration,
     Boolean useFullPaletteSize
     )
   {
@@ -93,12 +99,12 @@ public static class PaletteExtensions
     var integratedMarks = new GradientPaletteMarkList();
     switch (kaleidoscope)
     {
-      case ReducedColorKaleidoscopeMode.Mirror:
+      case ReducedColorKaleidoscopeMode.ReverseAll:
         // Mirror adds the whole list in reverse order with no second pass, so it yields the same
         // number of marks at the same spacing.
         marks.AddReverseMarkClone(0, marks.Count - 1, inflectionDivisor: 1.0, integratedMarks);
         break;
-      case ReducedColorKaleidoscopeMode.Merge:
+      case ReducedColorKaleidoscopeMode.MirrorAll:
         // Merge halves the spacing and appends forward then backward: marks at 0, 0.5, 1 become 0,
         // 0.25, 0.5, 0.75, 1, because the repeated 0.5 is dropped as a duplicate.
         marks.AddDirectMarkClone(0, marks.Count - 1, inflectionDivisor: 2.0, integratedMarks);
@@ -111,29 +117,29 @@ public static class PaletteExtensions
           return marks;
         switch (kaleidoscope)
         {
-          case ReducedColorKaleidoscopeMode.Reverse:
+          case ReducedColorKaleidoscopeMode.ReverseHalves:
             marks.AddReverseMarkClone(0, splitMarkIndex, inflectionDivisor: 1.0, integratedMarks);
             marks.AddReverseMarkClone(splitMarkIndex, marks.Count - 1, inflectionDivisor: 1.0, integratedMarks);
             break;
-          case ReducedColorKaleidoscopeMode.MergeDirect:
+          case ReducedColorKaleidoscopeMode.MirrorHalves:
             marks.AddDirectMarkClone(0, splitMarkIndex, inflectionDivisor: 2.0, integratedMarks);
             marks.AddReverseMarkClone(0, splitMarkIndex, inflectionDivisor: 2.0, integratedMarks);
             marks.AddReverseMarkClone(splitMarkIndex, marks.Count - 1, inflectionDivisor: 2.0, integratedMarks);
             marks.AddDirectMarkClone(splitMarkIndex, marks.Count - 1, inflectionDivisor: 2.0, integratedMarks);
             break;
-          case ReducedColorKaleidoscopeMode.MergeReverse:
+          case ReducedColorKaleidoscopeMode.ReverseHalvesMirrorHalves:
             marks.AddReverseMarkClone(0, splitMarkIndex, inflectionDivisor: 2.0, integratedMarks);
             marks.AddDirectMarkClone(0, splitMarkIndex, inflectionDivisor: 2.0, integratedMarks);
             marks.AddDirectMarkClone(splitMarkIndex, marks.Count - 1, inflectionDivisor: 2.0, integratedMarks);
             marks.AddReverseMarkClone(splitMarkIndex, marks.Count - 1, inflectionDivisor: 2.0, integratedMarks);
             break;
-          case ReducedColorKaleidoscopeMode.MergeReverseMirror:
+          case ReducedColorKaleidoscopeMode.ReverseAllMirrorHalves:
             marks.AddReverseMarkClone(splitMarkIndex, marks.Count - 1, inflectionDivisor: 2.0, integratedMarks);
             marks.AddDirectMarkClone(splitMarkIndex, marks.Count - 1, inflectionDivisor: 2.0, integratedMarks);
             marks.AddDirectMarkClone(0, splitMarkIndex, inflectionDivisor: 2.0, integratedMarks);
             marks.AddReverseMarkClone(0, splitMarkIndex, inflectionDivisor: 2.0, integratedMarks);
             break;
-          case ReducedColorKaleidoscopeMode.MergeMirror:
+          case ReducedColorKaleidoscopeMode.ReverseAllReverseHalvesMirrorHalves:
             marks.AddDirectMarkClone(splitMarkIndex, marks.Count - 1, inflectionDivisor: 2.0, integratedMarks);
             marks.AddReverseMarkClone(splitMarkIndex, marks.Count - 1, inflectionDivisor: 2.0, integratedMarks);
             marks.AddReverseMarkClone(0, splitMarkIndex, inflectionDivisor: 2.0, integratedMarks);
@@ -290,7 +296,7 @@ public static class PaletteExtensions
     where TList : IGradientPaletteMarkList, new()
   {
     // Only active marks are printed; an empty result gives null rather than an empty string.
-    marks = marks.GetActiveMarks<TList>(removeZeroAndOneInflections: false);
+    marks = marks.GetActiveMarks<TList>(cloneMarks: false);
     if (marks.Count <= 0)
       return null;
 

@@ -1,3 +1,6 @@
+using System.Diagnostics;
+using Got.Libraries.Extensions;
+
 namespace Lanralor.Processing.Libraries;
 
 public class PerformanceLogger

@@ -18,8 +18,8 @@ public static class NftExtraPrivateContent
       return;
     }
 
-    string[] filePaths = sourceFilePaths.Split(Separators, StringSplitOptions.RemoveEmptyEntries |
-                                                           StringSplitOptions.TrimEntries);
+    string[] filePaths = sourceFilePaths.Split(Separators, StringSplitOptions.RemoveEmptyEntries)
+                                        .Select(x => x.Trim()).Where(x => x.Length > 0).ToArray();
 
     foreach (string filePath in filePaths)
     {

@@ -118,6 +118,6 @@ public class AntialiasingConfiguration : IAntialiasingConfiguration
 	/// </summary>
 	public Boolean GetApplyAntialiasing(Boolean generateAnimation)
 	{
-		return Mode == AntialiasingMode.Default || (generateAnimation && Mode == AntialiasingMode.AnimationOnly);
+		return Mode == AntialiasingMode.ImagesAndAnimations || (generateAnimation && Mode == AntialiasingMode.Animations);
 	}
 }
