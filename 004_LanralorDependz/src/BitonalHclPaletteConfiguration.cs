@@ -59,6 +59,20 @@ namespace Lanralor.Dependz
         }
 
         /// <summary>
+        /// The same settings in the palettes' order: the hues of tone 1 (ch1 at the outer end, cj1
+        /// at the inflection) and of tone 2 (ch2, cj2), chroma (cs1 at the outer ends, s1 at the
+        /// inflection), lightness (h1, s2), then the curve powers: gGammaApproximation for the
+        /// chroma curve and deltaB for the lightness curve, on both sides. gamma is the inflection.
+        /// h2 and deltaG (an integer, which also sets this constructor apart from the one above)
+        /// have no setting of their own: as powers they would fail Validate.
+        /// </summary>
+        public BitonalHclPaletteConfiguration(double ch1, double cj1, double ch2, double cj2, double cs1, double s1, double h1, double s2, double h2,
+                                              int deltaG, double deltaB, double gGammaApproximation, double gamma)
+            : this(ch1, cj1, ch2, cj2, cs1, s1, h1, s2, gGammaApproximation, gGammaApproximation, deltaB, deltaB, gamma)
+        {
+        }
+
+        /// <summary>
         /// Colour components must lie in [0, 1] inclusive. Every power must be strictly positive.
         /// Inflection must lie strictly inside (0, 1), so both 0 and 1 are rejected.
         /// </summary>

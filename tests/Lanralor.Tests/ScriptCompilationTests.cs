@@ -4,9 +4,19 @@ using Lanralor.Processing;
 namespace Lanralor.Tests;
 
 /// <summary>
+/// ScriptManager keeps its compiled scripts in a cache that is not safe across threads, so these
+/// tests run apart from the others that reach it (the main window's generation).
+/// </summary>
+[CollectionDefinition(nameof(ScriptManager), DisableParallelization = true)]
+public class ScriptManagerCollection
+{
+}
+
+/// <summary>
 /// The deployed scripts (005), copied by the build into the DeployedScripts folder, compiled at
 /// run time through ScriptManager as FluonContextManager asks for them.
 /// </summary>
+[Collection(nameof(ScriptManager))]
 public class ScriptCompilationTests
 {
     private static readonly (string Folder, Func<string, IScript> Get)[] Categories =
@@ -46,7 +56,7 @@ public class ScriptCompilationTests
                 }
                 catch (Exception e)
                 {
-                    failures.Add($"{folder}/{name}: {e}");
+                    failures.Add($"{folder}/{name}: {e.Message}");
                 }
             }
         }

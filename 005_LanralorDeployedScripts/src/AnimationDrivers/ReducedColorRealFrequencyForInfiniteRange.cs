@@ -1,3 +1,4 @@
+// #abs RangeColorReducerRealFrequency
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.DeployedScripts.Abstracts.AnimationDrivers;
 

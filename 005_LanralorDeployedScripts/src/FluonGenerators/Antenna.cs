@@ -3,7 +3,6 @@ using Lanralor.Dependz;
 using Lanralor.Dependz.FluonGenerators;
 using Lanralor.Dependz.Configuration;
 using Lanralor.Dependz.Contexts;
-using Lanralor.Dependz.PixelEvaluators;
 using static Got.Libraries.MathLib;
 
 namespace Lanralor.DeployedScripts.FluonGenerators
@@ -17,10 +16,10 @@ namespace Lanralor.DeployedScripts.FluonGenerators
         protected override Mdn ProcessCodomainIteration(IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x, Mdn y, ref DummyCarryState carryState)
         {
             Mdn m1 = fc.FluonGeneratorM1;
-            double a = Cos(m1[0] + Sqr(y[0]) - Sqr(y[1])) - y[0] + x[0];
+            double a = MathLib.Cos(m1[0] + MathLib.Sqr(y[0]) - MathLib.Sqr(y[1])) - y[0] + x[0];
             // LnA gets m1[1] plus the product, so m1[1] moves the point where that product turns
             // to zero or negative.
-            double b = 2 * LnA(m1[1] + y[0] * y[1]) + y[1] + x[1];
+            double b = 2 * MathLib.LnA(m1[1] + y[0] * y[1]) + y[1] + x[1];
             double c = m1[2] + y[2] + x[2];
 
             Mdn v = new(new[] { a, b, c });

@@ -3,7 +3,6 @@ using Lanralor.Dependz;
 using Lanralor.Dependz.FluonGenerators;
 using Lanralor.Dependz.Configuration;
 using Lanralor.Dependz.Contexts;
-using Lanralor.Dependz.PixelEvaluators;
 using static Got.Libraries.MathLib;
 
 namespace Lanralor.DeployedScripts.FluonGenerators
@@ -17,7 +16,7 @@ namespace Lanralor.DeployedScripts.FluonGenerators
         protected override Mdn ProcessCodomainIteration(IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x, Mdn y, ref DummyCarryState carryState)
         {
             Mdn m1 = fc.FluonGeneratorM1;
-            double a = Sin(m1[0] + Sqr(y[0]) - Sqr(y[1])) + x[0];
+            double a = MathLib.Sin(m1[0] + MathLib.Sqr(y[0]) - MathLib.Sqr(y[1])) + x[0];
             // This uses y[0]·y[1] without the factor 2 of a true complex square.
             double b = m1[1] + y[0] * y[1] + x[1];
             double c = m1[2] + y[2] + x[2];

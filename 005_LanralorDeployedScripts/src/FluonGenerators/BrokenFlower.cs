@@ -3,7 +3,6 @@ using Lanralor.Dependz;
 using Lanralor.Dependz.FluonGenerators;
 using Lanralor.Dependz.Configuration;
 using Lanralor.Dependz.Contexts;
-using Lanralor.Dependz.PixelEvaluators;
 using static Got.Libraries.MathLib;
 
 namespace Lanralor.DeployedScripts.FluonGenerators
@@ -17,13 +16,13 @@ namespace Lanralor.DeployedScripts.FluonGenerators
         protected override Mdn ProcessCodomainIteration(IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x, Mdn y, ref DummyCarryState carryState)
         {
             Mdn m1 = fc.FluonGeneratorM1;
-            double a = PhiAlways(Sqr(y[0]) - Sqr(y[1]) + x[2], fc.ScalarReducerS1, false) + m1[0];
+            double a = MathLib.PhiAlways(MathLib.Sqr(y[0]) - MathLib.Sqr(y[1]) + x[2], fc.ScalarReducerS1, false) + m1[0];
             // Here m1 scales x instead of being added, so m1[1] = 0 removes the pixel coordinate
             // from b entirely.
-            double b = PhiAlways(2 * y[0] * y[1], fc.ScalarReducerS1, false) + x[0] * m1[1];
+            double b = MathLib.PhiAlways(2 * y[0] * y[1], fc.ScalarReducerS1, false) + x[0] * m1[1];
             // c doubles y[2] and adds the modulus of (y0, y1), so it keeps growing while the other
             // two stay bounded by the reducer.
-            double c = 2 * y[2] + SqrtA(Sqr(y[0]) + Sqr(y[1])) + x[1] * m1[2];
+            double c = 2 * y[2] + MathLib.SqrtA(MathLib.Sqr(y[0]) + MathLib.Sqr(y[1])) + x[1] * m1[2];
 
             Mdn v = new(new[] { a, b, c });
             return v;

@@ -1,3 +1,4 @@
+// #abs IlluminatedIteratedFluonGenerator
 using Lanralor.Dependz;
 using Lanralor.Dependz.Contexts;
 using Lanralor.DeployedScripts.DeployedScripts.Abstracts.FluonGenerators;

@@ -3,7 +3,6 @@ using Lanralor.Dependz;
 using Lanralor.Dependz.FluonGenerators;
 using Lanralor.Dependz.Configuration;
 using Lanralor.Dependz.Contexts;
-using Lanralor.Dependz.PixelEvaluators;
 using static Got.Libraries.MathLib;
 
 namespace Lanralor.DeployedScripts.FluonGenerators
@@ -18,10 +17,10 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             Mdn m1 = fc.FluonGeneratorM1;
             // Abs keeps the real part non-negative before m1[0] is added, so only m1[0] can send
             // the LnA argument below zero.
-            double a = LnA(m1[0] + Abs(Sqr(y[0]) - Sqr(y[1])));
-            double b = LnA(m1[1] + 2 * y[0] * y[1]);
+            double a = MathLib.LnA(m1[0] + MathLib.Abs(MathLib.Sqr(y[0]) - MathLib.Sqr(y[1])));
+            double b = MathLib.LnA(m1[1] + 2 * y[0] * y[1]);
             // The cosine bounds c to [-1, 1] however large y[2] or the modulus become.
-            double c = Cos(m1[2] + 2 * y[2] * SqrtA(Sqr(y[0]) + Sqr(y[1])));
+            double c = MathLib.Cos(m1[2] + 2 * y[2] * MathLib.SqrtA(MathLib.Sqr(y[0]) + MathLib.Sqr(y[1])));
 
             Mdn v = new(new[] { a, b, c });
             return v;

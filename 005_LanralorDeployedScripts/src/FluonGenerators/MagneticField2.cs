@@ -3,7 +3,6 @@ using Lanralor.Dependz;
 using Lanralor.Dependz.FluonGenerators;
 using Lanralor.Dependz.Configuration;
 using Lanralor.Dependz.Contexts;
-using Lanralor.Dependz.PixelEvaluators;
 using static Got.Libraries.MathLib;
 
 namespace Lanralor.DeployedScripts.FluonGenerators
@@ -17,12 +16,12 @@ namespace Lanralor.DeployedScripts.FluonGenerators
         protected override Mdn ProcessCodomainIteration(IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x, Mdn y, ref DummyCarryState carryState)
         {
             Mdn m1 = fc.FluonGeneratorM1;
-            double a = Sin(m1[0] + Sqr(y[0]) - Sqr(y[1]));
+            double a = MathLib.Sin(m1[0] + MathLib.Sqr(y[0]) - MathLib.Sqr(y[1]));
             // Abs makes the product non-negative, so for m1[1] ≥ 0 the LnA argument never drops
             // below m1[1].
-            double b = LnA(m1[1] + Abs(2 * y[0] * y[1]));
+            double b = MathLib.LnA(m1[1] + MathLib.Abs(2 * y[0] * y[1]));
             // Sine bounds c to [-1, 1], as it does a; only b is unbounded above.
-            double c = Sin(m1[2] + 2 * y[2] + SqrtA(Sqr(y[0]) + Sqr(y[1])));
+            double c = MathLib.Sin(m1[2] + 2 * y[2] + MathLib.SqrtA(MathLib.Sqr(y[0]) + MathLib.Sqr(y[1])));
 
             Mdn v = new(new[] { a, b, c });
             return v;

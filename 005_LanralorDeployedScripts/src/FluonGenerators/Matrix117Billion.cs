@@ -3,7 +3,6 @@ using Lanralor.Dependz;
 using Lanralor.Dependz.FluonGenerators;
 using Lanralor.Dependz.Configuration;
 using Lanralor.Dependz.Contexts;
-using Lanralor.Dependz.PixelEvaluators;
 using static Got.Libraries.MathLib;
 
 namespace Lanralor.DeployedScripts.FluonGenerators
@@ -19,7 +18,7 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             Mdn m1 = fc.FluonGeneratorM1;
             // The sine acts on the real part of the squared step; subtracting y[0] keeps the
             // previous value from adding straight into the next one.
-            double a = Sin(Sqr(y[0]) - Sqr(y[1])) - y[0] + x[0] + m1[0];
+            double a = MathLib.Sin(MathLib.Sqr(y[0]) - MathLib.Sqr(y[1])) - y[0] + x[0] + m1[0];
             double b = 2 * y[0] * y[1] + y[1] + x[1] + m1[1];
             // CartesiansSum of y feeds every component back into the third, so c grows with the
             // whole vector and not with y[2] alone.

@@ -16,7 +16,7 @@ public class DomainCodomainDistance: Lanralor.Dependz.MdnEscaper <Configuration>
       // A zero or negative threshold would make the distance test true on the first iteration,
       // since distances are never negative.
       if ( fc.EscapeThreshold <= 0 )
-         throw new ArgumentException( "DomainCodomainDistance: EscapeThreshold <= 0" );
+         throw new System.ArgumentException( "DomainCodomainDistance: EscapeThreshold <= 0" );
    }
    
    public override bool HasEscaped (

@@ -16,7 +16,7 @@ public class RadiusAbs: Lanralor.Dependz.MdnEscaper <Configuration>
       // A non-positive threshold would let every point escape at once, because a radius is never
       // negative.
       if ( fc.EscapeThreshold <= 0 )
-         throw new ArgumentException( "RadiusAbs: EscapeThreshold <= 0" );
+         throw new System.ArgumentException( "RadiusAbs: EscapeThreshold <= 0" );
    }
    
    public override bool HasEscaped (

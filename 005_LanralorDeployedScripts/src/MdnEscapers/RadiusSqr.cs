@@ -16,7 +16,7 @@ public class RadiusSqr: Lanralor.Dependz.MdnEscaper <Configuration>
       // The threshold is compared with a squared radius, so it must be positive; a threshold of 4
       // matches a radius of 2.
       if ( fc.EscapeThreshold <= 0 )
-         throw new ArgumentException( "RadiusSqr: EscapeThreshold <= 0" );
+         throw new System.ArgumentException( "RadiusSqr: EscapeThreshold <= 0" );
    }
    
    public override bool HasEscaped (

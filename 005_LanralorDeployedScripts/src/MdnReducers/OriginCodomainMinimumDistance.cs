@@ -27,6 +27,6 @@ public class OriginCodomainMinimumDistance: Lanralor.Dependz.MdnReducers.MdnRedu
       Lanralor.Dependz.Color.ColorDeterminant a, int ri )
    {
       // Keeps the smallest distance from the domain origin to y seen across all iterations so far.
-      return a.Replace( Lowest( fc.DomainOrigin.Distance( y ), a.Main ) );
+      return a.Replace( fc.DomainOrigin.Distance( y ).Lowest( a.Main ) );
    }
 }

@@ -25,6 +25,6 @@ public class SmoothieEtEvEvpAccumulator: Lanralor.Dependz.MdnReducers.MdnReducer
 
       // Small escape values give large terms; for example, with et = 2 and ev + evp = 2, each term
       // adds exactly 1.
-      return a.Add( Exp( et - ev - evp ) );
+      return a.Add( ( et - ev - evp ).Exp() );
    }
 }

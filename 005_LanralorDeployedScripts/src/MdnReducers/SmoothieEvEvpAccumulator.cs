@@ -24,6 +24,6 @@ public class SmoothieEvEvpAccumulator: Lanralor.Dependz.MdnReducers.MdnReducerWi
    {
       // Adds e^(−ev−evp); for example, with ev + evp = 0 each iteration adds 1, and the term
       // shrinks as the point moves outward.
-      return a.Add( Exp( -ev - evp ) );
+      return a.Add( ( -ev - evp ).Exp() );
    }
 }

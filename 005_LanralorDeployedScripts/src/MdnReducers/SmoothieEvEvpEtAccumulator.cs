@@ -24,6 +24,6 @@ public class SmoothieEvEvpEtAccumulator: Lanralor.Dependz.MdnReducers.MdnReducer
       var et = fc.EscapeThreshold;
 
       // With ev = evp = 0 and et = 1, each iteration adds about 0.37.
-      return a.Add( Exp( -ev - evp - et ) );
+      return a.Add( ( -ev - evp - et ).Exp() );
    }
 }

@@ -21,7 +21,7 @@ public class WiringOfReality: Lanralor.Dependz.MdnReducers.MdnReducerWithAccumul
       // s1 is cast to int for the loop count of LoopLnA, so it must be a positive whole number; a
       // fractional value would silently truncate.
       if ( fc.MdnReducerS1 <= 0 || !fc.MdnReducerS1.IsInteger() )
-         throw new ArgumentException( "WiringOfReality: MdnReducerS1 <= 0 || !IsInteger( MdnReducerS1 )" );
+         throw new System.ArgumentException( "WiringOfReality: MdnReducerS1 <= 0 || !IsInteger( MdnReducerS1 )" );
    }
 
    public override void InitializeGlobalState ( Lanralor.Dependz.IFluonConfiguration fc )

@@ -21,7 +21,7 @@ public class WiringOfRealityEtSigned: Lanralor.Dependz.MdnReducers.MdnReducerWit
       // s1 must be a positive integer because it is cast to an int loop count; with s1 = 1, the
       // denominator uses zero loops.
       if ( fc.MdnReducerS1 <= 0 || !fc.MdnReducerS1.IsInteger() )
-         throw new ArgumentException( "WiringOfRealityEtSigned: MdnReducerS1 <= 0 || !IsInteger( MdnReducerS1 )" );
+         throw new System.ArgumentException( "WiringOfRealityEtSigned: MdnReducerS1 <= 0 || !IsInteger( MdnReducerS1 )" );
    }
 
    public override void InitializeGlobalState ( Lanralor.Dependz.IFluonConfiguration fc )

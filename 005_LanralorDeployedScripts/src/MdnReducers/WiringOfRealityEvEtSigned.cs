@@ -20,7 +20,7 @@ public class WiringOfRealityEvEtSigned: Lanralor.Dependz.MdnReducers.MdnReducerW
       
       // s1 must be a positive integer; it is cast to an int and used as a loop count on both logs.
       if ( fc.MdnReducerS1 <= 0 || !fc.MdnReducerS1.IsInteger() )
-         throw new ArgumentException( "WiringOfRealityEvEtSigned: MdnReducerS1 <= 0 || !IsInteger( MdnReducerS1 )" );
+         throw new System.ArgumentException( "WiringOfRealityEvEtSigned: MdnReducerS1 <= 0 || !IsInteger( MdnReducerS1 )" );
    }
 
    public override void InitializeGlobalState ( Lanralor.Dependz.IFluonConfiguration fc )

@@ -24,7 +24,7 @@ namespace Lanralor.DeployedScripts.Palettes
                     Hsl( 0.350,  750,  9000,  4400 ),
 
                     Hsl( 0.475,  830, 10000,  9600 ),
-                    Hsl( 0.500,  830,  10000, 10000, equalMarkOverride: true ),
+                    Hsl( 0.500,  830,  10000, 10000, isTint: true ),
                     Hsl( 0.590, 6000, 10000,  6700 ),
                     Hsl( 0.650, 6000, 10000,  4300 ),
                     Hsl( 0.700, 6000, 10000,  2300 ),

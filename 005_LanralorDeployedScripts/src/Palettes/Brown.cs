@@ -1,3 +1,4 @@
+// #lib PaletteToneExtensions
 using Lanralor.Dependz.Color;
 using Lanralor.Dependz.Configuration;
 using Lanralor.Dependz;

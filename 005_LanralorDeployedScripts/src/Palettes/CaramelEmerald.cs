@@ -1,3 +1,4 @@
+// #lib PaletteToneExtensions
 using Lanralor.Dependz;
 using Lanralor.Dependz.Configuration;
 using Lanralor.DeployedScripts.Libraries;

@@ -1,3 +1,4 @@
+// #lib PaletteToneExtensions
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.Libraries;
 
@@ -7,7 +8,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// Two-tone gradient with Ruby as the first tone and Caramel as the second, drawn with the
 /// V2_BigMid variant.
 /// </summary>
-public class CaramelLava : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class CaramelLava : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
   {

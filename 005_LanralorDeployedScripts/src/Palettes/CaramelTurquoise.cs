@@ -1,3 +1,4 @@
+// #lib PaletteToneExtensions
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.Libraries;
 
@@ -6,7 +7,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// <summary>
 /// Two-tone gradient with Caramel first and Turquoise second, using the base variant.
 /// </summary>
-public class CaramelTurquoise : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class CaramelTurquoise : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override IBitonalGradientPaletteConfiguration GetSpecificConfiguration( IFluonConfiguration fc, IPaletteContext paletteContext )
   {

@@ -1,3 +1,4 @@
+// #lib PaletteToneExtensions
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.Libraries;
 
@@ -7,7 +8,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// Mellow caramel and Sapphire with the V3_SmallMid variant. The Chocolate palettes share these
 /// tones and differ only in variant.
 /// </summary>
-public class ChocolateDusk : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class ChocolateDusk : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
   {

@@ -1,3 +1,4 @@
+// #lib PaletteToneExtensions
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.Libraries;
 
@@ -7,7 +8,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// Mellow caramel and Sapphire with the V4_SmallBig variant. This is the same tone pair as
 /// ChocolateDusk.
 /// </summary>
-public class ChocolateEclipse : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class ChocolateEclipse : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
   {

@@ -5,7 +5,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// <summary>
 /// Single-tone gradient whose hue is fixed for every colour model.
 /// </summary>
-public class Coral : MonotonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class Coral : MonotonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override int ToneHue( ColorModelName colorModel )
   {

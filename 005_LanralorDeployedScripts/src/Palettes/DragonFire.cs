@@ -1,3 +1,4 @@
+// #lib PaletteToneExtensions
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.Libraries;
 
@@ -7,7 +8,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// Sapphire and Caramel with the V8_AltSmall variant. The Caramel tone gets an extra argument of
 /// 300.
 /// </summary>
-public class DragonFire : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class DragonFire : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
   {

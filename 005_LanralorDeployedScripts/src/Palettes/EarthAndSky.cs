@@ -1,3 +1,4 @@
+using System;
 using Lanralor.Dependz;
 
 namespace Lanralor.DeployedScripts.Palettes;
@@ -6,7 +7,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// Monotone cubic gradient of seven marks that passes through three hues. Only Luvw and Jch are
 /// supported.
 /// </summary>
-public class EarthAndSky : MonotoneCubicGradientPalette<Configuration.DummyScriptConfiguration>
+public class EarthAndSky : MonotoneCubicGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   /// <summary>
   /// In SelectForColorModel the first value is for Luvw and the second for Jch, matching the order

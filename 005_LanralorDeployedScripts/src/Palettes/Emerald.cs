@@ -5,7 +5,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// <summary>
 /// Single-tone gradient whose hue is fixed for every colour model.
 /// </summary>
-public class Emerald : MonotonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class Emerald : MonotonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override int ToneHue( ColorModelName colorModel )
   {

@@ -4,7 +4,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// <summary>
 /// Two-tone gradient that supplies only its hues. Each hue has its own value per colour model.
 /// </summary>
-public class EmeraldFuchsia : BitonalGradientPaletteWithHues<Configuration.DummyScriptConfiguration>
+public class EmeraldFuchsia : BitonalGradientPaletteWithHues<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override int ToneHue1( ColorModelName colorModel )
   {

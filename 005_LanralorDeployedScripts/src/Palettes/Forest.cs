@@ -1,3 +1,5 @@
+// #lib PaletteToneExtensions
+using System;
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.Libraries;
 
@@ -6,7 +8,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// <summary>
 /// Caramel paired with a forest tone. It also supplies its own hand-tuned marks for Luvw.
 /// </summary>
-public class Forest : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class Forest : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override IBitonalGradientPaletteConfiguration GetSpecificConfiguration( IFluonConfiguration fc, IPaletteContext paletteContext )
   {

@@ -1,3 +1,5 @@
+// #lib PaletteToneExtensions
+using System;
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.Libraries;
 using Got.Libraries;
@@ -8,7 +10,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// Forest and lavender palette whose marks can be tuned by PaletteS1. PaletteS1 sets the saturation
 /// of the mark at 0.8167.
 /// </summary>
-public class ForestDream : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class ForestDream : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   public override void Validate( IFluonConfiguration fc )
   {

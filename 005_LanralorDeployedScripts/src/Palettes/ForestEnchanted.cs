@@ -1,3 +1,5 @@
+// #lib PaletteToneExtensions
+using System;
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.Libraries;
 
@@ -6,7 +8,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// <summary>
 /// Forest and viridian palette. The forest tone is given the extra arguments 250 and 0.
 /// </summary>
-public class ForestEnchanted : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class ForestEnchanted : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override IBitonalGradientPaletteConfiguration GetSpecificConfiguration( IFluonConfiguration fc, IPaletteContext paletteContext )
   {

@@ -1,3 +1,4 @@
+// #lib PaletteToneExtensions
 using Lanralor.Dependz;
 using Lanralor.DeployedScripts.Libraries;
 
@@ -7,7 +8,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// Amber and Caramel with the V8_AltSmall variant. The Caramel tone gets the extra argument 300, as
 /// in DragonFire.
 /// </summary>
-public class GoldenDragon : BitonalGradientPalette<Configuration.DummyScriptConfiguration>
+public class GoldenDragon : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   protected override IPaletteConfiguration GetPaletteConfiguration( IFluonConfiguration fc )
   {

@@ -1,7 +1,10 @@
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// HCJ ramp; the parameters are plain values, with chroma rising from 0.2 to 0.7.
+/// HCJ ramp; the parameters are plain values, with the hue going from 0.2 in tone 1 to 0.7 in tone 2.
 /// </summary>
 public class HcjCaramelBlue : BitonalHcjPalette<DummyScriptConfiguration>
 {

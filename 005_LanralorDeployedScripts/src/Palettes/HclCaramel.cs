@@ -1,7 +1,10 @@
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// HCL ramp with one low chroma of 0.0850 held for both tones.
+/// HCL ramp with one caramel hue of 0.0850 held for both tones.
 /// </summary>
 public class HclCaramel : BitonalHclPalette<DummyScriptConfiguration>
 {

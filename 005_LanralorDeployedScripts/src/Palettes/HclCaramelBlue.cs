@@ -1,7 +1,10 @@
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// HCL ramp with chroma rising from 0.1 to 0.7 between tones.
+/// HCL ramp with the hue going from 0.1 in tone 1 to 0.7 in tone 2.
 /// </summary>
 public class HclCaramelBlue : BitonalHclPalette<DummyScriptConfiguration>
 {

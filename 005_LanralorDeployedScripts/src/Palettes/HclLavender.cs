@@ -1,7 +1,10 @@
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// HCL ramp with a high chroma of 0.8 held throughout.
+/// HCL ramp with a lavender hue of 0.8 held throughout.
 /// </summary>
 public class HclLavender : BitonalHclPalette<DummyScriptConfiguration>
 {

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Lanralor.Dependz;
 using Lanralor.Dependz.Color;
 
@@ -6,7 +8,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 /// <summary>
 /// Plain grey ramp of 256 cached colours, in the same size for full and quick output.
 /// </summary>
-public class Highlight : Palette<Configuration.DummyScriptConfiguration>
+public class Highlight : Palette<Dependz.Configuration.DummyScriptConfiguration>
 {
   public override int FullSize => 256;
   public override int QuickSize => 256;

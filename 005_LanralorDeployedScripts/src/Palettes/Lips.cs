@@ -1,3 +1,9 @@
+// #lib PaletteToneExtensions
+using System;
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+using Lanralor.DeployedScripts.Libraries;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>

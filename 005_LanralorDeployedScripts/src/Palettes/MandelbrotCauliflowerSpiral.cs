@@ -1,3 +1,7 @@
+using System;
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>

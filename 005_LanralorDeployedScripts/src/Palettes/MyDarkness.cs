@@ -1,3 +1,10 @@
+// #lib PaletteToneExtensions
+using System;
+using Got.Libraries;
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+using Lanralor.DeployedScripts.Libraries;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>

@@ -1,3 +1,9 @@
+using System;
+using System.Collections.Generic;
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+using Lanralor.Dependz.Color;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>

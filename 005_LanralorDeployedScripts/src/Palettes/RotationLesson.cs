@@ -1,3 +1,4 @@
+// #pal CaramelTurquoise
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>

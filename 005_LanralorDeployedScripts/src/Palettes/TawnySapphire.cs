@@ -1,3 +1,8 @@
+// #lib PaletteToneExtensions
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+using Lanralor.DeployedScripts.Libraries;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>

@@ -1,3 +1,7 @@
+using Lanralor.Dependz;
+using Lanralor.Dependz.Configuration;
+using Lanralor.Dependz.Color;
+
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>

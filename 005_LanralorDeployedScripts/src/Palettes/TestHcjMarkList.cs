@@ -26,17 +26,17 @@ namespace Lanralor.DeployedScripts.Palettes
             // Positions must rise from 0 to 1. Both ends have j = 0, so the gradient starts and
             // ends at zero lightness.
             var gm = new GradientPaletteMarkList();
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.0, h: 2000, c: 10000, j: 0, ColorModelName.Hcj, isHalfT: false)); //black
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.02, h: 2000, c: 1000, j: 96, ColorModelName.Hcj, isHalfT: false)); //very dark blue
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.1, h: 2000, c: 1000, j: 320, ColorModelName.Hcj, isHalfT: false)); //strong blue
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.2, h: 2000, c: 1000, j: 440, ColorModelName.Hcj, isHalfT: false)); //intense purple
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.0, h: 2000, s: 10000, l: 0, ColorModelName.Hcj, isTint: false)); //black
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.02, h: 2000, s: 1000, l: 96, ColorModelName.Hcj, isTint: false)); //very dark blue
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.1, h: 2000, s: 1000, l: 320, ColorModelName.Hcj, isTint: false)); //strong blue
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.2, h: 2000, s: 1000, l: 440, ColorModelName.Hcj, isTint: false)); //intense purple
             // This is the only mark with isHalfT set, and it is the single full-lightness peak at
             // 0.5.
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.5, h: 1200, c: 10000, j: 10000, ColorModelName.Hcj, isHalfT: true)); //white red
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.6, h: 7250, c: 10000, j: 560, ColorModelName.Hcj, isHalfT: false)); //orange
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.7, h: 7250, c: 10000, j: 360, ColorModelName.Hcj, isHalfT: false)); //yellow
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.85, h: 7250, c: 1800, j: 160, ColorModelName.Hcj, isHalfT: false)); //greenish yellow
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 1, h: 7250, c: 10000, j: 0, ColorModelName.Hcj, isHalfT: false)); //black
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.5, h: 1200, s: 10000, l: 10000, ColorModelName.Hcj, isTint: true)); //white red
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.6, h: 7250, s: 10000, l: 560, ColorModelName.Hcj, isTint: false)); //orange
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.7, h: 7250, s: 10000, l: 360, ColorModelName.Hcj, isTint: false)); //yellow
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.85, h: 7250, s: 1800, l: 160, ColorModelName.Hcj, isTint: false)); //greenish yellow
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 1, h: 7250, s: 10000, l: 0, ColorModelName.Hcj, isTint: false)); //black
             return gm;
         }
     }

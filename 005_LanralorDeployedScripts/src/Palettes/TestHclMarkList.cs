@@ -29,16 +29,16 @@ namespace Lanralor.DeployedScripts.Palettes
             var gm = new GradientPaletteMarkList();
             // Marks at p and 1 − p share the same j, so editing one side without the other breaks
             // the symmetry.
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.0, h: realHue, c: Saturation1, j: 0, ColorModelName.Hcl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.1, h: realHue, c: Saturation1, j: 1531, ColorModelName.Hcl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.2, h: realHue, c: Saturation1, j: 2607, ColorModelName.Hcl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.35, h: realHue, c: Saturation1, j: 4318, ColorModelName.Hcl, isHalfT: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.0, h: realHue, s: Saturation1, l: 0, ColorModelName.Hcl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.1, h: realHue, s: Saturation1, l: 1531, ColorModelName.Hcl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.2, h: realHue, s: Saturation1, l: 2607, ColorModelName.Hcl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.35, h: realHue, s: Saturation1, l: 4318, ColorModelName.Hcl, isTint: false));
             // The centre mark is the only one with isHalfT set.
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.5, h: realHue, c: Saturation1, j: 10000, ColorModelName.Hcl, isHalfT: true));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.65, h: realHue, c: Saturation1, j: 4318, ColorModelName.Hcl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.8, h: realHue, c: Saturation1, j: 2607, ColorModelName.Hcl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.9, h: realHue, c: Saturation1, j: 1531, ColorModelName.Hcl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 1, h: realHue, c: Saturation1, j: 0, ColorModelName.Hcl, isHalfT: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.5, h: realHue, s: Saturation1, l: 10000, ColorModelName.Hcl, isTint: true));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.65, h: realHue, s: Saturation1, l: 4318, ColorModelName.Hcl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.8, h: realHue, s: Saturation1, l: 2607, ColorModelName.Hcl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.9, h: realHue, s: Saturation1, l: 1531, ColorModelName.Hcl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 1, h: realHue, s: Saturation1, l: 0, ColorModelName.Hcl, isTint: false));
 
             return gm;
         }

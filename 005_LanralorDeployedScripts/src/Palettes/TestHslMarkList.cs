@@ -28,16 +28,16 @@ namespace Lanralor.DeployedScripts.Palettes
                 fc.BitonalGradientPaletteOverridingConfiguration.ToneHue2.Value : Hue2;
 
             var gm = new GradientPaletteMarkList();
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.0, h: realHue, c: Saturation1, j: 0, ColorModelName.Hsl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.1, h: realHue, c: Saturation1, j: 2500, ColorModelName.Hsl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.2, h: realHue, c: Saturation1, j: 3800, ColorModelName.Hsl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.35, h: realHue, c: Saturation1, j: 6000, ColorModelName.Hsl, isHalfT: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.0, h: realHue, s: Saturation1, l: 0, ColorModelName.Hsl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.1, h: realHue, s: Saturation1, l: 2500, ColorModelName.Hsl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.2, h: realHue, s: Saturation1, l: 3800, ColorModelName.Hsl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.35, h: realHue, s: Saturation1, l: 6000, ColorModelName.Hsl, isTint: false));
             // The full-lightness centre mark at 0.5 is the only one with isHalfT set.
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.5, h: realHue, c: Saturation1, j: 10000, ColorModelName.Hsl, isHalfT: true));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.65, h: realHue, c: Saturation1, j: 6000, ColorModelName.Hsl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.8, h: realHue, c: Saturation1, j: 3800, ColorModelName.Hsl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 0.9, h: realHue, c: Saturation1, j: 2500, ColorModelName.Hsl, isHalfT: false));
-            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(position: 1, h: realHue, c: Saturation1, j: 0, ColorModelName.Hsl, isHalfT: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.5, h: realHue, s: Saturation1, l: 10000, ColorModelName.Hsl, isTint: true));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.65, h: realHue, s: Saturation1, l: 6000, ColorModelName.Hsl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.8, h: realHue, s: Saturation1, l: 3800, ColorModelName.Hsl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.9, h: realHue, s: Saturation1, l: 2500, ColorModelName.Hsl, isTint: false));
+            gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 1, h: realHue, s: Saturation1, l: 0, ColorModelName.Hsl, isTint: false));
 
             return gm;
         }

@@ -1,3 +1,4 @@
+// #lib PaletteToneExtensions
 using System;
 using Lanralor.Dependz;
 using Lanralor.Dependz.Configuration;

@@ -41,7 +41,7 @@ namespace Lanralor.DeployedScripts.Configuration.FluonGenerators
 
         public const Illumination.SurfacePerturbation PerturbationDef = SurfacePerturbation.None;
         public const TransferFunction PerturbationInnerTransferFunctionDef = TransferFunction.Cos;
-        public const TransferFunction PerturbationOuterTransferFunctionDef = TransferFunction.None;
+        public const TransferFunction PerturbationOuterTransferFunctionDef = TransferFunction.Unchanged;
         public const double PerturbationInnerAnchorDef = 1;
 
         public const double HorizontalAngleOfLightDef = 45;

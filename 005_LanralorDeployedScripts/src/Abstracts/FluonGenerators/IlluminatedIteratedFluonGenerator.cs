@@ -1,4 +1,4 @@
-using Got.ExtensionMethods;
+// #cfg Illumination
 using Got.Libraries;
 using DSC = Lanralor.DeployedScripts.Configuration.FluonGenerators.Illumination;
 

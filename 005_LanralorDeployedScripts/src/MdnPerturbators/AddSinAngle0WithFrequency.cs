@@ -1,4 +1,4 @@
-using Got.ExtensionMethods;
+using Got.Libraries;
 
 namespace Lanralor.DeployedScripts.DeployedScripts.MdnPerturbators
 {

@@ -1,4 +1,4 @@
-using Got.ExtensionMethods;
+using Got.Libraries;
 
 namespace Lanralor.DeployedScripts.DeployedScripts.MdnPerturbators
 {
@@ -29,6 +29,6 @@ namespace Lanralor.DeployedScripts.DeployedScripts.MdnPerturbators
             Dependz.Color.ColorDeterminant a,
             int ri
         )
-        => a.Add( ( y.PolarForm.u[ 0 ] * fc.MdnPerturbatorS1 + System.Math.Tau * fc.MdnPerturbatorS2 ).Sin() );
+        => a.Add( ( y.PolarForm.u[ 0 ] * fc.MdnPerturbatorS1 + MathLib.Pi2 * fc.MdnPerturbatorS2 ).Sin() );
     }
 }
