@@ -82,7 +82,7 @@ public class MainFormTests
         thread.IsBackground = true;
         thread.Start();
 
-        Assert.True(thread.Join(TimeSpan.FromMinutes(5)), "The generation did not end.");
+        Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "The generation did not end.");
         Assert.Null(failure);
         Assert.Equal(appConfiguration.SmallRenderWidthInt, resultWidth);
         Assert.Equal(appConfiguration.SmallRenderWidthInt, imageWidth);
