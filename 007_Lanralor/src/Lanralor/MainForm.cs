@@ -48,6 +48,7 @@ namespace Lanralor
         public MainForm(AppConfiguration appConfiguration, string? fluonConfigurationFilePath)
         {
             InitializeComponent();
+            this.InitializeMenu();
 
             this.FluonApplicationState = new FluonApplicationState(appConfiguration, new ProcessingProgress(this), this);
             var mainBackend = new MainBackend(this, this.FAS);
@@ -56,6 +57,7 @@ namespace Lanralor
             mainBackend.PaletteOrchestrator = this.PaletteOrchestrator;
             mainBackend.MultipleFluonGeneration = new MultipleFluonGenerationBackend { MainBackend = mainBackend };
             this.StratumCroppingBackend = new StratumCroppingBackend(this, mainBackend, this.FAS, this.FluonPictureBox);
+            this.InitializePaletteEditor();
 
             this.ModeComboBox.DisplayMember = nameof(FluonGenerationModeToDisplay.Description);
             this.ModeComboBox.ValueMember = nameof(FluonGenerationModeToDisplay.Mode);
@@ -105,8 +107,6 @@ namespace Lanralor
             var appConfiguration = this.FAS.AppConfiguration;
             var fluonContext = FluonContextManager.GetContext(fluonConfiguration, true, true);
             var renderWidth = appConfiguration.GetRenderWidth(generateAnimation, createNft, lightNft, this.LastRenderSizeMode, fluonConfiguration.MediumAndLargeRenderWidthOverrideInt);
-            // The packer batch, NFT descriptor and gallery HTML block templates are not part of
-            // the program yet, so they are empty.
             this.MB.FluonEngine = new FluonEngine(this,
                                                   fluonContext,
                                                   renderWidth,
@@ -129,19 +129,19 @@ namespace Lanralor
                                                   appConfiguration.ConvertColorspaceSourceProfileFilePath,
                                                   appConfiguration.ConvertColorspaceTargetProfileFilePath,
                                                   lossyNonNftMasterImage,
-                                                  "",
+                                                  ResourceUtil.GetString(typeof(MainForm).Assembly, "Lanralor.Resources.Templates.ImagePackerBatchTemplate.bat"),
                                                   appConfiguration.AnimationPackerFilePath,
                                                   appConfiguration.AnimationSignatureFontFilePath,
-                                                  "",
+                                                  ResourceUtil.GetString(typeof(MainForm).Assembly, "Lanralor.Resources.Templates.AnimationPackerBatchTemplate.bat"),
                                                   createNft,
                                                   lightNft,
-                                                  "",
-                                                  "",
-                                                  "",
-                                                  "",
+                                                  ResourceUtil.GetString(typeof(MainForm).Assembly, "Lanralor.Resources.Templates.ImageNftDescriptorTemplate.txt"),
+                                                  ResourceUtil.GetString(typeof(MainForm).Assembly, "Lanralor.Resources.Templates.AnimationNftDescriptorTemplate.txt"),
+                                                  ResourceUtil.GetString(typeof(MainForm).Assembly, "Lanralor.Resources.Templates.ImageGalleryHtmlBlockTemplate.htm"),
+                                                  ResourceUtil.GetString(typeof(MainForm).Assembly, "Lanralor.Resources.Templates.AnimationGalleryHtmlBlockTemplate.htm"),
                                                   appConfiguration.NftExtraPrivateContentFilePaths,
                                                   appConfiguration.NftPackerFilePath,
-                                                  "",
+                                                  ResourceUtil.GetString(typeof(MainForm).Assembly, "Lanralor.Resources.Templates.NftPackerBatchTemplate.bat"),
                                                   this.FAS.ProcessingProgress,
                                                   new FluonGenerationLog(),
                                                   pointToDebug);

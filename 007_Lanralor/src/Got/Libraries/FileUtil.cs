@@ -197,6 +197,12 @@ namespace Got.Libraries
 					new ProcessStartInfo(
 						fileName: fileName,
 						arguments: arguments);
+				// Without the Windows shell (under Mono), a batch file goes to the command
+				// shell "cmd" that the PATH gives, as Windows would run it.
+				if (Environment.OSVersion.Platform == PlatformID.Unix
+					&& string.Equals(Path.GetExtension(fileName), ".bat", StringComparison.OrdinalIgnoreCase)) {
+					processStartInfo = new ProcessStartInfo("cmd", "/c \"" + fileName + "\" " + arguments);
+				}
 				// Shell execution lets documents open in their associated application, not only
 				// executables.
 				processStartInfo.UseShellExecute = true;

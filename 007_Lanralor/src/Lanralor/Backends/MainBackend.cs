@@ -54,12 +54,12 @@ namespace Lanralor.Backends
         }
 
         /// <summary>
-        /// The engine waits for its worker to end, which never happens when none is running, so
-        /// only a busy engine is asked to stop.
+        /// The engine waits for its worker to end, which never happens when none is running, nor
+        /// a second time for the same worker, so only a busy engine not asked yet is asked to stop.
         /// </summary>
         public void StopFluonGeneration()
         {
-            if (this.FluonEngineIsBusy)
+            if (this.FluonEngineIsBusy && !this.FluonEngineCancellationPending)
             {
                 this.FluonEngine!.StopFluonGeneration();
             }
@@ -127,7 +127,7 @@ namespace Lanralor.Backends
             var info = $"Fluon generator: {fluonConfiguration.FluonGeneratorName}\n" +
                        $"Palette: {fluonConfiguration.PaletteName}{(fluonConfiguration.UseManualPalette ? " (manual)" : "")}\n" +
                        $"Dimensions: {fluonConfiguration.Dimensions}\n" +
-                       $"Domain origin: {fluonConfiguration.DomainOrigin}\n" +
+                       $"Domain origin: {string.Join(", ", fluonConfiguration.DomainOrigin.Cartesians.Select(x => x.ToString("G10")))}\n" +
                        $"Stratum: {fluonConfiguration.StratumWidth} x {fluonConfiguration.StratumHeight}\n" +
                        $"Maximum iterations: {fluonConfiguration.MaximumIterations}";
             var fluonResult = this.FAS.FluonResult;
@@ -155,11 +155,16 @@ namespace Lanralor.Backends
             var reducedMdnPixelStore = fluonFrame.ReducedMdns[row, column];
             FluonEngine.CreatePixelContextFromPixelLocationWithoutAnimation(this.FluonEngine.FluonContext, fluonConfiguration, fluonFrame, column, row, out var domain);
             var info = $"Pixel: {column}, {row}\n" +
-                       $"Domain: {domain}\n" +
-                       $"Iterations: {reducedMdnPixelStore.RealizedIterations}\n" +
+                       $"Domain: {(domain == null ? "" : string.Join(", ", domain.Cartesians.Select(x => x.ToString("G10"))))}\n" +
+                       $"Iterations: {reducedMdnPixelStore.RealizedIterations} / {fluonConfiguration.MaximumIterations}\n" +
                        $"Escaped: {reducedMdnPixelStore.HasEscaped}\n" +
                        $"Has error: {reducedMdnPixelStore.GetHasError()}\n" +
                        $"Reduced MDN: {reducedMdnPixelStore.ReducedMdn.Main:E}";
+            if (fluonFrame.ReducedScalars != null && fluonFrame.ReducedColors != null)
+            {
+                info += $"\nReduced scalar: {fluonFrame.ReducedScalars[row, column].ReducedScalar.Main:E}\n" +
+                        $"Reduced color: {fluonFrame.ReducedColors[row, column].ReducedColor.Main:0.####} ({fluonFrame.ReducedColors[row, column].AppliedColorReducer})";
+            }
             if (fluonFrame.ExtractedColors != null)
             {
                 var extractedColor = fluonFrame.ExtractedColors[row, column].ExtractedColor;

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Windows.Forms;
 
 using Lanralor.Processing;
 using Lanralor.Processing.Interfaces;
@@ -22,7 +23,7 @@ namespace Lanralor.Backends
 
         /// <summary>
         /// A light NFT is created from each file when lightNft is set, otherwise an image of the
-        /// given size.
+        /// given size. Without a matching file, a message says so and nothing is generated.
         /// </summary>
         public void GenerateMultipleFluons(RenderSizeMode renderSizeMode, string fileNameFilter, bool lightNft)
         {
@@ -36,11 +37,18 @@ namespace Lanralor.Backends
             this.FluonConfigurationFileCount = this.FluonConfigurationFilePaths.Count;
             this.RenderSizeMode = renderSizeMode;
             this.LightNft = lightNft;
+            if (this.FluonConfigurationFileCount <= 0)
+            {
+                this.MainBackend!.MO!.ShowEphemeralMessage($"No fluon configuration file matches \"{fileNameFilter}\".", ToolTipIcon.Warning);
+                return;
+            }
+
             this.GenerateNextInMultipleFluon();
         }
 
         /// <summary>
-        /// Does nothing once every file was taken.
+        /// Does nothing once every file was taken. The picture is not cleared, so the last fluon
+        /// stays shown while the next one is generated.
         /// </summary>
         public void GenerateNextInMultipleFluon()
         {
@@ -51,7 +59,7 @@ namespace Lanralor.Backends
 
             var fluonConfiguration = FluonConfigurationExtensions.LoadFluonConfiguration(this.FluonConfigurationFilePaths.Dequeue());
             this.MainBackend!.FAS!.FluonConfiguration = fluonConfiguration;
-            this.MainBackend.MO!.GenerateFluon(fluonConfiguration, this.RenderSizeMode, false, this.LightNft, this.LightNft && fluonConfiguration.GenerateMosaics, false, false, false, false, this.LightNft, this.LightNft, true, null);
+            this.MainBackend.MO!.GenerateFluon(fluonConfiguration, this.RenderSizeMode, false, this.LightNft, this.LightNft && fluonConfiguration.GenerateMosaics, false, false, false, false, this.LightNft, this.LightNft, false, null);
         }
 
         public string GetProgress()

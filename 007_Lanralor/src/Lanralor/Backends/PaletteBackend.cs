@@ -87,11 +87,17 @@ namespace Lanralor.Backends
         {
             this.FAS.FluonConfiguration.IsModified = true;
             this.MO.ReportFluonConfigurationNameAndChangedStatus();
+            this.MO.MainBackend.ReportFluonConfigurationInfo();
             this.DrawGradientMarks(true, this.SelectedMarkIndex);
             if (recolor)
             {
                 this.RecolorFluon(useFullPaletteSize);
             }
+        }
+
+        private static bool HasGap(double leftInflection, double rightInflection)
+        {
+            return MathLib.IsEqualWithinEpsOrHigher(rightInflection - leftInflection, Dependz.PaletteExtensions.MinimumInflectionBetweenMarks, 1e-12);
         }
 
         private static ITypeableColor SetHslComponent(ITypeableColor color, HslComponentName hslComponentName, int newValue)
@@ -109,7 +115,8 @@ namespace Lanralor.Backends
 
         /// <summary>
         /// Switches the manual palette on and inserts, in inflection order, a mark with the color
-        /// the manual palette has at that place.
+        /// the manual palette has at that place. No mark is added closer than the minimum gap to
+        /// another one: then the result is -1.
         /// </summary>
         public int AddGradientMark(int mouseInflection)
         {
@@ -124,10 +131,14 @@ namespace Lanralor.Backends
                 ++markIndex;
             }
 
-            marks.InsertMark(new GradientPaletteMark(true, inflection, TypeableColorConverter.FromRgb16Bits(color.R, color.G, color.B), false), markIndex);
-            this.SelectedMarkIndex = markIndex;
+            var hasRoom = (markIndex == 0 || HasGap(marks[markIndex - 1].Inflection, inflection)) && (markIndex == marks.Count || HasGap(inflection, marks[markIndex].Inflection));
+            if (hasRoom)
+            {
+                marks.InsertMark(new GradientPaletteMark(true, inflection, TypeableColorConverter.FromRgb16Bits(color.R, color.G, color.B), false), markIndex);
+                this.SelectedMarkIndex = markIndex;
+            }
             this.ManualPaletteChanged(true, false);
-            return markIndex;
+            return hasRoom ? markIndex : -1;
         }
 
         public void ClearSelectedMarkIndex(bool repaint)
@@ -155,19 +166,21 @@ namespace Lanralor.Backends
         public void DeleteGradientMark(int mouseInflection)
         {
             var markIndex = this.FindMarkIndex(mouseInflection);
-            if (markIndex < 0)
+            var marks = this.GetFluonConfigurationManualGradientMarks();
+            if (markIndex <= 0 || markIndex >= marks.Count - 1 || marks.Count <= 3)
             {
                 return;
             }
 
-            this.FAS.FluonConfiguration.ManualPaletteGradientMarks.RemoveMark(markIndex);
+            marks.RemoveMark(markIndex);
             this.ClearSelectedMarkIndex(false);
             this.ManualPaletteChanged(true, false);
         }
 
         /// <summary>
         /// Moves the dragged mark to the mouse; the move mode takes all marks, or those on the
-        /// left or on the right of it, along by the same distance. False when no mark is dragged.
+        /// left or on the right of it, along by the same distance. The end marks stay, and the
+        /// moved marks keep the minimum gap to the marks that stay. False when no mark is dragged.
         /// </summary>
         public bool DragMarkOver(int mouseInflection, GradientPaletteMarkMoveMode markMoveMode)
         {
@@ -177,16 +190,13 @@ namespace Lanralor.Backends
             }
 
             var marks = this.GetFluonConfigurationManualGradientMarks();
-            var delta = this.ToInflection(mouseInflection) - marks[this.SelectedMarkIndex].Inflection;
-            for (var n = 0; n < marks.Count; n++)
+            var first = markMoveMode == GradientPaletteMarkMoveMode.All || markMoveMode == GradientPaletteMarkMoveMode.LeftAll ? 1 : this.SelectedMarkIndex;
+            var last = markMoveMode == GradientPaletteMarkMoveMode.All || markMoveMode == GradientPaletteMarkMoveMode.RightAll ? marks.Count - 2 : this.SelectedMarkIndex;
+            var gap = Dependz.PaletteExtensions.MinimumInflectionBetweenMarks;
+            var delta = MathLib.Limit(this.ToInflection(mouseInflection) - marks[this.SelectedMarkIndex].Inflection, marks[first - 1].Inflection + gap - marks[first].Inflection, marks[last + 1].Inflection - gap - marks[last].Inflection);
+            for (var n = first; n <= last; n++)
             {
-                if (n == this.SelectedMarkIndex ||
-                    markMoveMode == GradientPaletteMarkMoveMode.All ||
-                    (markMoveMode == GradientPaletteMarkMoveMode.LeftAll && n < this.SelectedMarkIndex) ||
-                    (markMoveMode == GradientPaletteMarkMoveMode.RightAll && n > this.SelectedMarkIndex))
-                {
-                    marks[n].Inflection = MathLib.Limit(marks[n].Inflection + delta, 0.0, 1.0);
-                }
+                marks[n].Inflection += delta;
             }
 
             this.PO.ShowDragging();
@@ -195,9 +205,9 @@ namespace Lanralor.Backends
         }
 
         /// <summary>
-        /// Draws the manual marks as lines over the palette picture, the selected or emphasized
-        /// one thicker. With refreshPaletteImage the palette image is first rendered again from the
-        /// manual palette.
+        /// Draws the marks of the active palette as lines over the palette picture, the selected or
+        /// emphasized one thicker. With refreshPaletteImage the palette image is first rendered
+        /// again from the manual palette.
         /// </summary>
         public void DrawGradientMarks(bool refreshPaletteImage, int emphasizeMarkIndex = -1)
         {
@@ -210,13 +220,13 @@ namespace Lanralor.Backends
 
             using (var graphics = this.PO.CreateGraphicsFromPaletteImage())
             {
-                if (graphics == null || !fluonConfiguration.UseManualPalette)
+                if (graphics == null)
                 {
                     this.PO.RefreshPaletteImage();
                     return;
                 }
 
-                var marks = fluonConfiguration.ManualPaletteGradientMarks;
+                var marks = this.GetFluonPaletteMarks();
                 for (var n = 0; n < marks.Count; n++)
                 {
                     var column = this.ToColumn(marks[n].Inflection);
@@ -331,7 +341,7 @@ namespace Lanralor.Backends
         public int SelectMark(int mouseInflection, bool startDraggingMark)
         {
             this.SelectedMarkIndex = this.FindMarkIndex(mouseInflection);
-            this.IsDraggingMark = startDraggingMark && this.SelectedMarkIndex >= 0;
+            this.IsDraggingMark = startDraggingMark && this.SelectedMarkIndex > 0 && this.SelectedMarkIndex < this.GetFluonConfigurationManualGradientMarks().Count - 1;
             this.DrawGradientMarks(false, this.SelectedMarkIndex);
             return this.SelectedMarkIndex;
         }
@@ -350,14 +360,14 @@ namespace Lanralor.Backends
 
         /// <summary>
         /// Turns the manual palette on or off; turning it on can first copy the marks of the
-        /// gradient palette of the last fluon, with its kaleidoscope if asked.
+        /// gradient script palette of the configuration, with its kaleidoscope if asked.
         /// </summary>
         public void SwitchManualPalette(bool useManual, bool copyFromScriptPalette, bool integrateKaleidoscope, bool recolor, bool useFullPaletteSize)
         {
             var fluonConfiguration = this.FAS.FluonConfiguration;
             if (useManual && copyFromScriptPalette)
             {
-                (this.FAS.FluonResult?.Palette as IGradientPalette).CopyToManualPaletteMarks(fluonConfiguration, integrateKaleidoscope);
+                (FluonContextManager.GetContext(fluonConfiguration, true, false).ScriptPalette as IGradientPalette).CopyToManualPaletteMarks(fluonConfiguration, integrateKaleidoscope);
             }
 
             fluonConfiguration.UseManualPalette = useManual;
@@ -374,7 +384,7 @@ namespace Lanralor.Backends
         {
             var inflection = this.ToInflection(column);
             var info = $"Palette position: {inflection:0.####}";
-            var palette = this.FAS.FluonResult?.Palette;
+            var palette = (IPalette?)Processing.Libraries.PaletteExtensions.GetManualGradientPalette(this.FAS.FluonConfiguration, false) ?? this.FAS.FluonResult?.Palette;
             if (palette != null)
             {
                 var color = palette.GetColorForShowcase(inflection);

@@ -1,5 +1,8 @@
 using System.ComponentModel;
 using System.Drawing.Design;
+using System.Windows.Forms;
+using Got.Libraries;
+using Got.Libraries.Forms;
 using Lanralor.Dependz;
 
 namespace Lanralor.Processing;
@@ -40,5 +43,41 @@ public abstract class ScriptConfigurationEditor : UITypeEditor
     public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext? context)
     {
         return UITypeEditorEditStyle.Modal;
+    }
+
+    /// <summary>
+    /// Edits the script's configuration in a modal form; each change is written at once into the
+    /// fluon configuration and reported through ActionOnChangeValue. Cancel puts the previous text
+    /// back. The property is read-only, so the editor writes it and returns what it holds.
+    /// </summary>
+    public override object? EditValue(ITypeDescriptorContext? context, IServiceProvider? provider, object? value)
+    {
+        (FluonConfiguration, ConfigurationContainer) = context!.GetFluonConfigurationAndConfigurationContainer();
+        Script = GetScript(FluonContextManager.GetContext(FluonConfiguration, false, false), ConfigurationContainer!);
+        var scriptConfiguration = Script.LoadScriptConfigurationFromFluonConfiguration(FluonConfiguration, ConfigurationContainer!, false);
+        // A script whose configuration is DummyScriptConfiguration has nothing to edit.
+        if (scriptConfiguration == null)
+        {
+            return value;
+        }
+
+        using var form = new ConfigurationForm(FormWidth, FormHeight, true, scriptConfiguration, FluonConfiguration, actionOnChangeValue: OnChangeValue);
+        form.Text = " " + GetScriptName(FluonConfiguration, ConfigurationContainer!);
+        if (form.ShowDialog() == DialogResult.OK)
+        {
+            Script.SetScriptConfigurationInFluonConfiguration(FluonConfiguration, ConfigurationContainer!, (IScriptConfiguration)form.Configuration);
+        }
+        else if (!Equals(context.PropertyDescriptor!.GetValue(context.Instance), value))
+        {
+            context.Instance!.GetType().GetProperty(context.PropertyDescriptor.Name)!.SetValue(context.Instance, value);
+            ActionOnChangeValue?.Invoke(context.PropertyDescriptor);
+        }
+        return context.PropertyDescriptor!.GetValue(context.Instance);
+    }
+
+    private void OnChangeValue(IEditableConfiguration originalConfiguration, IEditableConfiguration configuration, PropertyDescriptor propertyDescriptor)
+    {
+        Script!.SetScriptConfigurationInFluonConfiguration(FluonConfiguration!, ConfigurationContainer!, (IScriptConfiguration)configuration);
+        ActionOnChangeValue?.Invoke(propertyDescriptor);
     }
 }

@@ -25,25 +25,32 @@ public static class ScriptExtensions
         }
         else
         {
-            // Reads the grid's public OwnerGrid property through reflection; the selected object
-            // of that grid must be a fluon configuration, or the cast throws.
-            fluonConfiguration = propertyContext.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
-                .FirstOrDefault(p => p.Name == "OwnerGrid")!.GetValue(propertyContext, null) is not PropertyGrid grid
-                ? null : (IFluonConfiguration)grid.SelectedObject;
+            // The selected object of the grid must be a fluon configuration, or the cast throws.
+            fluonConfiguration = (IFluonConfiguration?)GetSelectedObject(propertyContext);
             configurationContainer = (IScriptConfigurationContainer)instance;
         }
-        // The configuration is null when no OwnerGrid grid is found, even though the return type
+        // The configuration is null when the context is no grid item, even though the return type
         // says it is not.
         return (fluonConfiguration!, configurationContainer);
     }
 
     public static IEditableConfiguration? GetConfigurationContainer(this ITypeDescriptorContext propertyContext)
     {
-        // Same reflection lookup; a selected object that is not an editable configuration makes
-        // the cast throw.
-        return propertyContext.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
-            .FirstOrDefault(p => p.Name == "OwnerGrid")!.GetValue(propertyContext, null) is not PropertyGrid grid
-            ? null : (IEditableConfiguration)grid.SelectedObject;
+        // A selected object that is not an editable configuration makes the cast throw.
+        return (IEditableConfiguration?)GetSelectedObject(propertyContext);
+    }
+
+    /// <summary>
+    /// The grid's root item holds its selected object; Mono's grid items have no OwnerGrid.
+    /// </summary>
+    private static object? GetSelectedObject(ITypeDescriptorContext propertyContext)
+    {
+        var gridItem = propertyContext as GridItem;
+        while (gridItem?.Parent != null)
+        {
+            gridItem = gridItem.Parent;
+        }
+        return gridItem?.Value;
     }
 
     /// <summary>

@@ -36,8 +36,12 @@ public abstract class ScriptFileNamePropertyEditor : FileNameEditor
     public override object? EditValue(
         ITypeDescriptorContext? propertyContext, IServiceProvider? provider, object? value)
     {
-        // The dialog result loses its folder and extension, so only the bare name is stored.
-        string fileName = Path.GetFileNameWithoutExtension((string)base.EditValue(propertyContext!, provider!, value!)!);
+        // Mono's FileNameEditor has no EditValue, so the dialog is shown here as FileNameEditor
+        // shows it. The dialog result loses its folder and extension, so only the bare name is
+        // stored.
+        using var ofd = new OpenFileDialog { FileName = value as string };
+        InitializeDialog(ofd);
+        string fileName = Path.GetFileNameWithoutExtension(ofd.ShowDialog() == DialogResult.OK ? ofd.FileName : (string)value!);
 
         (IFluonConfiguration? fluonConfiguration, IScriptConfigurationContainer? configurationContainer) =
             propertyContext!.GetFluonConfigurationAndConfigurationContainer();
@@ -61,6 +65,10 @@ public abstract class ScriptFileNamePropertyEditor : FileNameEditor
 
         // Applies the script's settings only when a script was found.
         script?.SetNewScriptConfigurationInFluonConfiguration(fluonConfiguration, configurationContainer);
+
+        // Mono's grid reports a change only when the returned name differs from the property's, so
+        // the previous name is put back and the grid sets the new one, as it does under .NET.
+        propertyContext.PropertyDescriptor.SetValue((object?)configurationContainer ?? fluonConfiguration, value);
 
         return fileName;
     }

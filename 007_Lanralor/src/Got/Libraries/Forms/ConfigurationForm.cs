@@ -65,17 +65,18 @@ namespace Got.Libraries.Forms
                 ForeColor = System.Drawing.Color.LightGray;
                 ConfigurationGrid.BackColor = System.Drawing.Color.Black;
                 ConfigurationGrid.LineColor = color2;
+                // The border and splitter colours are set through reflection: Mono's grid has none.
                 ConfigurationGrid.CommandsBackColor = System.Drawing.Color.Black;
                 ConfigurationGrid.CommandsForeColor = System.Drawing.Color.LightGray;
-                ConfigurationGrid.CommandsBorderColor = color1;
+                typeof(System.Windows.Forms.PropertyGrid).GetProperty(nameof(ConfigurationGrid.CommandsBorderColor))?.SetValue(ConfigurationGrid, color1);
                 ConfigurationGrid.CategoryForeColor = System.Drawing.Color.LightGray;
-                ConfigurationGrid.CategorySplitterColor = System.Drawing.Color.LightGray;
+                typeof(System.Windows.Forms.PropertyGrid).GetProperty(nameof(ConfigurationGrid.CategorySplitterColor))?.SetValue(ConfigurationGrid, System.Drawing.Color.LightGray);
                 ConfigurationGrid.ViewBackColor = color1;
                 ConfigurationGrid.ViewForeColor = System.Drawing.Color.LightGray;
-                ConfigurationGrid.ViewBorderColor = color3;
+                typeof(System.Windows.Forms.PropertyGrid).GetProperty(nameof(ConfigurationGrid.ViewBorderColor))?.SetValue(ConfigurationGrid, color3);
                 ConfigurationGrid.HelpBackColor = System.Drawing.Color.Black;
                 ConfigurationGrid.HelpForeColor = System.Drawing.Color.LightGray;
-                ConfigurationGrid.HelpBorderColor = color3;
+                typeof(System.Windows.Forms.PropertyGrid).GetProperty(nameof(ConfigurationGrid.HelpBorderColor))?.SetValue(ConfigurationGrid, color3);
 
                 OkayButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
                 OkayButton.BackColor = System.Drawing.Color.DimGray;

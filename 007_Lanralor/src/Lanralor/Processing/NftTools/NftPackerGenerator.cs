@@ -23,6 +23,7 @@ public static class NftPackerGenerator
   public const string NftDescriptorFilePath                     = "{NftDescriptorFilePath}";
   public const string NftDescriptorCopyFilePath                 = "{NftDescriptorCopyFilePath}";
 
+  public const string PcFilePath                                = "{PcFilePath}";
   public const string MiFilePath                                = "{MiFilePath}";
   public const string ApFilePath                                = "{ApFilePath}";
 
@@ -102,6 +103,7 @@ public static class NftPackerGenerator
                                           .Replace(NftDescriptorPostPackingFillerFilePath, contentFilePaths.NftDescriptorPostPackingFillerFilePath)
                                           .Replace(NftDescriptorFilePath, contentFilePaths.NftDescriptorFilePath)
                                           .Replace(NftDescriptorCopyFilePath, contentFilePaths.NftDescriptorCopyFilePath)
+                                          .Replace(PcFilePath, contentFilePaths.NftCoverFilePath)
                                           .Replace(MiFilePath, miFilePath)
                                           .Replace(ApFilePath, apFilePath)
                                           .Replace(UrcFilePath, contentFilePaths.NftUnencryptedContentFilePath)
