@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Got.Libraries;
@@ -8,6 +9,31 @@ using Got.Libraries.Instrumentation;
 using Lanralor.Processing;
 
 namespace Lanralor.Tests;
+
+/// <summary>
+/// Mono's Windows Forms posts every BackgroundWorker completion to one control, made on the first
+/// thread that uses its synchronization context. Each test runs its window on a thread of its own
+/// that ends, which would leave the later engines of the run never completing; so, as the tests
+/// load, a thread that lives as long as they do makes that control and pumps its messages.
+/// </summary>
+internal static class WindowsFormsPump
+{
+    [ModuleInitializer]
+    internal static void Start()
+    {
+        using var ready = new ManualResetEventSlim();
+        var thread = new Thread(() =>
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            ready.Set();
+            Application.Run();
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.IsBackground = true;
+        thread.Start();
+        ready.Wait();
+    }
+}
 
 /// <summary>
 /// Runs the real main window on its own UI thread: its new configuration, changed first by

@@ -2,7 +2,6 @@ using ColorManagement;
 using ColorManagement.Conversions;
 using Got.Libraries;
 
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Lanralor
@@ -11,7 +10,8 @@ namespace Lanralor
     /// The palette editor's controls, in rows under the palette picture: the manual palette
     /// switch, the H, S and L of the selected mark, the hue of the marks on its left and on its
     /// right, the reduced color offset, deleting the selected mark, copying the marks as source
-    /// text and recoloring. Every edit recolors, with the full palette when it is checked.
+    /// text and recoloring. Every edit recolors, with the full palette when it is checked. In the
+    /// mouse point modes, a click on the fluon generates at once.
     /// </summary>
     public partial class MainForm
     {
