@@ -1,7 +1,4 @@
 using System.Drawing;
-using System.IO;
-using System.Windows.Forms;
-using Got.Libraries.Instrumentation;
 using Lanralor.Processing;
 
 namespace Lanralor.Tests;
@@ -15,77 +12,27 @@ public class MainFormTests
     [Fact]
     public void MainFormGeneratesAndShowsTheSmallImageOfTheDefaultConfiguration()
     {
-        var appConfiguration = new AppConfiguration { FileName = Path.GetTempFileName() };
-        Exception? failure = null;
-        int? imageWidth = null, resultWidth = null, colorCount = null;
-        var thread = new Thread(() =>
+        int? imageWidth = null, resultWidth = null, smallWidth = null, colorCount = null;
+        MainFormSession.Run(_ => { }, form =>
         {
-            ExceptionManager.ShowExceptionDelegate onException = (message, exception, allowCancelThrow) =>
+            var fluonResult = form.FAS.FluonResult;
+            var image = (Bitmap)fluonResult.ImageToDisplay!;
+            imageWidth = image.Width;
+            resultWidth = fluonResult.RenderWidth;
+            smallWidth = form.FAS.AppConfiguration.SmallRenderWidthInt;
+            var colors = new HashSet<int>();
+            for (var y = 0; y < image.Height; y++)
             {
-                failure = exception;
-                Application.ExitThread();
-                return false;
-            };
-            ExceptionManager.ShowExceptionEvent += onException;
-            try
-            {
-                using var form = new MainForm(appConfiguration, null);
-                var timer = new System.Windows.Forms.Timer { Interval = 100 };
-                form.Shown += (sender, e) =>
+                for (var x = 0; x < image.Width; x++)
                 {
-                    try
-                    {
-                        form.GenerateFluon(null, RenderSizeMode.Small, false, false, false, false, false, false, false, false, false, true, null);
-                        timer.Start();
-                    }
-                    catch (Exception exc)
-                    {
-                        failure = exc;
-                        form.Close();
-                    }
-                };
-                timer.Tick += (sender, e) =>
-                {
-                    var fluonResult = form.FAS.FluonResult;
-                    if (form.FluonEngineIsBusy || fluonResult == null)
-                    {
-                        return;
-                    }
-
-                    timer.Stop();
-                    var image = (Bitmap)fluonResult.ImageToDisplay!;
-                    imageWidth = image.Width;
-                    resultWidth = fluonResult.RenderWidth;
-                    var colors = new HashSet<int>();
-                    for (var y = 0; y < image.Height; y++)
-                    {
-                        for (var x = 0; x < image.Width; x++)
-                        {
-                            colors.Add(image.GetPixel(x, y).ToArgb());
-                        }
-                    }
-                    colorCount = colors.Count;
-                    form.Close();
-                };
-                Application.Run(form);
+                    colors.Add(image.GetPixel(x, y).ToArgb());
+                }
             }
-            catch (Exception exc)
-            {
-                failure = exc;
-            }
-            finally
-            {
-                ExceptionManager.ShowExceptionEvent -= onException;
-            }
+            colorCount = colors.Count;
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.IsBackground = true;
-        thread.Start();
 
-        Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "The generation did not end.");
-        Assert.Null(failure);
-        Assert.Equal(appConfiguration.SmallRenderWidthInt, resultWidth);
-        Assert.Equal(appConfiguration.SmallRenderWidthInt, imageWidth);
+        Assert.Equal(smallWidth, resultWidth);
+        Assert.Equal(smallWidth, imageWidth);
         Assert.True(colorCount > 1, "The image is one colour.");
     }
 }
