@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
@@ -178,7 +179,8 @@ public class ImageInteractionTests
 
     /// <summary>
     /// The default Palette generator reduces each pixel to its domain X, so the info of each
-    /// pixel holds its own domain and the reduced value stored for that very pixel.
+    /// pixel holds its own domain and the reduced value stored for that very pixel. Leaving the
+    /// fluon clears the info.
     /// </summary>
     [Fact]
     public void MouseInfoShowsTheValuesOfEachPixel()
@@ -198,6 +200,11 @@ public class ImageInteractionTests
                 Assert.Equal(x, double.Parse(Line(info, "Reduced MDN"), CultureInfo.InvariantCulture), 1e-5);
             }
             Assert.Equal("", form.MB.GetFluonMouseInfo(frame.RenderWidth, 0).Info);
+
+            form.MB.UpdateFluonMouseInfo(10, 20);
+            var fluonPicture = form.Controls.OfType<Panel>().SelectMany(x => x.Controls.OfType<PictureBox>()).Single();
+            typeof(Control).GetMethod("OnMouseLeave", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(fluonPicture, new object[] { EventArgs.Empty });
+            Assert.Equal("", form.FAS.ProcessingProgress.MouseInfoProgress);
         });
     }
 }

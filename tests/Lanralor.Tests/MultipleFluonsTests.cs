@@ -11,32 +11,36 @@ namespace Lanralor.Tests;
 public class MultipleFluonsTests
 {
     /// <summary>
-    /// Runs the real main window on its own UI thread on the first of two configurations that sit
+    /// Runs the real main window on its own UI thread on the first of four configurations that sit
     /// beside a file of another kind, picks the "Multiple small images" mode and clicks Generate.
+    /// The third file fails to load: that is shown and ends the batch, and a later generation (as
+    /// a live edit starts it) does not take the rest of it up.
     /// </summary>
     [Fact]
     public void MultipleSmallImagesGeneratesEachConfigurationOfTheFolderAndEnds()
     {
         var folder = Fake.TempFolder();
         var autoSaveFolder = Path.Combine(folder, "AutoSave");
-        foreach (var name in new[] { "A", "B" })
+        foreach (var name in new[] { "A", "B", "D" })
         {
             FluonConfiguration.GetNewFilledToCapacity("", "", "", "").Save(Path.Combine(folder, name + FluonConfiguration.FileNameExt));
         }
+        File.WriteAllText(Path.Combine(folder, "C" + FluonConfiguration.FileNameExt), "not a configuration");
         File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a configuration");
         var appConfiguration = new AppConfiguration { FileName = Path.GetTempFileName(), GenartAutoSaveFolder = autoSaveFolder, SmallRenderWidth = "100" };
-        Exception? failure = null;
+        Exception? failure = null, shown = null;
         string? lastConfigurationFileName = null;
         var thread = new Thread(() =>
         {
             ThreadExceptionEventHandler onThreadException = (sender, e) => { failure = e.Exception; Application.ExitThread(); };
-            ExceptionManager.ShowExceptionDelegate onException = (message, exception, allowCancelThrow) => { failure = exception; Application.ExitThread(); return false; };
+            ExceptionManager.ShowExceptionDelegate onException = (message, exception, allowCancelThrow) => { shown ??= exception; return false; };
             Application.ThreadException += onThreadException;
             ExceptionManager.ShowExceptionEvent += onException;
             try
             {
                 using var form = new MainForm(appConfiguration, Path.Combine(folder, "A" + FluonConfiguration.FileNameExt));
                 var idleTicks = 0;
+                var generatedAgain = false;
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
                 form.Shown += (sender, e) =>
                 {
@@ -49,7 +53,12 @@ public class MultipleFluonsTests
                 timer.Tick += (sender, e) =>
                 {
                     idleTicks = form.FluonEngineIsBusy ? 0 : idleTicks + 1;
-                    if (idleTicks >= 5)
+                    if (idleTicks >= 5 && !generatedAgain)
+                    {
+                        (generatedAgain, idleTicks) = (true, 0);
+                        form.GenerateFluon(null, null, false, false, false, false, false, false, false, false, false, false, null);
+                    }
+                    else if (idleTicks >= 5)
                     {
                         timer.Stop();
                         lastConfigurationFileName = Path.GetFileName(form.FAS.FluonConfiguration.FileName) + " " + form.MB.MFG!.GetProgress();
@@ -74,7 +83,8 @@ public class MultipleFluonsTests
 
         Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "The batch did not end.");
         Assert.Null(failure);
-        Assert.Equal("B.flc 2 / 2", lastConfigurationFileName);
+        Assert.NotNull(shown);
+        Assert.Equal("B.flc 3 / 4", lastConfigurationFileName);
         Assert.Equal(new[] { "A", "B" }, Directory.GetDirectories(Path.Combine(autoSaveFolder, "Genarts")).Select(Path.GetFileName).OrderBy(x => x));
         Assert.True(File.Exists(Path.Combine(autoSaveFolder, "Genarts", "B", "Image", "B", "Master - B.png")));
         Directory.Delete(folder, true);

@@ -29,8 +29,8 @@ public class PaletteEditorTests
     }
 
     /// <summary>
-    /// Adding to the script palette switches to the filled manual palette (0, 0.5, 1). Marks keep
-    /// the minimum gap: an add too close is refused and a drag stops short of the next mark. The
+    /// Adding to the script palette switches to the filled manual palette (0, 0.5, 1). A click on
+    /// a mark only selects it. Marks keep the minimum gap: an add too close is refused and a drag stops short of the next mark. The
     /// end marks neither drag nor delete, and the last three marks stay.
     /// </summary>
     [Fact]
@@ -44,6 +44,10 @@ public class PaletteEditorTests
             Assert.True(form.FAS.FluonConfiguration.UseManualPalette);
             Assert.Equal(-1, pb.AddGradientMark(Column(form, 0.255)));
             Assert.Equal(new[] { 0.0, 0.25, 0.5, 1.0 }, Inflections(form));
+            var added = form.FAS.FluonConfiguration.ManualPaletteGradientMarks[1].Inflection;
+            pb.SelectMark(Column(form, 0.25) + 3, true);
+            pb.StopDraggingMark(Column(form, 0.25) + 3, GradientPaletteMarkMoveMode.Single);
+            Assert.Equal((1, added), (pb.SelectedMarkIndex, form.FAS.FluonConfiguration.ManualPaletteGradientMarks[1].Inflection));
 
             pb.SelectMark(Column(form, 0.25), true);
             pb.StopDraggingMark(Column(form, 0.8), GradientPaletteMarkMoveMode.Single);
@@ -103,7 +107,8 @@ public class PaletteEditorTests
     }
 
     /// <summary>
-    /// Switching on copies the marks of the script palette, and switching off goes back to it.
+    /// Switching on copies the marks of the script palette, and switching off goes back to it. The
+    /// Offset box shows the offset of a configuration that replaces the active one.
     /// </summary>
     [Fact]
     public void ManualPaletteSwitchesOnFromTheScriptPaletteAndOff()
@@ -118,6 +123,11 @@ public class PaletteEditorTests
 
             form.PaletteBackend.SwitchManualPalette(false, false, false, true, false);
             Assert.False(form.FAS.FluonConfiguration.UseManualPalette);
+
+            var replaced = (FluonConfiguration)form.FAS.FluonConfiguration.Clone();
+            replaced.ReducedColorOffset = 0.3;
+            form.FAS.FluonConfiguration = replaced;
+            Assert.Equal(0.3m, form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<NumericUpDown>().Last().Value);
         });
     }
 

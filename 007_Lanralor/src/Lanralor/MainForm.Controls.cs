@@ -97,6 +97,7 @@ namespace Lanralor
             FluonPictureBox.Size = Size.Empty;
             FluonPictureBox.BackgroundImageLayout = ImageLayout.None;
             FluonPictureBox.MouseMove += FluonPictureBox_MouseMove;
+            FluonPictureBox.MouseLeave += FluonPictureBox_MouseLeave;
             FluonPictureBox.MouseClick += FluonPictureBox_MouseClick;
 
             FluonPanel.Dock = DockStyle.Fill;

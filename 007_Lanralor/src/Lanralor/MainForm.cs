@@ -88,6 +88,10 @@ namespace Lanralor
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
+            if (e.Cancel)
+            {
+                return;
+            }
             this.MB.StopFluonGeneration();
             this.FAS.AppConfiguration.MainFormLayout!.Save();
             this.FAS.AppConfiguration.Save(null);
@@ -178,8 +182,23 @@ namespace Lanralor
             this.MB.ReportFluonConfigurationInfo();
             if (this.MultipleFluonGenerationIsRunning)
             {
-                this.MB.MFG!.GenerateNextInMultipleFluon();
-                this.ShowEphemeralMessage("Multiple fluon generation: " + this.MB.MFG.GetProgress(), ToolTipIcon.Info);
+                // The batch goes on only while the next file is being generated; a file that
+                // fails to load ends it.
+                this.MultipleFluonGenerationIsRunning = false;
+                try
+                {
+                    this.MB.MFG!.GenerateNextInMultipleFluon();
+                }
+                catch (Exception exc)
+                {
+                    ExceptionManager.Show(null, exc);
+                    return;
+                }
+                this.MultipleFluonGenerationIsRunning = this.FluonEngineIsBusy;
+                if (this.MultipleFluonGenerationIsRunning)
+                {
+                    this.ShowEphemeralMessage("Multiple fluon generation: " + this.MB.MFG.GetProgress(), ToolTipIcon.Info);
+                }
             }
         }
 
@@ -312,6 +331,7 @@ namespace Lanralor
             this.MB.ReportFluonConfigurationNameAndChangedStatus();
             this.MB.ReportFluonConfigurationInfo();
             this.PO.FluonConfigurationChanged(fluonConfiguration);
+            this.ShowPaletteEditorState(true);
         }
 
         public void ReportFluonConfigurationNameAndChangedStatus()
@@ -365,6 +385,11 @@ namespace Lanralor
         private void FluonPictureBox_MouseMove(object? sender, MouseEventArgs e)
         {
             this.MB.UpdateFluonMouseInfo(e.X, e.Y);
+        }
+
+        private void FluonPictureBox_MouseLeave(object? sender, EventArgs e)
+        {
+            this.MB.UpdateFluonMouseInfo(-1, -1);
         }
 
         private void FluonPictureBox_MouseClick(object? sender, MouseEventArgs e)

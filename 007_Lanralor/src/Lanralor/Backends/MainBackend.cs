@@ -176,7 +176,8 @@ namespace Lanralor.Backends
         }
 
         /// <summary>
-        /// Reports the pixel's info and marks its palette position on the palette picture.
+        /// Reports the pixel's info and marks its palette position on the palette picture; outside
+        /// the fluon both are cleared.
         /// </summary>
         public void UpdateFluonMouseInfo(int column, int row)
         {
@@ -184,7 +185,11 @@ namespace Lanralor.Backends
             this.FAS.ProcessingProgress.ReportMouseInfo(info);
 
             var extractedColors = this.FAS.FluonResult?.FluonFrame?.ExtractedColors;
-            if (TextUtil.HasText(info) && extractedColors != null && this.PO?.HasPaletteImage == true)
+            if (TextUtil.IsEmpty(info))
+            {
+                this.PB?.DrawGradientMarks(false);
+            }
+            else if (extractedColors != null && this.PO?.HasPaletteImage == true)
             {
                 this.PO.UpdateFluonMouseInfo(-1, extractedColors[row, column].ExtractedColor.Scalar);
             }

@@ -26,6 +26,12 @@ namespace Lanralor.Backends
         private const int MarkHitDistance = 4;
 
         private bool IsDraggingMark;
+        /// <summary>
+        /// Where the mouse was pressed, and the selected mark's inflection then: a drag moves the
+        /// marks by the mouse's travel since the press.
+        /// </summary>
+        private int DragStartMouseInflection;
+        private double DragStartMarkInflection;
 
         public IMainOrchestrator MainOrchestrator { get; }
         public IPaletteOrchestrator PaletteOrchestrator { get; }
@@ -178,9 +184,10 @@ namespace Lanralor.Backends
         }
 
         /// <summary>
-        /// Moves the dragged mark to the mouse; the move mode takes all marks, or those on the
-        /// left or on the right of it, along by the same distance. The end marks stay, and the
-        /// moved marks keep the minimum gap to the marks that stay. False when no mark is dragged.
+        /// Moves the dragged mark by the mouse's travel since the press; the move mode takes all
+        /// marks, or those on the left or on the right of it, along by the same distance. The end
+        /// marks stay, and the moved marks keep the minimum gap to the marks that stay. False when
+        /// no mark is dragged.
         /// </summary>
         public bool DragMarkOver(int mouseInflection, GradientPaletteMarkMoveMode markMoveMode)
         {
@@ -193,7 +200,8 @@ namespace Lanralor.Backends
             var first = markMoveMode == GradientPaletteMarkMoveMode.All || markMoveMode == GradientPaletteMarkMoveMode.LeftAll ? 1 : this.SelectedMarkIndex;
             var last = markMoveMode == GradientPaletteMarkMoveMode.All || markMoveMode == GradientPaletteMarkMoveMode.RightAll ? marks.Count - 2 : this.SelectedMarkIndex;
             var gap = Dependz.PaletteExtensions.MinimumInflectionBetweenMarks;
-            var delta = MathLib.Limit(this.ToInflection(mouseInflection) - marks[this.SelectedMarkIndex].Inflection, marks[first - 1].Inflection + gap - marks[first].Inflection, marks[last + 1].Inflection - gap - marks[last].Inflection);
+            var inflection = this.DragStartMarkInflection + (this.ToInflection(mouseInflection) - this.ToInflection(this.DragStartMouseInflection));
+            var delta = MathLib.Limit(inflection - marks[this.SelectedMarkIndex].Inflection, marks[first - 1].Inflection + gap - marks[first].Inflection, marks[last + 1].Inflection - gap - marks[last].Inflection);
             for (var n = first; n <= last; n++)
             {
                 marks[n].Inflection += delta;
@@ -342,6 +350,11 @@ namespace Lanralor.Backends
         {
             this.SelectedMarkIndex = this.FindMarkIndex(mouseInflection);
             this.IsDraggingMark = startDraggingMark && this.SelectedMarkIndex > 0 && this.SelectedMarkIndex < this.GetFluonConfigurationManualGradientMarks().Count - 1;
+            if (this.IsDraggingMark)
+            {
+                this.DragStartMouseInflection = mouseInflection;
+                this.DragStartMarkInflection = this.GetManualPaletteMark(this.SelectedMarkIndex).Inflection;
+            }
             this.DrawGradientMarks(false, this.SelectedMarkIndex);
             return this.SelectedMarkIndex;
         }
@@ -355,7 +368,11 @@ namespace Lanralor.Backends
 
             this.IsDraggingMark = false;
             this.PO.HideDragging();
-            this.ManualPaletteChanged(true, false);
+            // A click without a drag only selects.
+            if (this.GetManualPaletteMark(this.SelectedMarkIndex).Inflection != this.DragStartMarkInflection)
+            {
+                this.ManualPaletteChanged(true, false);
+            }
         }
 
         /// <summary>
