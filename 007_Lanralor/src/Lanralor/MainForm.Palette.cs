@@ -71,8 +71,9 @@ namespace Lanralor
             CopyMarksButton.Click += CopyMarksButton_Click;
             RecolorButton.Click += (sender, e) => this.PaletteBackend.RecolorFluon(this.UseFullPaletteSize);
 
-            // The palette picture changes the selection and the manual palette with the mouse; the
-            // timer catches a replaced configuration.
+            // The palette picture changes the selection and the manual palette with the mouse; a
+            // replaced configuration is shown by FluonConfigurationChanged, and the timer catches
+            // the rest.
             PalettePictureBox.MouseUp += (sender, e) => this.ShowPaletteEditorState(true);
             PalettePictureBox.MouseDoubleClick += (sender, e) => this.ShowPaletteEditorState(true);
             ProgressTimer.Tick += (sender, e) => this.ShowPaletteEditorState(false);
