@@ -12,7 +12,7 @@ public class TypeableHcj : ColorModel, ITypeableHcj
     /// <summary>
     /// White here uses the literal 10000, not LimitSummary.Maximum.
     /// </summary>
-    public static readonly ITypeableHcj White = FromTypeableHcj(10000, 10000, 10000);
+    public static readonly ITypeableHcj White = FromTypeableHcj(10000, 0, 10000);
     
     public int H { get; set; }
     public int C { get; set; }
