@@ -12,7 +12,7 @@ public class TypeableHcl : ColorModel, ITypeableHcl
     /// <summary>
     /// White here uses the literal 10000, not LimitSummary.Maximum.
     /// </summary>
-    public static readonly ITypeableHcl White = FromTypeableHcl(10000, 10000, 10000);
+    public static readonly ITypeableHcl White = FromTypeableHcl(10000, 0, 10000);
     
     public int H { get; set; }
     public int C { get; set; }
