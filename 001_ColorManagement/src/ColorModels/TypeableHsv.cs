@@ -12,7 +12,7 @@ public class TypeableHsv : ColorModel, ITypeableHsv
     /// <summary>
     /// White here uses the literal 10000, not LimitSummary.Maximum.
     /// </summary>
-    public static readonly ITypeableHsv White = FromTypeableHsv(10000, 10000, 10000);
+    public static readonly ITypeableHsv White = FromTypeableHsv(10000, 0, 10000);
     
     public int H { get; set; }
     public int S { get; set; }
