@@ -78,23 +78,14 @@ public static class TypeableColorConverter
         return FromRgbScalar(scalar);
     }
 
-    /// <summary>
-    /// The byte channels are widened to ushort and then read on the 16-bit scale.
-    /// </summary>
-    public static ITypeableColor FromRgb16BitsToHsl(byte r, byte g, byte b)
+    public static ITypeableColor FromRgb16BitsToHsl(ushort r, ushort g, ushort b)
     {
-        ushort red = System.Convert.ToUInt16(r);
-        ushort green = System.Convert.ToUInt16(g);
-        ushort blue = System.Convert.ToUInt16(b);
-        return FromHsl(HslConverter.FromRgb(RgbScalar.FromRgb16Bits(red, green, blue)));
+        return FromHsl(HslConverter.FromRgb(RgbScalar.FromRgb16Bits(r, g, b)));
     }
 
-    public static ITypeableColor FromRgb16BitsToHcj(byte r, byte g, byte b)
+    public static ITypeableColor FromRgb16BitsToHcj(ushort r, ushort g, ushort b)
     {
-        ushort red = System.Convert.ToUInt16(r);
-        ushort green = System.Convert.ToUInt16(g);
-        ushort blue = System.Convert.ToUInt16(b);
-        return FromHcj(HcjConverter.FromRgb(RgbScalar.FromRgb16Bits(red, green, blue)));
+        return FromHcj(HcjConverter.FromRgb(RgbScalar.FromRgb16Bits(r, g, b)));
     }
 
     public static ITypeableColor FromRgb8Bits(IRgb8Bits rgb)
