@@ -44,6 +44,15 @@ public class CieConversionTests
     }
 
     [Fact]
+    public void BringingInGamutDimsTheColourUntilEveryChannelFits()
+    {
+        var rgb = XyzConverter.ToRgb(new Xyz(0.9, 1.2, 0.3), ColorSpaceName.Srgb, true);
+
+        Assert.All(new[] { rgb.R, rgb.G, rgb.B }, c => Assert.InRange(c, 0, 1));
+        Assert.True(rgb.G > 0.99);
+    }
+
+    [Fact]
     public void ChromaticAdaptationTakesD65WhiteToD50AndBack()
     {
         var d50 = XyzConverter.D65_D50(XyzConverter.D65);

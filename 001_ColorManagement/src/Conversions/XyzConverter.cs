@@ -80,11 +80,15 @@ public static class XyzConverter
         };
     
     /// <summary>
-    /// Result channels are not clamped. A colour outside the space's gamut gives components below 0
-    /// or above 1.
+    /// Result channels are not clamped unless bringInGamut is true. Otherwise a colour outside the
+    /// space's gamut gives components below 0 or above 1.
     /// </summary>
-    public static IRgbScalar ToRgb(IXyz xyz, ColorSpaceName colorSpaceName, bool bringInGamut) =>
-        colorSpaceName switch
+    public static IRgbScalar ToRgb(IXyz xyz, ColorSpaceName colorSpaceName, bool bringInGamut)
+    {
+        if (bringInGamut)
+            xyz = BringInGamut(xyz, colorSpaceName);
+
+        return colorSpaceName switch
         {
             ColorSpaceName.Srgb => ToSRgb(xyz),
             ColorSpaceName.DciP3 => ToDciP3(xyz),
@@ -92,6 +96,7 @@ public static class XyzConverter
             ColorSpaceName.Rec2020 => ToRec2020(xyz),
             _ => throw new ArgumentOutOfRangeException(nameof(colorSpaceName)),
         };
+    }
     
     /// <summary>
     /// Dims the colour until it fits the RGB gamut of the space, keeping its x/y chromaticity.
