@@ -46,6 +46,8 @@ public class XyzInGamut
 
         // Bisection on Y between 0 and the original Y, starting at the midpoint.
         var yOriginal = Y;
+        var xOriginal = X;
+        var zOriginal = Z;
         var yMin = 0.0;
         var yMax = Y;
         Y /= 2.0;
@@ -53,6 +55,8 @@ public class XyzInGamut
         // Each pass halves the interval. With Y = 1, about 14 passes reach the 0.0001 width.
         while (yMax - yMin > 0.0001)
         {
+            X = xOriginal * Y / yOriginal;
+            Z = zOriginal * Y / yOriginal;
             if (IsInGamut())
             {
                 yMin = Y;
@@ -68,8 +72,9 @@ public class XyzInGamut
 
         // X and Z get the same factor as Y so chromaticity is kept. Example: Y 0.8 to 0.6 scales X
         // and Z by 0.75.
-        X *= Y / yOriginal;
-        Z *= Y / yOriginal;
+        Y = yMin;
+        X = xOriginal * Y / yOriginal;
+        Z = zOriginal * Y / yOriginal;
     }
     
     private bool IsInGamut()
