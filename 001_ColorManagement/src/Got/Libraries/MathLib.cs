@@ -402,11 +402,11 @@ namespace Got.Libraries
         return x;
       else if (useMirroring)
       {
-        long truncated = (long)x;
+        long truncated = (long)Math.Floor(x);
         double fraction = x - Math.Floor(x);
 
         // Odd integer parts run the fraction backwards, giving a triangle wave: 1.25 gives 0.75
-        // and 2.25 gives 0.25; for -1.25 the truncated part is -1, so it gives 1 - 0.75 = 0.25.
+        // and 2.25 gives 0.25; for -1.25 the floored part is -2, so it gives 0.75.
         if (truncated % 2 != 0L) // ... to support negative odd numbers.
           return 1d - fraction;
         else
@@ -885,8 +885,8 @@ namespace Got.Libraries
       return x.PowS(1d/8d);
     }
     /// <summary>
-    /// Floor division of x by the period; the negative branch returns one less than floor(-x /
-    /// period), so -1 with period 1 gives -2, not -1.
+    /// Floor division of x by the period; the negative branch rounds toward negative infinity,
+    /// so -1 with period 1 gives -1 and -0.5 gives -1.
     /// </summary>
     public static int Quot(this double x, double period)
     {
@@ -896,7 +896,7 @@ namespace Got.Libraries
       if (x >= 0d)
         return (int)Math.Floor(x / period);
       else
-        return (int)Math.Floor(-x / period) - 1;
+        return (int)Math.Floor(x / period);
     }
     public static double RadiansToDegrees(this double x)
     {
