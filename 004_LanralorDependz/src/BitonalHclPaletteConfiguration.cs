@@ -39,7 +39,7 @@ namespace Lanralor.Dependz
         /// that passed Validate.
         /// </summary>
         public BitonalHclPaletteConfiguration(double ha1, double ha2, double hb1, double hb2, double c1 = 0, double c2 = 1, double l1 = 0, double l2 = 1,
-                                              double cShadowsPower = 0, double cHighlightsPower = 0, double lShadowsPower = 0, double lHighlightsPower = 0, double inflection = 0.5)
+                                              double cShadowsPower = 1, double cHighlightsPower = 1, double lShadowsPower = 1, double lHighlightsPower = 1, double inflection = 0.5)
         {
             Validate(ha1, ha2, hb1, hb2, c1, c2, l1, l2, cShadowsPower, cHighlightsPower, lShadowsPower, lHighlightsPower, inflection);
 
