@@ -1118,7 +1118,7 @@ namespace Got.Libraries
     /// <summary>It returns a new Mdn where the specified value has been subtracted on the D1 axis.</summary>
     public static Mdn operator -(double value, Mdn mdn)
     {
-      return mdn.AddOnAxis(0, -value);
+      return mdn.Negative().AddOnAxis(0, value);
     }
 
     // Products and Divisions Operators
