@@ -162,7 +162,7 @@ namespace Got.Libraries
         public double this[int index]
         {
             // No dimension check here: an out-of-range index throws the array's own
-            // IndexOutOfRangeException. The setter does not clear the cached cartesian form.
+            // IndexOutOfRangeException. The setter clears the cached cartesian form.
             get
             {
                 return Angles[index];
@@ -170,6 +170,7 @@ namespace Got.Libraries
             set
             {
                 Angles[index] = value;
+                ClearCartesianForm();
             }
         }
 
@@ -1005,9 +1006,9 @@ namespace Got.Libraries
                 else if (u < MathLib.Pi3_2)
                 {
                     angles[i - 1] = MathLib.Pi - u;
-                    // Once set, the flip is never cleared inside this loop. Every lower angle is
-                    // then negated and angle 0 is shifted by pi.
-                    propagation = true;
+                    // Each mirror toggles the flip, so a second mirror cancels it. While it is
+                    // pending, every lower angle is negated and angle 0 is shifted by pi.
+                    propagation = !propagation;
                     anglePropagations[i - 2] = true;
                 }
                 else
