@@ -45,6 +45,22 @@ public class AnimationTests
         Directory.Delete(autoSaveFolder, true);
     }
 
+    /// <summary>
+    /// The engine hands a driver a copy of the segment's start configuration and the frame's own,
+    /// which alone is rendered.
+    /// </summary>
+    [Fact]
+    public void DeployedDriverMovesTheFrameConfiguration()
+    {
+        var fcSegment = FluonConfiguration.GetNewFilledToCapacity("Project", "Author", "", "");
+        var fcFrame = fcSegment.Clone();
+        var driver = ScriptManager.Get<IAnimationDriver>(DeployedScriptsLib.GetAnimationDriverFilePath("TranslateOriginAlongUnrenderedAxes"));
+
+        driver.AffectFluonConfigurationOfFrame(null!, fcSegment, fcFrame, new AnimationThreadConfiguration { TargetValueEnd = 2.0 }, new Dependz.Contexts.AnimationFrameContext(3, 2, 4, 3));
+
+        Assert.Equal(2.0, fcFrame.DomainOrigin[2], 12);
+    }
+
     private static void Animate(IAnimationSegmentConfiguration segment, int frameCount, double beginning, double end)
     {
         segment.FrameCount = frameCount;

@@ -28,9 +28,9 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
                     atc.BoundariesAccelerationMode,
                     atc.BoundariesAcceleration
                 );
-            // The write goes to the segment configuration, not the frame, so the value persists
-            // beyond this frame; the width and height axes are excluded.
-            fcSegment.DomainOrigin.SetOnAllAxesExcept(
+            // The write goes to the frame configuration, so the value applies to this frame
+            // only; the width and height axes are excluded.
+            fcFrame.DomainOrigin.SetOnAllAxesExcept(
                 progress,
                 fcFrame.AxisIndexForStratumWidth,
                 fcFrame.AxisIndexForStratumHeight
