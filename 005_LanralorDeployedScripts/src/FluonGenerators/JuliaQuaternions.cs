@@ -31,11 +31,11 @@ namespace Lanralor.DeployedScripts.FluonGenerators
 
             MdnPlay result = new MdnPlay( y );
 
-            // Runs s1 - 1 times, and each pass squares the running result, so the exponent is
-            // 2^(s1 - 1): s1 = 2 gives y^2, s1 = 3 gives y^4.
+            // Runs s1 - 1 times, and each pass multiplies the running result by y, so the exponent is
+            // s1: s1 = 2 gives y^2, s1 = 3 gives y^3.
             for ( int i = 1; i < fc.FluonGeneratorS1; i++ )
             {
-                result = result.HamiltonMul( result );
+                result = result.HamiltonMul( new MdnPlay( y ) );
             }
 
             return result + m1;
