@@ -27,17 +27,26 @@ namespace Got.Libraries
 
 		public override bool CanConvert(Type objectType)
 			=>
-			objectType == typeof(TConcreteType);
+			objectType == typeof(TConcreteType)
+			|| (objectType.IsAbstract && objectType.IsAssignableFrom(typeof(TConcreteType)));
 
 		/// <summary>
-		/// Creates TConcreteType even when the declared type is abstract or an interface.
+		/// Creates TConcreteType even when the declared type is abstract or an interface; a JSON null
+		/// stays null.
 		/// </summary>
 		public override object ReadJson(
 			JsonReader reader,
 			Type objectType,
 			object existingValue,
 			JsonSerializer serializer
-		) => serializer.Deserialize<TConcreteType>(reader);
+		)
+		{
+			if (reader.TokenType == JsonToken.Null)
+				return null;
+			object value = new TConcreteType();
+			serializer.Populate(reader, value);
+			return value;
+		}
 
 		/// <summary>
 		/// Never called while CanWrite is false.
