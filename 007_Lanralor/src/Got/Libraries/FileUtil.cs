@@ -209,7 +209,7 @@ namespace Got.Libraries
 				using var processA = Process.Start(processStartInfo);
 				if (waitToFinish) {
 					processA?.WaitForExit();
-					exitCode = processA.ExitCode;
+					exitCode = processA?.ExitCode ?? 0;
 				}
 			} catch (Exception x) {
 				throw new ApplicationException(
