@@ -197,10 +197,10 @@ public static class NativeApiUtil
     [DllImport("user32.dll")]
     public static extern short GetKeyState(int key);
 
-    [DllImport("user32.dll")]
+    [DllImport("user32.dll", EntryPoint = "RegisterHotKey")]
     public static extern bool RegisterHotkey(nint win, int id, int modifiers, int vkc);
 
-    [DllImport("user32.dll")]
+    [DllImport("user32.dll", EntryPoint = "UnregisterHotKey")]
     public static extern bool UnregisterHotkey(nint win, int id);
 
     [DllImport("coredll.dll")]
@@ -304,7 +304,7 @@ public static class NativeApiUtil
     [DllImport("user32.dll")]
     public static extern int SendMessage(nint pWin, int msg, int wParam, int lParam);
 
-    [DllImport("kernel32.dll")]
+    [DllImport("kernel32.dll", EntryPoint = "RtlMoveMemory")]
     public static extern void CopyMemory(nint dest, nint source, int len);
 
     [DllImport("user32.dll")]
