@@ -125,11 +125,17 @@ namespace Got.Libraries.PropertyGrid
 			{
 				// Split mapping: Min to 1 fills the first IntegerSteps, and 1 to Max fills the
 				// next. With 0.001 to 10 and 100 steps, a value of 1 gives 100 and 10 gives 200.
-				value = value <= 1 ? (value - Min) / (1 - Min) : 1 + ((value - 1) / (Max - 1));
-				return (int)(IntegerSteps * value);
+				double ratio = value <= 1 ? (value - Min) / (1 - Min) : 1 + ((value - 1) / (Max - 1));
+				return TruncateToStep(IntegerSteps * ratio, value);
 			}
 			// Truncation means a value between two steps falls to the lower one.
-			return (int)(IntegerSteps * (value - Min) / (Max - Min));
+			return TruncateToStep(IntegerSteps * (value - Min) / (Max - Min), value);
+		}
+
+		private int TruncateToStep(double scaled, double value)
+		{
+			int steps = (int)scaled;
+			return StepsToValue(steps) < value && StepsToValue(steps + 1) == value ? steps + 1 : steps;
 		}
 
 		public double StepsToValue(int value)
