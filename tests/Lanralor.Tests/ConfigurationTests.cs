@@ -63,11 +63,13 @@ public class ConfigurationTests
     [Fact]
     public void DarkConfigurationFormOpensOnACopyOfTheSettings()
     {
-        var appConfiguration = new AppConfiguration();
+        var appConfiguration = new AppConfiguration { SignatureWriter = new Processing.ImageProcessing.SignatureWriterConfiguration() };
         using var form = new ConfigurationForm(0, 0, true, appConfiguration);
 
         Assert.NotSame(appConfiguration, form.Configuration);
         Assert.False(((AppConfiguration)form.Configuration).HasChanges(appConfiguration));
+        ((AppConfiguration)form.Configuration).SignatureWriter.Bold = true;
+        Assert.False(appConfiguration.SignatureWriter.Bold);
     }
 
     /// <summary>

@@ -248,10 +248,11 @@ namespace Lanralor.Processing {
 		/// </summary>
 		public static new AppConfiguration Load() { return (AppConfiguration)ConfigurationFile.Load(AssemblyUtil.GetAppDataFileName(FileNameDef, null), typeof(AppConfiguration), true); }
 		public IEditableConfiguration CloneEditableConfiguration() {
-			// This is a shallow copy, so the clone and the original share the same SignatureWriter
-			// instance. Edits made inside that nested object through the clone also change the
-			// original.
-			return (AppConfiguration)MemberwiseClone();
+			// This is a shallow copy, except that SignatureWriter is copied through JSON, so edits
+			// made inside that nested object through the clone do not change the original.
+			var clone=(AppConfiguration)MemberwiseClone();
+			if(_SignatureWriter!=null) clone._SignatureWriter=JsonConvert.DeserializeObject<SignatureWriterConfiguration>(JsonConvert.SerializeObject(_SignatureWriter));
+			return clone;
 		}
 		/// <summary>
 		/// Only the text fields that go into new fluon configurations, and the signature, are
