@@ -154,7 +154,7 @@ public abstract class ColorReducerConfiguration : IColorReducerConfiguration, IS
 
 	[DefaultValue(1.0)]
 	[NotifyParentProperty(true)]
-	[Editor(typeof(Integer_1_50_SliderPropertyEditor), typeof(UITypeEditor))]
+	[Editor(typeof(RealNullable_0_1_SliderPropertyEditor), typeof(UITypeEditor))]
 	[AutoRecolorOnConfigurationChange]
 	[Description("The coverage of the palette that a reduced color can have. If this value is modified, the fluon is recolored instead of regenerated.")]
 	public double PaletteCoverage {
