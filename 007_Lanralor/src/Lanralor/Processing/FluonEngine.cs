@@ -248,6 +248,7 @@ namespace Lanralor.Processing
             };
             FluonEngineThread.DoWork += FluonEngineThread_DoWork;
             FluonEngineThread.RunWorkerCompleted += FluonEngineThread_RunWorkerCompleted;
+            FluonEngineThreadResetEvent.Reset();
             FluonEngineThread.RunWorkerAsync();
         }
 
