@@ -10,8 +10,8 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
         {
             double t = AnimationLib.GetProgress(afx.SegmentFrameCount, afx.SegmentFrameIndex, atc.TargetValueBeginning, atc.TargetValueEnd, atc.BoundariesAccelerationMode, atc.BoundariesAcceleration);
             // Sets the same progress value on both rendered axes, moving along the diagonal of the
-            // image plane; this writes to the segment configuration, not the frame one.
-            fcSegment.FluonGeneratorM1.SetOnAxes(fcFrame.AxisIndexForStratumWidth, t, fcFrame.AxisIndexForStratumHeight, t);
+            // image plane.
+            fcFrame.FluonGeneratorM1.SetOnAxes(fcFrame.AxisIndexForStratumWidth, t, fcFrame.AxisIndexForStratumHeight, t);
         }
 
         public override Mdn AffectStratumPoint(IFluonContext fx, IAnimationThreadConfiguration atc, IAnimationFrameContext afx, Mdn x)

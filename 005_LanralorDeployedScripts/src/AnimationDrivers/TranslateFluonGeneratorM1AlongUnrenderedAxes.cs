@@ -9,9 +9,9 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
         public override void AffectFluonConfigurationOfFrame(IFluonContext fx, IFluonConfiguration fcSegment, IFluonConfiguration fcFrame, IAnimationThreadConfiguration atc, IAnimationFrameContext afx)
         {
             double t = AnimationLib.GetProgress(afx.SegmentFrameCount, afx.SegmentFrameIndex, atc.TargetValueBeginning, atc.TargetValueEnd, atc.BoundariesAccelerationMode, atc.BoundariesAcceleration);
-            // Every axis except the two rendered ones gets the same progress value; this writes to
-            // the segment configuration while reading axis indices from the frame.
-            fcSegment.FluonGeneratorM1.SetOnAllAxesExcept(t, fcFrame.AxisIndexForStratumWidth, fcFrame.AxisIndexForStratumHeight);
+            // Every axis of the frame configuration except the two rendered ones gets the same
+            // progress value.
+            fcFrame.FluonGeneratorM1.SetOnAllAxesExcept(t, fcFrame.AxisIndexForStratumWidth, fcFrame.AxisIndexForStratumHeight);
         }
 
         public override Mdn AffectStratumPoint(IFluonContext fx, IAnimationThreadConfiguration atc, IAnimationFrameContext afx, Mdn x)

@@ -9,9 +9,8 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
         public override void AffectFluonConfigurationOfFrame(IFluonContext fx, IFluonConfiguration fcSegment, IFluonConfiguration fcFrame, IAnimationThreadConfiguration atc, IAnimationFrameContext afx)
         {
             double t = AnimationLib.GetProgress(afx.SegmentFrameCount, afx.SegmentFrameIndex, atc.TargetValueBeginning, atc.TargetValueEnd, atc.BoundariesAccelerationMode, atc.BoundariesAcceleration);
-            // Both rendered axes get the same progress value; this writes to the segment
-            // configuration, not the frame one.
-            fcSegment.FluonGeneratorM2.SetOnAxes(fcFrame.AxisIndexForStratumWidth, t, fcFrame.AxisIndexForStratumHeight, t);
+            // Both rendered axes of the frame configuration get the same progress value.
+            fcFrame.FluonGeneratorM2.SetOnAxes(fcFrame.AxisIndexForStratumWidth, t, fcFrame.AxisIndexForStratumHeight, t);
         }
 
         public override Mdn AffectStratumPoint(IFluonContext fx, IAnimationThreadConfiguration atc, IAnimationFrameContext afx, Mdn x)

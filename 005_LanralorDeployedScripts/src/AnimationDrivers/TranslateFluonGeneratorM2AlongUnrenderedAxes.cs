@@ -9,9 +9,8 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
         public override void AffectFluonConfigurationOfFrame(IFluonContext fx, IFluonConfiguration fcSegment, IFluonConfiguration fcFrame, IAnimationThreadConfiguration atc, IAnimationFrameContext afx)
         {
             double t = AnimationLib.GetProgress(afx.SegmentFrameCount, afx.SegmentFrameIndex, atc.TargetValueBeginning, atc.TargetValueEnd, atc.BoundariesAccelerationMode, atc.BoundariesAcceleration);
-            // Sets every unrendered axis to the same progress value; this writes to the segment
-            // configuration while the axis indices come from the frame.
-            fcSegment.FluonGeneratorM2.SetOnAllAxesExcept(t, fcFrame.AxisIndexForStratumWidth, fcFrame.AxisIndexForStratumHeight);
+            // Sets every unrendered axis of the frame configuration to the same progress value.
+            fcFrame.FluonGeneratorM2.SetOnAllAxesExcept(t, fcFrame.AxisIndexForStratumWidth, fcFrame.AxisIndexForStratumHeight);
         }
 
         public override Mdn AffectStratumPoint(IFluonContext fx, IAnimationThreadConfiguration atc, IAnimationFrameContext afx, Mdn x)
