@@ -37,11 +37,11 @@ namespace Lanralor.DeployedScripts.FluonGenerators
         {
             MdnPlay result = new MdnPlay( y );
 
-            // Each pass squares the running result, so the exponent is 2^(s1 - 1), for example 4
+            // Each pass multiplies the running result by y, so the exponent is s1, for example 3
             // when s1 = 3.
             for ( int i = 1; i < fc.FluonGeneratorS1; i++ )
             {
-                result = result.HamiltonMul( result );
+                result = result.HamiltonMul( new MdnPlay( y ) );
             }
 
             return result + x;
