@@ -68,7 +68,7 @@ public class NftDescriptorPostPackingFillerTests : IDisposable
         {
             root = root.Parent;
         }
-        string filler = Path.Combine(root.FullName, "007_Lanralor", "bin", configuration, "net48", "Lanralor.NftDescriptorPostPackingFiller.dll");
+        string filler = Path.Combine(root.FullName, "Lanralor", "bin", configuration, "net48", "Lanralor.NftDescriptorPostPackingFiller.dll");
 
         var startInfo = new ProcessStartInfo("dotnet", "\"" + filler + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
         {
