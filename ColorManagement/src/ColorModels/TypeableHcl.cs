@@ -37,11 +37,11 @@ public class TypeableHcl : ColorModel, ITypeableHcl
         L = MathLib.ScaleUnitaryToInt(l, LimitSummary.Maximum)
     };
     
-    public static TypeableHcl FromHclScalar(IHcl Hcl) => new ()
+    public static TypeableHcl FromHclScalar(IHcl hcl) => new ()
     {
-        H = MathLib.ScaleUnitaryToInt(Hcl.H, LimitSummary.Maximum),
-        C = MathLib.ScaleUnitaryToInt(Hcl.C, LimitSummary.Maximum),
-        L = MathLib.ScaleUnitaryToInt(Hcl.L, LimitSummary.Maximum)
+        H = MathLib.ScaleUnitaryToInt(hcl.H, LimitSummary.Maximum),
+        C = MathLib.ScaleUnitaryToInt(hcl.C, LimitSummary.Maximum),
+        L = MathLib.ScaleUnitaryToInt(hcl.L, LimitSummary.Maximum)
     };
 
     public ITypeableHcl Clone() => (TypeableHcl)MemberwiseClone();

@@ -189,18 +189,18 @@ namespace ColorManagement.Conversions
       /// </summary>
       private RGB cam022rgb( double J, double C, double h )
       {
-        double M; // this was called t
+        double t;
         // J = 0 would divide by zero, so MaxValue is used to make ak negligible. C = 0 gives t = 0
         // and an infinite ak, which drives both opponent components to 0 and yields grey.
         if ( MathLib.IsntZeroWithinEps( J ) )
         {
-          M = Math.Pow( C / ( Math.Sqrt( J / 100 ) * Math.Pow( 1.64 - Math.Pow( 0.29, VC.n ), 0.73 ) ), 1.0 / 0.9 );
+          t = Math.Pow( C / ( Math.Sqrt( J / 100 ) * Math.Pow( 1.64 - Math.Pow( 0.29, VC.n ), 0.73 ) ), 1.0 / 0.9 );
         }
-        else { M = Double.MaxValue; }
+        else { t = Double.MaxValue; }
         double aj = 0.25 * ( Math.Cos( h * Math.PI / 180 + 2 ) + 3.8 );
-        double ab = Math.Pow( J / 100, 1 / ( VC.c * VC.z ) ) * achromaticResponseToWhite(); // this is A.
-        double ak = 3846.153846153846 * VC.nc * VC.ncb * aj / M;
-        double V = ab / VC.nbb + 0.305; // this is my own
+        double A = Math.Pow( J / 100, 1 / ( VC.c * VC.z ) ) * achromaticResponseToWhite();
+        double ak = 3846.153846153846 * VC.nc * VC.ncb * aj / t;
+        double V = A / VC.nbb + 0.305; // this is my own
         const double e = 1.05;
 
         // now we have where is A (the first value returned by cat022cam02)
@@ -208,24 +208,24 @@ namespace ColorManagement.Conversions
         double am;
         double al;
         double an;
-        double ai = h * Math.PI / 180;
+        double hRadians = h * Math.PI / 180;
         // Dividing by whichever of sin and cos is larger keeps the divisor away from zero; h = 90
         // uses the sine branch.
-        if ( Math.Abs( Math.Sin( ai ) ) >= Math.Abs( Math.Cos( ai ) ) )
+        if ( Math.Abs( Math.Sin( hRadians ) ) >= Math.Abs( Math.Cos( hRadians ) ) )
         {
-          am = ak / Math.Sin( ai );
-          al = V * (2 + e ) * ( 460.0 / 1403 ) / ( am + ( 2 + e ) * ( 220.0 / 1403 ) * ( Math.Cos( ai ) / Math.Sin( ai ) ) - ( 27.0 / 1403 ) + e * ( 6300.0 / 1403 ) );
-          an = al * ( Math.Cos( ai ) / Math.Sin( ai ) );
+          am = ak / Math.Sin( hRadians );
+          al = V * (2 + e ) * ( 460.0 / 1403 ) / ( am + ( 2 + e ) * ( 220.0 / 1403 ) * ( Math.Cos( hRadians ) / Math.Sin( hRadians ) ) - ( 27.0 / 1403 ) + e * ( 6300.0 / 1403 ) );
+          an = al * ( Math.Cos( hRadians ) / Math.Sin( hRadians ) );
         }
         else
         {
-          am = ak / Math.Cos( ai );
-          an = V * ( 2 + e ) * ( 460.0 / 1403 ) / ( am + ( 2 + e ) * ( 220.0 / 1403 ) - ( ( 27.0 / 1403 ) - e * ( 6300.0 / 1403 ) ) * ( Math.Sin( ai ) / Math.Cos( ai ) ) );
-          al = an * ( Math.Sin( ai ) / Math.Cos( ai ) );
+          am = ak / Math.Cos( hRadians );
+          an = V * ( 2 + e ) * ( 460.0 / 1403 ) / ( am + ( 2 + e ) * ( 220.0 / 1403 ) - ( ( 27.0 / 1403 ) - e * ( 6300.0 / 1403 ) ) * ( Math.Sin( hRadians ) / Math.Cos( hRadians ) ) );
+          al = an * ( Math.Sin( hRadians ) / Math.Cos( hRadians ) );
         }
         // an is the cosine (a) component and al the sine (b) component, matching the parameter
         // order aa, bb.
-        LMS cat022lmsResult = Aab2Cat02LMS( ab, an, al, VC.nbb );
+        LMS cat022lmsResult = Aab2Cat02LMS( A, an, al, VC.nbb );
 
         // this is (x,y,z) from hpe2xyz
 
@@ -329,18 +329,18 @@ namespace ColorManagement.Conversions
     {
       // Maps a and b from [−40, 40] to [0, 1]: −40 → 0, 0 → 0.5, 40 → 1. Values beyond ±40 land
       // outside [0, 1].
-      static double abc( double x )
+      static double AbToUnit( double x )
       {
         return ( x + 40 ) / 80;
       }
       Jab jab = ( new VCO() ).rgbToJab( new RGB{r=rgb.R, g=rgb.G, b=rgb.B} ); 
-      return new Lab( jab.J/100, abc(jab.a),  abc( jab.b ) ); // Min and max values in Jab: -40.00 --> 40.00
+      return new Lab( jab.J/100, AbToUnit(jab.a),  AbToUnit( jab.b ) ); // Min and max values in Jab: -40.00 --> 40.00
     }
 
     public static IRgbScalar JabToRgb( ILab jab, ColorSpaceName colorSpaceName, bool bringInGamut )
     {
-      static double abc( double x ) { return ( x - 0.5 ) * 80; }
-      RGB rgb = ( new VCO() ).jabToRgb( new Jab { J = jab.L * 100, a = abc( jab.A), b = abc(jab.B) } );
+      static double UnitToAb( double x ) { return ( x - 0.5 ) * 80; }
+      RGB rgb = ( new VCO() ).jabToRgb( new Jab { J = jab.L * 100, a = UnitToAb( jab.A), b = UnitToAb(jab.B) } );
       return RgbScalar.FromRgbScalar( rgb.r, rgb.g, rgb.b );
     }
 
@@ -402,7 +402,7 @@ namespace ColorManagement.Conversions
       return (x, y, z);
     }
 
-    // hpe = Helson-Judd effect adjusted white point. This is not the same as hpe in https://en.wikipedia.org/wiki/CIECAM02
+    // hpe = Hunt-Pointer-Estevez cone space: this matrix is M_HPE times the inverse of the CAT02 matrix.
     private static (double x, double y, double z) cat022hpe( double l, double m, double s )
     {
       double x = 0.7409792 * l + 0.2180250 * m + 0.0410058 * s;

@@ -7,13 +7,13 @@ public static class HcluvConverter
 {
     public static IHcl FromLuv(ILuv luv)
     {
-        double degrees = MathLib.Atan2(luv.V, luv.U);
+        double hRadians = MathLib.Atan2(luv.V, luv.U);
 
-        // Hue is scaled from degrees to 0..1 and chroma and lightness by 100. For example, U = 30
+        // Hue is scaled from hRadians to 0..1 and chroma and lightness by 100. For example, U = 30
         // and V = 40 give C = 0.5.
         return new Hcl
         {
-            H = MathLib.RadiansToDegreesTryPositive(degrees) / 360,
+            H = MathLib.RadiansToDegreesTryPositive(hRadians) / 360,
             C = Math.Sqrt(luv.U * luv.U + luv.V * luv.V) / 100,
             L = luv.L / 100
         };
@@ -37,11 +37,11 @@ public static class HcluvConverter
     public static IHcl FromRgb(IRgbScalar rgb, ColorSpaceName colorSpaceName)
     {
         ILuv luv = LuvConverter.FromRgb(rgb, colorSpaceName);
-        double degrees = MathLib.Atan2(luv.V, luv.U);
+        double hRadians = MathLib.Atan2(luv.V, luv.U);
 
         return new Hcl
         {
-            H = MathLib.RadiansToDegreesTryPositive(degrees) / 360,
+            H = MathLib.RadiansToDegreesTryPositive(hRadians) / 360,
             C = Math.Sqrt(luv.U * luv.U + luv.V * luv.V) / 100,
             L = luv.L / 100
         };

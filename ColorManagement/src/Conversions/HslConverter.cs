@@ -102,31 +102,29 @@ public static class HslConverter
         double r = rgb.R, g = rgb.G, b = rgb.B;
         double M = Math.Max(r, Math.Max(g, b));
         double m = Math.Min(r, Math.Min(g, b));
-        // C is the maximum channel, not the chroma; the chroma is c.
-        double C = M;
         double c = M - m;
         // https://en.wikipedia.org/wiki/HSL_and_HSV#Color_conversion_formulae
         double l = (M + m) / 2;
 
         // S = 0 if L = 0 or 1, otherwise divide by min(L, 1 - L)
-        double s = MathLib.IsRoughlyEqualTo(l, 0) || MathLib.IsRoughlyEqualTo(l, 1) ? 0 : (C - l) / Math.Min(l, 1 - l); ;
+        double s = MathLib.IsRoughlyEqualTo(l, 0) || MathLib.IsRoughlyEqualTo(l, 1) ? 0 : (M - l) / Math.Min(l, 1 - l); ;
 
         double h = 0;//if C = 0 ; undefined, typically set as 0
         if (MathLib.IsRoughlyEqualTo(c, 0))
         {
             h = 0;
         }
-        else if (C == rgb.R)
+        else if (M == rgb.R)
         {
             // Adding 6 when g < b keeps the red-sector hue non-negative. For example, rgb (1, 0.5,
             // 0) gives h = 0.5 / 6.
             h = ((g < b ? 6 : 0) + (g - b) / c) / 6;
         }
-        else if (C == rgb.G)
+        else if (M == rgb.G)
         {
             h = (2 + (b - r) / c) / 6;
         }
-        else if (C == rgb.B)
+        else if (M == rgb.B)
         {
             h = (4 + (r - g) / c) / 6;
         }

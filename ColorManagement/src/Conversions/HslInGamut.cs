@@ -47,9 +47,7 @@ public class HslInGamut
 
         while ((max - min) > satAcc)
         {
-            bool ic = IsInGamut();
-
-            if (ic)
+            if (IsInGamut())
             {
                 min = S;
             }

@@ -89,8 +89,6 @@ public static class HsvConverter
         double r = rgb.R, g = rgb.G, b = rgb.B;
         double M = Math.Max(r, Math.Max(g, b));
         double m = Math.Min(r, Math.Min(g, b));
-        // C is the maximum channel, not the chroma; the chroma is c.
-        double C = M;
         double c = M - m;
         // https://en.wikipedia.org/wiki/HSL_and_HSV#Color_conversion_formulae
         double v = M;
@@ -101,16 +99,16 @@ public static class HsvConverter
         {
             h = 0;
         }
-        else if (C == rgb.R)
+        else if (M == rgb.R)
         {
             // Adding 6 when g < b keeps the red-sector hue non-negative.
             h = ((g < b ? 6 : 0) + (g - b) / c) / 6;
         }
-        else if (C == rgb.G)
+        else if (M == rgb.G)
         {
             h = (2 + (b - r) / c) / 6;
         }
-        else if (C == rgb.B)
+        else if (M == rgb.B)
         {
             h = (4 + (r - g) / c) / 6;
         }

@@ -153,9 +153,9 @@ public static class TypeableColorConverter
         return new TypeableColor($"H{h}-C{c}-J{j}");
     }
 
-    public static ITypeableColor FromHcjScalar(double h, double s, double j)
+    public static ITypeableColor FromHcjScalar(double h, double c, double j)
     {
-        return FromHcj(new Hcj(h, s, j));
+        return FromHcj(new Hcj(h, c, j));
     }
 
     public static ITypeableColor FromTypeableHcj(ITypeableHcj hcj)

@@ -47,66 +47,66 @@ namespace ColorManagement.Interpolation
       }
 
       // n points give n-1 intervals, hence the n-1 sized per-interval arrays and n tangents.
-      int n_1 = points.Count;
+      int n = points.Count;
 
-      Ms = new double[ n_1 ];
-      double[] es = new double[ n_1 - 1 ];
-      double[] hs = new double[ n_1 - 1 ];
-      double[] ss = new double[ n_1 - 1 ];
-      double[] taus = new double[ n_1 - 1 ];
-      double[] alphas = new double[ n_1 - 1 ];
+      Ms = new double[ n ];
+      double[] es = new double[ n - 1 ];
+      double[] hs = new double[ n - 1 ];
+      double[] ss = new double[ n - 1 ];
+      double[] taus = new double[ n - 1 ];
+      double[] alphas = new double[ n - 1 ];
 
       // X must strictly increase: an equal X gives dx 0 and an infinite or NaN secant.
-      for ( int k_1 = 0; k_1 <= n_1 - 2; ++k_1 )
+      for ( int k = 0; k <= n - 2; ++k )
       {
-        double dx = points[ k_1 + 1 ].X - points[ k_1 ].X;
-        double dy = points[ k_1 + 1 ].Y - points[ k_1 ].Y;
-        hs[ k_1 ] = dx;
-        es[ k_1 ] = dy;
-        ss[ k_1 ] = dy / dx;
+        double dx = points[ k + 1 ].X - points[ k ].X;
+        double dy = points[ k + 1 ].Y - points[ k ].Y;
+        hs[ k ] = dx;
+        es[ k ] = dy;
+        ss[ k ] = dy / dx;
       }
       Ms[ 0 ] = ss[ 0 ];
-      for ( int k_1 = 1; k_1 <= n_1 - 2; ++k_1 )
+      for ( int k = 1; k <= n - 2; ++k )
       {
         // Interior tangents average the neighbouring secants, e.g. 0.5 and 1.5 give 1.0. Opposite
         // signs give 0, so the curve flattens at a turn, and so does a zero secant, since
         // Math.Sign(0) is 0.
-        double M = Math.Sign( ss[ k_1 - 1 ] ) != Math.Sign( ss[ k_1 ] ) ? 0 : ( ( ss[ k_1 - 1 ] + ss[ k_1 ] ) ) / 2d;
-        Ms[ k_1 ] = M;
+        double M = Math.Sign( ss[ k - 1 ] ) != Math.Sign( ss[ k ] ) ? 0 : ( ( ss[ k - 1 ] + ss[ k ] ) ) / 2d;
+        Ms[ k ] = M;
       }
-      Ms[ n_1 - 1 ] = ss[ n_1 - 2 ];
-      for ( int k_1 = 0; k_1 <= n_1 - 2; ++k_1 )
+      Ms[ n - 1 ] = ss[ n - 2 ];
+      for ( int k = 0; k <= n - 2; ++k )
       {
         // A flat interval pins both end tangents to 0 so the segment stays level. Intervals run
         // left to right, so a shared tangent may be lowered again by the next one.
-        if ( Math.Abs( ss[ k_1 ] ) <= double.Epsilon )
+        if ( Math.Abs( ss[ k ] ) <= double.Epsilon )
         {
-          Ms[ k_1 ] = 0;
-          Ms[ ( k_1 + 1 ) ] = 0;
-          alphas[ k_1 ] = 0;
-          taus[ k_1 ] = 0;
+          Ms[ k ] = 0;
+          Ms[ ( k + 1 ) ] = 0;
+          alphas[ k ] = 0;
+          taus[ k ] = 0;
         }
         else
         {
-          alphas[ k_1 ] = Ms[ k_1 ] / ss[ k_1 ];
-          taus[ k_1 ] = Ms[ k_1 + 1 ] / ss[ k_1 ];
-          if ( alphas[ k_1 ] < 0d )
+          alphas[ k ] = Ms[ k ] / ss[ k ];
+          taus[ k ] = Ms[ k + 1 ] / ss[ k ];
+          if ( alphas[ k ] < 0d )
           {
-            Ms[ k_1 ] = 0;
+            Ms[ k ] = 0;
           }
-          if ( taus[ k_1 ] < 0d )
+          if ( taus[ k ] < 0d )
           {
-            Ms[ k_1 + 1 ] = 0;
+            Ms[ k + 1 ] = 0;
           }
           // If the ratios lie outside the radius-3 circle, both tangents are pulled back onto it.
           // For example, alpha 3 and tau 4 give 25, so t = 0.6 times the secant and the tangents
           // become 1.8 and 2.4 times the secant.
-          double y3 = MathLib.Sqr( alphas[ k_1 ] ) + MathLib.Sqr( taus[ k_1 ] );
-          if ( y3 > 9 )
+          double radiusSquared = MathLib.Sqr( alphas[ k ] ) + MathLib.Sqr( taus[ k ] );
+          if ( radiusSquared > 9 )
           {
-            double t = 3d / MathLib.SqrtA( y3 ) * ss[ k_1 ];
-            Ms[ k_1 ] = t * alphas[ k_1 ];
-            Ms[ k_1 + 1 ] = t * taus[ k_1 ];
+            double t = 3d / MathLib.SqrtA( radiusSquared ) * ss[ k ];
+            Ms[ k ] = t * alphas[ k ];
+            Ms[ k + 1 ] = t * taus[ k ];
           }
         }
       }

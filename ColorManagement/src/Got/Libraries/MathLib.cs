@@ -402,12 +402,12 @@ namespace Got.Libraries
         return x;
       else if (useMirroring)
       {
-        long truncated = (long)Math.Floor(x);
+        long floored = (long)Math.Floor(x);
         double fraction = x - Math.Floor(x);
 
         // Odd integer parts run the fraction backwards, giving a triangle wave: 1.25 gives 0.75
         // and 2.25 gives 0.25; for -1.25 the floored part is -2, so it gives 0.75.
-        if (truncated % 2 != 0L) // ... to support negative odd numbers.
+        if (floored % 2 != 0L) // ... to support negative odd numbers.
           return 1d - fraction;
         else
           return fraction;
@@ -499,11 +499,11 @@ namespace Got.Libraries
       if (delta < equalityPrecision)
         return true;
 
-      double maximumHypothenusal = Highest(x1.Abs(), x2.Abs());
+      double largerMagnitude = Highest(x1.Abs(), x2.Abs());
 
       // Relative test for large magnitudes; with a precision of 1e-12, 1e6 and 1e6 + 1e-7 count as
       // equal.
-      return delta / maximumHypothenusal < equalityPrecision;
+      return delta / largerMagnitude < equalityPrecision;
     }
     /// <summary>
     /// The relaxed comparisons are built on IsEqualWithinEps, so they inherit its argument check
@@ -1045,10 +1045,10 @@ namespace Got.Libraries
       double xRelative = ((x - xRangeStart) / (xRangeEnd - xRangeStart)).Limit(0d, 1d);
       bool isShadows = xRelative < unitaryMidX;
 
-      double newWhiteX = isShadows ? 0d : unitaryMidX;
-      double newBlackX = isShadows ? unitaryMidX : 1d;
-      double newWhiteY = isShadows ? 0d : unitaryMidY;
-      double newBlackY = isShadows ? unitaryMidY : 1d;
+      double segmentStartX = isShadows ? 0d : unitaryMidX;
+      double segmentEndX = isShadows ? unitaryMidX : 1d;
+      double segmentStartY = isShadows ? 0d : unitaryMidY;
+      double segmentEndY = isShadows ? unitaryMidY : 1d;
 
       double exponentRange = isShadows ? shadowsFactor : highlightsFactor;
       // Same mapping from factor to exponent as in ScaleUnitaryAcceleration, so factors in
@@ -1057,9 +1057,9 @@ namespace Got.Libraries
 
       // Each segment, [0...mid] or [mid...1], is normalised to [0...1] on its own before the power
       // is applied.
-      double yRelative = PowA(((xRelative - newWhiteX) / (newBlackX - newWhiteX)).Limit(0d, 1d), exponentRange);
+      double yRelative = PowA(((xRelative - segmentStartX) / (segmentEndX - segmentStartX)).Limit(0d, 1d), exponentRange);
       
-      double newY = (newWhiteY + (newBlackY - newWhiteY) * yRelative).Limit(0d, 1d);
+      double newY = (segmentStartY + (segmentEndY - segmentStartY) * yRelative).Limit(0d, 1d);
 
       return (yRangeStart + (yRangeEnd - yRangeStart) * newY).Limit(yRangeStart, yRangeEnd);
     }
