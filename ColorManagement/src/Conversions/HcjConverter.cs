@@ -133,9 +133,7 @@ namespace ColorManagement.Conversions
       {
         double cTransform( double cone, double D65_cone )
         {
-          double ap = 100; // this is Yw
-          double aq = VC.d;
-          return cone * ( ap * aq / D65_cone + ( 1 - aq ) );
+          return cone * ( VC.D65_Y * VC.d / D65_cone + ( 1 - VC.d ) );
         }
         // Same values as VC.D65_LMS, recomputed on each call.
         LMS D65 = HcjConverter.xyz2cat02( VC.D65_X, VC.D65_Y, VC.D65_Z );
@@ -254,11 +252,9 @@ namespace ColorManagement.Conversions
         // this converts into cam02 ...
         XYZ xyz = HcjConverter.rgb2xyz( o.r, o.g, o.b );
         LMS xyzTo02Result = HcjConverter.xyz2cat02( xyz.x, xyz.y, xyz.z );
-        TheColor xyzTo02Result1 = cat022cam02( xyzTo02Result.l, xyzTo02Result.m, xyzTo02Result.s );
+        TheColor nonlinearAdaptedColor = cat022cam02( xyzTo02Result.l, xyzTo02Result.m, xyzTo02Result.s );
 
         // this converts cam02 ... into jab ...
-
-        var nonlinearAdaptedColor = xyzTo02Result1;
 
         var overridesJab = altCam02Coef.ucs;
         // UCS lightness: with c1 = 0.007 the numerator factor is 1.7, so J = 50 becomes 85 / 1.35
@@ -290,8 +286,7 @@ namespace ColorManagement.Conversions
         // Exact inverse of the UCS lightness because 100·c1 = 0.7: 62.96 / (1 + 0.007·37.04) ≈ 50.
         // k_l is 1 for ucs, so its division needs no undoing.
         J = J / ( 1 + overridesRgb.c1 * ( 100 - J ) );
-        RGB rgb = cam022rgb( J, C, h );
-        return new RGB { r = rgb.r, g = rgb.g, b = rgb.b };
+        return cam022rgb( J, C, h );
       }
 
       private class KLCC { public double k_l, c1, c2; }

@@ -54,14 +54,14 @@ public static class TypeableColorConverter
     {
         // The double divisor keeps the division fractional. Integer division would turn every
         // component below IntegerMax into 0.
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         IRgbScalar scalar = RgbScalar.FromRgbScalar(rgb.R / d, rgb.G / d, rgb.B / d);
         return FromRgbScalar(scalar);
     }
 
     public static ITypeableColor FromTypeableRgb(int r, int g, int b)
     {
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         IRgbScalar scalar = RgbScalar.FromRgbScalar(r / d, g / d, b / d);
         return FromRgbScalar(scalar);
     }
@@ -133,14 +133,14 @@ public static class TypeableColorConverter
 
     public static ITypeableColor FromTypeableHsl(ITypeableHsl hsl)
     {
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         Hsl value = new(hsl.H / d, hsl.S / d, hsl.L / d);
         return FromHsl(value);
     }
 
     public static ITypeableColor FromTypeableHsl(int h, int s, int l)
     {
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         Hsl value = new(h / d, s / d, l / d);
         return FromHsl(value);
     }
@@ -160,14 +160,14 @@ public static class TypeableColorConverter
 
     public static ITypeableColor FromTypeableHcj(ITypeableHcj hcj)
     {
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         Hcj value = new(hcj.H / d, hcj.C / d, hcj.J / d);
         return FromHcj(value);
     }
 
     public static ITypeableColor FromTypeableHcj(int h, int c, int j)
     {
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         Hcj value = new(h / d, c / d, j / d);
         return FromHcj(value);
     }
@@ -187,14 +187,14 @@ public static class TypeableColorConverter
 
     public static ITypeableColor FromTypeableHcl(ITypeableHcl hcl)
     {
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         Hcl value = new(hcl.H / d, hcl.C / d, hcl.L / d);
         return FromHcl(value);
     }
 
     public static ITypeableColor FromTypeableHcl(int h, int c, int l)
     {
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         Hcl value = new(h / d, c / d, l / d);
         return FromHcl(value);
     }
@@ -214,14 +214,14 @@ public static class TypeableColorConverter
 
     public static ITypeableColor FromTypeableHsv(ITypeableHsv hsv)
     {
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         Hsv value = new(hsv.H / d, hsv.S / d, hsv.V / d);
         return FromHsv(value);
     }
 
     public static ITypeableColor FromTypeableHsv(int h, int s, int v)
     {
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         Hsv value = new(h / d, s / d, v / d);
         return FromHsv(value);
     }
@@ -483,7 +483,7 @@ public static class TypeableColorConverter
     public static IRgbScalar ParseRgb(string color)
     {
         ITypeableRgb typeableRgb = ParseTypeableRgb(color);
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         return new RgbScalar(typeableRgb.R / d, typeableRgb.G / d, typeableRgb.B / d);
     }
 
@@ -516,7 +516,7 @@ public static class TypeableColorConverter
     public static IHsl ParseHsl(string color)
     {
         ITypeableHsl typeableHsl = ParseTypeableHsl(color);
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         return new Hsl(typeableHsl.H / d, typeableHsl.S / d, typeableHsl.L / d);
     }
 
@@ -549,7 +549,7 @@ public static class TypeableColorConverter
     public static IHcj ParseHcj(string color)
     {
         ITypeableHcj typeableHcj = ParseTypeableHcj(color);
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         return new Hcj(typeableHcj.H / d, typeableHcj.C / d, typeableHcj.J / d);
     }
 
@@ -583,7 +583,7 @@ public static class TypeableColorConverter
     public static IHcl ParseHcl(string color)
     {
         ITypeableHcl typeableHcl = ParseTypeableHcl(color);
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         return new Hcl(typeableHcl.H / d, typeableHcl.C / d, typeableHcl.L / d);
     }
 
@@ -617,7 +617,7 @@ public static class TypeableColorConverter
     public static IHsv ParseHsv(string color)
     {
         ITypeableHsv typeableHsv = ParseTypeableHsv(color);
-        double d = System.Convert.ToDouble(IntegerMax);
+        double d = IntegerMax;
         return new Hsv(typeableHsv.H / d, typeableHsv.S / d, typeableHsv.V / d);
     }
 

@@ -71,8 +71,7 @@ namespace ColorManagement.Interpolation
         // Interior tangents average the neighbouring secants, e.g. 0.5 and 1.5 give 1.0. Opposite
         // signs give 0, so the curve flattens at a turn, and so does a zero secant, since
         // Math.Sign(0) is 0.
-        double M = Math.Sign( ss[ k - 1 ] ) != Math.Sign( ss[ k ] ) ? 0 : ( ( ss[ k - 1 ] + ss[ k ] ) ) / 2d;
-        Ms[ k ] = M;
+        Ms[ k ] = Math.Sign( ss[ k - 1 ] ) != Math.Sign( ss[ k ] ) ? 0 : ( ( ss[ k - 1 ] + ss[ k ] ) ) / 2d;
       }
       Ms[ n - 1 ] = ss[ n - 2 ];
       for ( int k = 0; k <= n - 2; ++k )
@@ -124,12 +123,10 @@ namespace ColorManagement.Interpolation
       // Normalized distance between our value and Xk 
       double t = ( x - x_k ) / h;
 
-      // Some saving work before the following calculation 
-      double y = t;
       // Cubic Hermite basis on t in [0,1]: t = 0 returns Y_k exactly and t = 1 returns Y_k+1.
       // Tangents are multiplied by h because t is normalised.
       double z = t * t;
-      double w = y * z;
+      double w = t * z;
 
       double h00 = 2 * w - 3 * z + 1;
       double h10 = w - 2 * z + t;

@@ -16,7 +16,7 @@ namespace Got.Libraries
     {
       // Dividing by 255 maps 0 to 0.0 and 255 to 1.0 exactly, so the result always lies in
       // [0...1].
-      return (double)channel / (double)Rgb8BitsMax;
+      return (double)channel / Rgb8BitsMax;
     }
     public static byte ScalarToRgb8Bits(double scalar)
     {
@@ -26,7 +26,7 @@ namespace Got.Libraries
     }
     public static double Rgb16BitsToScalar(UInt16 channel)
     {
-      return (double)channel / (double)Rgb16BitsMax;
+      return (double)channel / Rgb16BitsMax;
     }
     public static UInt16 ScalarToRgb16Bits(double scalar)
     {
