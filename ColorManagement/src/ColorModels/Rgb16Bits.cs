@@ -9,7 +9,7 @@ namespace ColorManagement.ColorModels;
 public class Rgb16Bits : ColorModel, IRgb16Bits
 {
     public static readonly Rgb16Bits Black = new ();
-    public static readonly Rgb16Bits White = FromRgb16Bits(65535, 65535, 65535); 
+    public static readonly Rgb16Bits White = FromRgb16Bits(ColorLib.Rgb16BitsMax, ColorLib.Rgb16BitsMax, ColorLib.Rgb16BitsMax); 
     
     public ushort R { get; set; }
     public ushort G { get; set; }

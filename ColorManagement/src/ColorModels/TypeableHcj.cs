@@ -9,10 +9,7 @@ namespace ColorManagement.ColorModels;
 public class TypeableHcj : ColorModel, ITypeableHcj
 {
     public static readonly ITypeableHcj Black = new TypeableHcj();
-    /// <summary>
-    /// White here uses the literal 10000, not LimitSummary.Maximum.
-    /// </summary>
-    public static readonly ITypeableHcj White = FromTypeableHcj(10000, 0, 10000);
+    public static readonly ITypeableHcj White = FromTypeableHcj(LimitSummary.Maximum, 0, LimitSummary.Maximum);
     
     public int H { get; set; }
     public int C { get; set; }

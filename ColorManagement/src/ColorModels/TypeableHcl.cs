@@ -9,10 +9,7 @@ namespace ColorManagement.ColorModels;
 public class TypeableHcl : ColorModel, ITypeableHcl
 {
     public static readonly ITypeableHcl Black = new TypeableHcl();
-    /// <summary>
-    /// White here uses the literal 10000, not LimitSummary.Maximum.
-    /// </summary>
-    public static readonly ITypeableHcl White = FromTypeableHcl(10000, 0, 10000);
+    public static readonly ITypeableHcl White = FromTypeableHcl(LimitSummary.Maximum, 0, LimitSummary.Maximum);
     
     public int H { get; set; }
     public int C { get; set; }

@@ -9,10 +9,7 @@ namespace ColorManagement.ColorModels;
 public class TypeableHsl : ColorModel, ITypeableHsl
 {
     public static readonly ITypeableHsl Black = new TypeableHsl();
-    /// <summary>
-    /// White here uses the literal 10000, not LimitSummary.Maximum.
-    /// </summary>
-    public static readonly ITypeableHsl White = FromTypeableHsl(10000, 10000, 10000);
+    public static readonly ITypeableHsl White = FromTypeableHsl(LimitSummary.Maximum, LimitSummary.Maximum, LimitSummary.Maximum);
     
     public int H { get; set; }
     public int S { get; set; }

@@ -9,10 +9,7 @@ namespace ColorManagement.ColorModels;
 public class TypeableHsv : ColorModel, ITypeableHsv
 {
     public static readonly ITypeableHsv Black = new TypeableHsv();
-    /// <summary>
-    /// White here uses the literal 10000, not LimitSummary.Maximum.
-    /// </summary>
-    public static readonly ITypeableHsv White = FromTypeableHsv(10000, 0, 10000);
+    public static readonly ITypeableHsv White = FromTypeableHsv(LimitSummary.Maximum, 0, LimitSummary.Maximum);
     
     public int H { get; set; }
     public int S { get; set; }

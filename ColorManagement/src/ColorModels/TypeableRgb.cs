@@ -9,10 +9,7 @@ namespace ColorManagement.ColorModels;
 public class TypeableRgb : ColorModel, ITypeableRgb
 {
     public static readonly ITypeableRgb Black = new TypeableRgb();
-    /// <summary>
-    /// White here uses the literal 10000, not LimitSummary.Maximum.
-    /// </summary>
-    public static readonly ITypeableRgb White = FromTypeableRgb(10000, 10000, 10000);
+    public static readonly ITypeableRgb White = FromTypeableRgb(LimitSummary.Maximum, LimitSummary.Maximum, LimitSummary.Maximum);
     
     public int R { get; set; }
     public int G { get; set; }

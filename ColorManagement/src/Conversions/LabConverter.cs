@@ -50,9 +50,9 @@ public static class LabConverter
 
     private static double PivotXyz(double n)
     {
-        return n > 0.008856451679035631 ?
+        return n > XyzConverter.Epsilon3 ?
             MathLib.PowRoot3A(n) :
-            (903.2962962962963 * n + 16) / 116;
+            (XyzConverter.Kappa * n + 16) / 116;
     }
 
     /// <summary>
@@ -61,8 +61,8 @@ public static class LabConverter
     /// </summary>
     private static double UnpivotXyz(double n)
     {
-        return n > 0.20689655172413793
+        return n > XyzConverter.Epsilon1
             ? MathLib.Pow3(n)
-            : (116 * n - 16) / 903.2962962962963;
+            : (116 * n - 16) / XyzConverter.Kappa;
     }
 }

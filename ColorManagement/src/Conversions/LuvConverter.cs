@@ -20,8 +20,8 @@ public static class LuvConverter
 
         // At the threshold both branches give about 8, which is why ToRgb switches at L = 8.
         double l =
-            y <= 0.008856451679035631
-            ? 903.2962962962963 * y
+            y <= XyzConverter.Epsilon3
+            ? XyzConverter.Kappa * y
             : 116 * MathLib.PowRoot3A(y) - 16;
 
         if (l < 0)
@@ -53,7 +53,7 @@ public static class LuvConverter
             luv = HcluvConverter.BringInGamut(luv, colorSpaceName);
         }
         double x, z;
-        double y = luv.L <= 8 ? luv.L / 903.2962962962963 : MathLib.Pow3((luv.L + 16) / 116);
+        double y = luv.L <= 8 ? luv.L / XyzConverter.Kappa : MathLib.Pow3((luv.L + 16) / 116);
         // Zero lightness yields X = Z = 0 whatever U and V are.
         if (MathLib.IsZeroWithinEps(luv.L))
         {
