@@ -27,7 +27,7 @@ public static class BitmapLoader
         return image.ConvertPixelFormat(PixelFormats.Rgb48);
     }
 
-    public static BitmapSource ConvertPixelFormatToRgba32(this BitmapSource image)
+    public static BitmapSource ConvertPixelFormatToPbgra32(this BitmapSource image)
     { 
         return image.ConvertPixelFormat(PixelFormats.Pbgra32);
     }
@@ -89,8 +89,8 @@ public static class BitmapLoader
         return image.ToBitmapSourceRgb48().ConvertPixelFormatToRgba64();
     }
     
-    public static BitmapSource ToBitmapSourceRgba32(this Image<Rgb48> image)
+    public static BitmapSource ToBitmapSourcePbgra32(this Image<Rgb48> image)
     {
-        return image.ToBitmapSourceRgb48().ConvertPixelFormatToRgba32();
+        return image.ToBitmapSourceRgb48().ConvertPixelFormatToPbgra32();
     }
 }

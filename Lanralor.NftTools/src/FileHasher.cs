@@ -59,8 +59,7 @@ public static class FileHasher {
 			progressWriter (" finished", false, true);
 
 			// The hash is written as uppercase hex, 64 characters for SHA-256.
-			string hashString = Convert.ToHexString (hashAlg.Hash);
-			return hashString;
+			return Convert.ToHexString (hashAlg.Hash);
 		}
 	}
 }

@@ -50,9 +50,7 @@ namespace Lanralor.NftTools {
 		}
 
 		private static string GetFileSize (string filePath) {
-			var fileInfo = new FileInfo (filePath);
-			string humanizedBytes = RoundSizeTo2Digits (fileInfo.Length);
-			return humanizedBytes;
+			return RoundSizeTo2Digits (new FileInfo (filePath).Length);
 		}
 
 		/// <summary>
