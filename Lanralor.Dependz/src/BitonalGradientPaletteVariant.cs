@@ -143,7 +143,6 @@ public class BitonalGradientPaletteVariant
     public static IGradientPaletteMarkList GetMarksWithVariant(IFluonConfiguration fc, IPaletteContext px, BitonalGradientPaletteContext gpx)
     {
         var variant = px.OC.PaletteVariant;
-        var colorModel = px.OC.ColorModel;
         
         // This will be kind of an enum switch.
         
@@ -530,7 +529,7 @@ public class BitonalGradientPaletteVariant
         // Tone1 sits at 0.125, 0.25, 0.375 and Tone2 at 0.625, 0.75, 0.875.
         var a = 0.5 / (n + 1);
         // Integer division happens before the conversion to double. Example: n = 3 gives 2500.
-        double h = 10000 / (n + 1);
+        double lightnessStep = 10000 / (n + 1);
 
         var v = new BitonalGradientPaletteVariant(fc, px, gpx);
         
@@ -539,8 +538,8 @@ public class BitonalGradientPaletteVariant
         {
             var infl = a * i;
             var sat = PaletteExtensions.Override(10000, gpx.OC.ToneSaturation1);
-            var hue = Got.Libraries.MathLib.RoundInt(h * i);
-            var toneMarkData = new BitonalGradientPaletteToneMarkData(infl, sat, hue);
+            var lightness = Got.Libraries.MathLib.RoundInt(lightnessStep * i);
+            var toneMarkData = new BitonalGradientPaletteToneMarkData(infl, sat, lightness);
             tone1Datas.Add(toneMarkData);
         }
         
@@ -551,8 +550,8 @@ public class BitonalGradientPaletteVariant
         {
             var infl = 1 - a * i;
             var sat = PaletteExtensions.Override(10000, gpx.OC.ToneSaturation2);
-            var hue = Got.Libraries.MathLib.RoundInt(h * i);
-            var toneMarkData = new BitonalGradientPaletteToneMarkData(infl, sat, hue);
+            var lightness = Got.Libraries.MathLib.RoundInt(lightnessStep * i);
+            var toneMarkData = new BitonalGradientPaletteToneMarkData(infl, sat, lightness);
             tone2Datas.Add(toneMarkData);
         }
 
@@ -647,24 +646,20 @@ public class BitonalGradientPaletteVariant
 
         GradientPaletteMarkList markList = new();
 
-        // Adds that return false do not increase the count, and the Edge2 add is not counted at
-        // all.
-        int successfulMarkAddsQuantity = 0;
-
-        if (markList.AddMark(GetMarkFromTypeableColorEdge1())) successfulMarkAddsQuantity++; // Force 0.
+        markList.AddMark(GetMarkFromTypeableColorEdge1()); // Force 0.
 
         foreach (var toneMarkData in Tone1) // Tone1's inflection is commonly between 0 and Tint.
         {
             var mark = GetMarkFromTypeableColorTone1(toneMarkData.Inflection, toneMarkData.Hue, toneMarkData.Saturation, toneMarkData.Lightness);
-            if (markList.AddMark(mark)) successfulMarkAddsQuantity++;
+            markList.AddMark(mark);
         }
 
-        if (markList.AddMark(GetMarkFromTypeableColorTint())) successfulMarkAddsQuantity++; // Force Middle.
+        markList.AddMark(GetMarkFromTypeableColorTint()); // Force Middle.
         
         foreach (var toneMarkData in Tone2) // Tone2's inflection is commonly between Tint and 100.
         {
             var mark = GetMarkFromTypeableColorTone2(toneMarkData.Inflection, toneMarkData.Hue, toneMarkData.Saturation, toneMarkData.Lightness);
-            if (markList.AddMark(mark)) successfulMarkAddsQuantity++;
+            markList.AddMark(mark);
         }
 
         markList.AddMark(GetMarkFromTypeableColorEdge2()); // Force 1.
@@ -712,10 +707,10 @@ public class BitonalGradientPaletteVariant
             // A listed tint inflection is used only when it lies strictly inside the gap between
             // the tone ends, with the minimum spacing on each side. Otherwise the midpoint is
             // kept, so user-moved tone ends cannot overrun the tint.
-            bool isThereOnlyOneMark = vTintInflection > ToneInflection1End + MinimumInflectionBetweenMarks &&
-                                      vTintInflection < ToneInflection2End - MinimumInflectionBetweenMarks;
+            bool tintInflectionFitsBetweenTones = vTintInflection > ToneInflection1End + MinimumInflectionBetweenMarks &&
+                                                  vTintInflection < ToneInflection2End - MinimumInflectionBetweenMarks;
             
-            if(isThereOnlyOneMark)
+            if(tintInflectionFitsBetweenTones)
             {
                 inflC = infl.Override(TintInflection);
             }
@@ -723,9 +718,9 @@ public class BitonalGradientPaletteVariant
 
         // Without a listed Tone1 hue this sum is null, and the tint hue must then come from
         // TintHue or the setting.
-        var colonHue = ListedToneHue1 + PaletteExtensions.Override(0, GPX.OC.ToneHue1EndShift);
+        var listedTone1EndHue = ListedToneHue1 + PaletteExtensions.Override(0, GPX.OC.ToneHue1EndShift);
         
-        var h = colonHue.Override(TintHue, GPX.OC.TintHueOrToneHue1OrToneHue2)!.Value;
+        var h = listedTone1EndHue.Override(TintHue, GPX.OC.TintHueOrToneHue1OrToneHue2)!.Value;
         var s = PaletteExtensions.Override(10000, TintSaturation, GPX.OC.TintSaturation);
         // With no listed or configured tint lightness, the tint falls back to full 10000.
         var l = PaletteExtensions.Override(10000, TintLightness, GPX.OC.TintLightness);
@@ -755,7 +750,7 @@ public class BitonalGradientPaletteVariant
         var h0 = ListedToneHue1.Override(GPX.OC.ToneHue2!, h, GPX.OC.ToneHue1!)!.Value;
         s = s.Override(GPX.OC.ToneSaturation1!);
         
-        var markFromTypeableColor = PaletteExtensions.GetMarkFromTypeableColorForTone(
+        return PaletteExtensions.GetMarkFromTypeableColorForTone(
             inflection,
             h0,
             PaletteExtensions.Override(0, GPX.OC.ToneHue1EndShift), 
@@ -780,8 +775,6 @@ public class BitonalGradientPaletteVariant
             GPX.OC.ToneLightness1MidY!.Value,
             GPX.OC.ToneLightness1ShadowsPower!.Value,
             GPX.OC.ToneLightness1HighlightsPower!.Value);
-
-        return markFromTypeableColor;
     }
     
     private IGradientPaletteMark GetMarkFromTypeableColorTone2(double inflection, int? h, int s, int l)
@@ -801,7 +794,7 @@ public class BitonalGradientPaletteVariant
         var h0 = ListedToneHue2.Override(GPX.OC.ToneHue1!, h, GPX.OC.ToneHue2!)!.Value;
         s = s.Override(GPX.OC.ToneSaturation2!);
         
-        var markFromTypeableColor = PaletteExtensions.GetMarkFromTypeableColorForTone(
+        return PaletteExtensions.GetMarkFromTypeableColorForTone(
             inflection,
             h0,
             PaletteExtensions.Override(0, GPX.OC.ToneHue2EndShift), 
@@ -826,7 +819,5 @@ public class BitonalGradientPaletteVariant
             GPX.OC.ToneLightness2MidY!.Value,
             GPX.OC.ToneLightness2ShadowsPower!.Value,
             GPX.OC.ToneLightness2HighlightsPower!.Value);
-
-        return markFromTypeableColor;
     }
 }

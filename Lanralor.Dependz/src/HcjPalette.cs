@@ -25,12 +25,6 @@ namespace Lanralor.Dependz
         /// </summary>
         protected static Hcj GetSegmentColor(IFluonConfiguration fc, BitonalHclPaletteConfiguration pc, double scalar, double x, double y, double hx, double hy, double cx, double cy, double jx, double jy)
         {
-            // Constants
-            double cShadowsPowerC = pc.CShadowsPower;
-            double cHighlightsPowerC = pc.CHighlightsPower;
-            double lShadowsPowerC = pc.LShadowsPower;
-            double lHighlightsPowerC = pc.LHighlightsPower;
-
             // Odd Vars
             double q = (scalar - x) / (y - x);
 
@@ -39,11 +33,11 @@ namespace Lanralor.Dependz
 
             // When both chroma ends are equal, the curve is skipped and the end value is returned
             // unchanged. The same applies to J below.
-            double c = cx != cy ? cx + ((cy - cx) * MathLib.ScaleUnitaryDoubleCurve(q, cShadowsPowerC, cHighlightsPowerC)) : cx;
-            double luv = jx != jy ? jx + ((jy - jx) * MathLib.ScaleUnitaryDoubleCurve(q, lShadowsPowerC, lHighlightsPowerC)) : jx;
+            double c = cx != cy ? cx + ((cy - cx) * MathLib.ScaleUnitaryDoubleCurve(q, pc.CShadowsPower, pc.CHighlightsPower)) : cx;
+            double j = jx != jy ? jx + ((jy - jx) * MathLib.ScaleUnitaryDoubleCurve(q, pc.LShadowsPower, pc.LHighlightsPower)) : jx;
 
             // Results
-            return new Hcj(h, c, luv);
+            return new Hcj(h, c, j);
         }
 
         protected override void InitializeCache(IFluonConfiguration fc)

@@ -22,12 +22,6 @@ namespace Lanralor.Dependz
         /// </summary>
         protected static Hcl GetSegmentColor(IFluonConfiguration fc, BitonalHclPaletteConfiguration pc, double scalar, double x, double y, double hx, double hy, double cx, double cy, double lx, double ly)
         {
-            // Constants
-            double cShadowsPowerC = pc.CShadowsPower;
-            double cHighlightsPowerC = pc.CHighlightsPower;
-            double lShadowsPowerC = pc.LShadowsPower;
-            double lHighlightsPowerC = pc.LHighlightsPower;
-
             // Odd Vars
             double q = (scalar - x) / (y - x);
 
@@ -36,8 +30,8 @@ namespace Lanralor.Dependz
 
             // When both chroma ends are equal, the curve is skipped and the end value is returned
             // unchanged. The same applies to L below.
-            double c = cx != cy ? cx + ((cy - cx) * MathLib.ScaleUnitaryDoubleCurve(q, cShadowsPowerC, cHighlightsPowerC)) : cx;
-            double l = lx != ly ? lx + ((ly - lx) * MathLib.ScaleUnitaryDoubleCurve(q, lShadowsPowerC, lHighlightsPowerC)) : lx;
+            double c = cx != cy ? cx + ((cy - cx) * MathLib.ScaleUnitaryDoubleCurve(q, pc.CShadowsPower, pc.CHighlightsPower)) : cx;
+            double l = lx != ly ? lx + ((ly - lx) * MathLib.ScaleUnitaryDoubleCurve(q, pc.LShadowsPower, pc.LHighlightsPower)) : lx;
 
             // Results
             return new Hcl(h, c, l);

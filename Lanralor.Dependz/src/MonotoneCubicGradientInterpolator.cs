@@ -100,9 +100,9 @@ namespace Lanralor.Dependz
         /// </summary>
         protected static double GetPerceptualLuminance(double relativeLuminance)
         {
-            if (relativeLuminance <= 216.0 / 24389.0)
+            if (relativeLuminance <= XyzConverter.Epsilon3)
             {
-                return 24389.0 / 27.0 * relativeLuminance;
+                return XyzConverter.Kappa * relativeLuminance;
             }
             else
             {

@@ -82,8 +82,8 @@ public class MonotoneCubicRgbGradientInterpolator : MonotoneCubicGradientInterpo
         {
             // Luminance is taken from the linear channels so the luminance curve matches what
             // AdjustLuminance later restores.
-            double ru = GetLuminance(fc, RgbLuminanceAdjustmentForGradients, markColorLinearRgb.R, markColorLinearRgb.G, markColorLinearRgb.B);
-            lCurvePoints.Add(new CurvePoint(markInflection, ru));
+            double luminance = GetLuminance(fc, RgbLuminanceAdjustmentForGradients, markColorLinearRgb.R, markColorLinearRgb.G, markColorLinearRgb.B);
+            lCurvePoints.Add(new CurvePoint(markInflection, luminance));
         }         
     }
 }

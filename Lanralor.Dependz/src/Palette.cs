@@ -89,16 +89,13 @@ public abstract class Palette<TScriptConfiguration> : ScriptBase<TScriptConfigur
 
         // The bound is the last valid index, so scalar 1.0 maps to the last cached colour,
         // matching CacheColors.
-        var index = MathLib.ScaleUnitaryToInt(colorScalar, ActualSize - 1);
-
-        return index;
+        return MathLib.ScaleUnitaryToInt(colorScalar, ActualSize - 1);
     }
 
     public virtual PixelRgbColor GetColorFromScalar(double colorScalar)
     {
         var index = GetColorIndex(colorScalar);
-        var colorToDraw = Colors[index];
-        return colorToDraw;
+        return Colors[index];
     }
 
     public PixelRgbColor GetColorForShowcase(double colorScalar)

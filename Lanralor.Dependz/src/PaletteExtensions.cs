@@ -157,7 +157,7 @@ namespace Lanralor.Dependz
             // message.
             if (marks.Count < 3)
             {
-                result = ThrowOrReturnFalse($"Marks.Count < { 3 }", throwOnError);
+                result = ThrowOrReturnMessage($"Marks.Count < { 3 }", throwOnError);
 
                 if (!String.IsNullOrEmpty(result))
                     return result;
@@ -166,7 +166,7 @@ namespace Lanralor.Dependz
             // The first mark must sit exactly at 0 and the last exactly at 1, with no tolerance.
             if (marks[0].Inflection != 0)
             {
-                result = ThrowOrReturnFalse("Marks[ 0 ].Inflection != 0", throwOnError);
+                result = ThrowOrReturnMessage("Marks[ 0 ].Inflection != 0", throwOnError);
 
                 if (!String.IsNullOrEmpty(result))
                     return result;
@@ -174,7 +174,7 @@ namespace Lanralor.Dependz
 
             if (marks[marks.Count - 1].Inflection != 1)
             {
-                result = ThrowOrReturnFalse("Marks[ Count - 1 ].Inflection != 1", throwOnError);
+                result = ThrowOrReturnMessage("Marks[ Count - 1 ].Inflection != 1", throwOnError);
 
                 if (!String.IsNullOrEmpty(result))
                     return result;
@@ -191,7 +191,7 @@ namespace Lanralor.Dependz
                 if (!mark.IsActive)
                 {
                     // The message uses a 1-based mark number: index 2 is reported as mark #3.
-                    result = ThrowOrReturnFalse($"The gradient mark #{ i + 1 } is not active.", throwOnError);
+                    result = ThrowOrReturnMessage($"The gradient mark #{ i + 1 } is not active.", throwOnError);
 
                     if (!String.IsNullOrEmpty(result))
                         return result;
@@ -201,9 +201,9 @@ namespace Lanralor.Dependz
 
                 // Each gap must be at least MinimumInflectionBetweenMarks, allowing 1e-12 below
                 // it. With marks 0, 0.5 and 0.505, the second gap of 0.005 fails.
-                if (!MathLib.IsEqualWithinEpsOrHigher(inflection - previousInflection, MinimumInflectionBetweenMarks, 1e-12))
+                if (!MathLib.IsEqualWithinEpsOrHigher(inflection - previousInflection, MinimumInflectionBetweenMarks, MathLib.EqualityPrecision))
                 {
-                    result = ThrowOrReturnFalse("Mark.Inflection < previousInflection + MinimumInflectionBetweenMarks", throwOnError);
+                    result = ThrowOrReturnMessage("Mark.Inflection < previousInflection + MinimumInflectionBetweenMarks", throwOnError);
 
                     if (!String.IsNullOrEmpty(result))
                         return result;
@@ -481,10 +481,10 @@ namespace Lanralor.Dependz
         #region Private Methods
 
         /// <exception cref="InvalidOperationException">Throws if "throwOnError" is true.</exception>
-        private static string? ThrowOrReturnFalse(string errorMessage, bool throwOnError = true)
+        private static string? ThrowOrReturnMessage(string errorMessage, bool throwOnError = true)
         {
-            // Despite the name, this returns the message, never false. Callers treat a non-empty
-            // result as a failure.
+            // When not throwing, this returns the message itself. Callers treat a non-empty result
+            // as a failure.
             if(throwOnError)
                 throw new InvalidOperationException(errorMessage);
 

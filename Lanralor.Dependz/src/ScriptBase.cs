@@ -54,19 +54,19 @@ namespace Lanralor.Dependz
             if( type == typeof( DummyScriptConfiguration ) )
                 return null;
 
-            string noParamsSc = GetScriptConfigurationText( fc, container );
+            string scriptConfigurationText = GetScriptConfigurationText( fc, container );
 
-            if( TextUtil.HasText( noParamsSc ) )
+            if( TextUtil.HasText( scriptConfigurationText ) )
             {
-                var jObj = JObject.Parse( noParamsSc );
+                var jObj = JObject.Parse( scriptConfigurationText );
                 // The stored text must carry a ScriptConfigurationTypeName equal to the short type
                 // name. Text written for another configuration type is ignored, and defaults are
                 // returned.
-                string sctn = jObj.GetValue( "ScriptConfigurationTypeName" ).Value<string>();
+                string scriptConfigurationTypeName = jObj.GetValue( "ScriptConfigurationTypeName" ).Value<string>();
 
-                if( string.Equals( sctn, type.Name ) )
+                if( string.Equals( scriptConfigurationTypeName, type.Name ) )
                 {
-                    var sc = JsonSerialization.Deserialize<TScriptConfiguration>( noParamsSc );
+                    var sc = JsonSerialization.Deserialize<TScriptConfiguration>( scriptConfigurationText );
 
                     // Only deserialized settings are validated; the default instance returned
                     // below is not.
@@ -94,9 +94,9 @@ namespace Lanralor.Dependz
             configuration.Validate( fc );
 
             CachedScriptConfiguration = ( TScriptConfiguration )configuration;
-            string noParamsSc = JsonSerialization.Serialize( CachedScriptConfiguration );
+            string scriptConfigurationText = JsonSerialization.Serialize( CachedScriptConfiguration );
 
-            SetScriptConfigurationText( fc, container, noParamsSc );
+            SetScriptConfigurationText( fc, container, scriptConfigurationText );
 
             return CachedScriptConfiguration;
         }
@@ -113,9 +113,9 @@ namespace Lanralor.Dependz
 
             newScriptConfiguration.Validate( fc );
             CachedScriptConfiguration = newScriptConfiguration;
-            var noParamsSc = JsonSerialization.Serialize( CachedScriptConfiguration );
+            var scriptConfigurationText = JsonSerialization.Serialize( CachedScriptConfiguration );
 
-            SetScriptConfigurationText( fc, container, noParamsSc );
+            SetScriptConfigurationText( fc, container, scriptConfigurationText );
 
             return CachedScriptConfiguration;
         }

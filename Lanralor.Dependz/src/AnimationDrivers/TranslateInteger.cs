@@ -61,7 +61,7 @@ namespace Lanralor.Dependz.AnimationDrivers
                 }
 
             // Total change across the segment, e.g. 5 frames with step 3 gives 4 * 3 = 12.
-            int iterationsDifference = ( asc.FrameCount - 1 ) * atc.IntegerProgressStep;
+            int expectedDifference = ( asc.FrameCount - 1 ) * atc.IntegerProgressStep;
 
             // The direction is taken from the ends, so IntegerProgressStep is compared as a
             // positive magnitude either way.
@@ -69,14 +69,14 @@ namespace Lanralor.Dependz.AnimationDrivers
                 {
                 // E.g. beginning 10, end 22, 5 frames, step 3: 22 - 10 = 12 matches, and frame 4
                 // yields exactly 22.
-                if ( !MathLib.IsEqualWithinEps( atc.TargetValueEnd - atc.TargetValueBeginning, iterationsDifference, 1e-12 ) )
+                if ( !MathLib.IsEqualWithinEps( atc.TargetValueEnd - atc.TargetValueBeginning, expectedDifference, MathLib.EqualityPrecision ) )
                     {
                     throw new ArgumentException( $"{nameof(TranslateInteger)}: TargetValueEnd - TargetValueBeginning != (FrameCount - 1) * IteratedIntegerStep" );
                     }
                 }
             else
                 {
-                if ( !MathLib.IsEqualWithinEps( atc.TargetValueBeginning - atc.TargetValueEnd, iterationsDifference, 1e-12 ) )
+                if ( !MathLib.IsEqualWithinEps( atc.TargetValueBeginning - atc.TargetValueEnd, expectedDifference, MathLib.EqualityPrecision ) )
                     {
                     throw new ArgumentException( $"{nameof(TranslateInteger)}: TargetValueBeginning - TargetValueEnd != (FrameCount - 1) * IteratedIntegerStep" );
                     }

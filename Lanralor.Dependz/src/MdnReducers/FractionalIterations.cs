@@ -23,7 +23,7 @@ namespace Lanralor.Dependz.MdnReducers
             if( string.IsNullOrEmpty( fc.MdnEscaperName ) )
                 throw new ArgumentException( "FractionalIterations: MdnEscaperName is missing" );
 
-            if( MathLib.IsZeroWithinEps( fc.EscapeThreshold, 1E-12 ) )
+            if( MathLib.IsZeroWithinEps( fc.EscapeThreshold, MathLib.EqualityPrecision ) )
                 throw new ArgumentException( "FractionalIterations: EscapeThreshold == 0" );
         }
 
@@ -31,8 +31,7 @@ namespace Lanralor.Dependz.MdnReducers
         {
             // Whatever the subclass computes is handed to Replace on a; nothing is accumulated
             // here.
-            double itn = IterationFraction( fx, fc, px, x, y, yp, ev, evp, a, ri, hasEscaped );
-            return a.Replace( itn );
+            return a.Replace( IterationFraction( fx, fc, px, x, y, yp, ev, evp, a, ri, hasEscaped ) );
         }
 
 
@@ -53,7 +52,7 @@ namespace Lanralor.Dependz.MdnReducers
         /// not.
         /// </summary>
         public override bool HasEscaped( IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x, Mdn y, Mdn yp, double ev, double evp, int ri ) =>
-        MathLib.IsEqualWithinEps( ev, fc.EscapeThreshold, 1E-14 );
+        MathLib.IsEqualWithinEps( ev, fc.EscapeThreshold, DependzConstants.EqualityPrecisionThatAvoidsConvergence );
     }
 
     /// <summary>
@@ -69,6 +68,6 @@ namespace Lanralor.Dependz.MdnReducers
         /// changing between iterations. The threshold is not consulted here.
         /// </summary>
         public override bool HasEscaped( IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x, Mdn y, Mdn yp, double ev, double evp, int ri ) =>
-        MathLib.IsEqualWithinEps( ev, evp, 1E-14 );
+        MathLib.IsEqualWithinEps( ev, evp, DependzConstants.EqualityPrecisionThatAvoidsConvergence );
     }
 }

@@ -22,7 +22,7 @@ namespace Lanralor.Dependz.MdnReducers
             if( string.IsNullOrEmpty( fc.MdnEscaperName ) )
                 throw new ArgumentException( "MdnReducerWithAccumulator: MdnEscaperName is missing" );
 
-            if( MathLib.IsZeroWithinEps( fc.EscapeThreshold, 1E-12 ) )
+            if( MathLib.IsZeroWithinEps( fc.EscapeThreshold, MathLib.EqualityPrecision ) )
                 throw new ArgumentException( "MdnReducerWithAccumulator: EscapeThreshold == 0" );
         }
 
@@ -46,7 +46,7 @@ namespace Lanralor.Dependz.MdnReducers
         /// 1E-15 counts as escaped.
         /// </summary>
         public override bool HasEscaped( IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x, Mdn y, Mdn yp, double ev, double evp, int ri ) =>
-            MathLib.IsEqualWithinEps( ev, fc.EscapeThreshold, 1E-14 );
+            MathLib.IsEqualWithinEps( ev, fc.EscapeThreshold, DependzConstants.EqualityPrecisionThatAvoidsConvergence );
     }
 
     /// <summary>
@@ -62,6 +62,6 @@ namespace Lanralor.Dependz.MdnReducers
         /// no part here.
         /// </summary>
         public override bool HasEscaped( IFluonContext fx, IFluonConfiguration fc, IPixelContext px, Mdn x, Mdn y, Mdn yp, double ev, double evp, int ri ) =>
-            MathLib.IsEqualWithinEps( ev, evp, 1E-14 );
+            MathLib.IsEqualWithinEps( ev, evp, DependzConstants.EqualityPrecisionThatAvoidsConvergence );
     }
 }

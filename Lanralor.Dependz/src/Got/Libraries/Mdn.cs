@@ -310,7 +310,7 @@ namespace Got.Libraries
       // tolerance of 1e-12.
       double radius1 = mpf4.Radius * mpf5.Radius;
       double radius2 = (mpf4 * mpf5).Radius;
-      if (!MathLib.IsEqualWithinEps(radius1, radius2, 1e-12)) throw new InvalidOperationException("Radius multiplication composition verification failed.");
+      if (!MathLib.IsEqualWithinEps(radius1, radius2, MathLib.EqualityPrecision)) throw new InvalidOperationException("Radius multiplication composition verification failed.");
       Mpf mpf6 = Mpf.Random(dimensions, 0.0, 1e6, MdnOperationFlags.None);
       Mdn mdn2 = mpf5 + mpf6;
       Mpf mpf7 = mpf4 * mdn2;
@@ -425,17 +425,17 @@ namespace Got.Libraries
       OperationFlags = mpf.OperationFlags;
       // Holds the running product of the cosines of the angles above the current axis. Starting at
       // 1 means that in D2, where the loop body never runs, c0 = r·cos(a0).
-      double sin_product = 1;
+      double cosineProduct = 1;
       // Converts polar to cartesian from the top axis down. The last angle sets the top factor,
       // and each lower factor takes the cosines of every higher angle times the sine of the next
       // lower one. In D3 with radius r and angles a0, a1 this gives c2 = r·sin(a1), c1 =
       // r·cos(a1)·sin(a0) and c0 = r·cos(a1)·cos(a0).
       Cartesians[Dimensions - 1] = mpf.Radius * MathLib.Sin(mpf.Angles[Dimensions - 1 - 1]);
       for (int d = Dimensions - 2; d > 0; d--) {
-        sin_product *= MathLib.Cos(mpf.Angles[d]);
-        Cartesians[d] = mpf.Radius * sin_product * MathLib.Sin(mpf.Angles[d - 1]);
+        cosineProduct *= MathLib.Cos(mpf.Angles[d]);
+        Cartesians[d] = mpf.Radius * cosineProduct * MathLib.Sin(mpf.Angles[d - 1]);
       }
-      Cartesians[0] = mpf.Radius * sin_product * MathLib.Cos(mpf.Angles[0]);
+      Cartesians[0] = mpf.Radius * cosineProduct * MathLib.Cos(mpf.Angles[0]);
       // Stored last because the flags assignment above discards any cache. The clone keeps later
       // edits of the caller's Mpf out of this cache.
       PolarForm = mpf.Clone();
@@ -677,7 +677,7 @@ namespace Got.Libraries
     {
       for (int d = 0; d < Dimensions; d++) {
         // Uses a fixed tolerance of 1e-12, independent of EqualityPrecision.
-        if (!MathLib.IsZeroWithinEps(Cartesians[d], 1e-12)) return false;
+        if (!MathLib.IsZeroWithinEps(Cartesians[d], MathLib.EqualityPrecision)) return false;
       }
       return true;
     }
@@ -748,7 +748,7 @@ namespace Got.Libraries
     {
       // The highest factor must be 0 within 1e-12. Only the lower D−1 factors are passed on,
       // together with the requested radius.
-      if (MathLib.IsntZeroWithinEps(Cartesians[Dimensions - 1], 1e-12)) throw new InvalidOperationException("In a cartesian to polar projection, the cartesian on the highest axis must be 0.");
+      if (MathLib.IsntZeroWithinEps(Cartesians[Dimensions - 1], MathLib.EqualityPrecision)) throw new InvalidOperationException("In a cartesian to polar projection, the cartesian on the highest axis must be 0.");
       double[] cartesians = new double[Dimensions - 1];
       for (int d = 0; d < Dimensions - 1; d++) cartesians[d] = Cartesians[d];
       return new Mpf(radius, cartesians, OperationFlags);

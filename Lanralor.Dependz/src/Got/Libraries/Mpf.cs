@@ -387,7 +387,7 @@ namespace Got.Libraries
         /// </summary>
         public static void ValidateDimensions(int dimensions)
         {
-            if (dimensions < 2 || dimensions > 10000)
+            if (dimensions < Mdn.DimensionsMin || dimensions > Mdn.DimensionsMax)
             {
                 throw new ArgumentException(
                     string.Format("Invalid dimensions {0}.", dimensions));
@@ -590,13 +590,13 @@ namespace Got.Libraries
         /// </summary>
         public Mpf Exp()
         {
-            double[] angles = CartesianForm.Cartesians;
-            double[] cartesians = new double[Dimensions - 1];
+            double[] cartesians = CartesianForm.Cartesians;
+            double[] angles = new double[Dimensions - 1];
             for (int i = 0; i < Dimensions - 1; i++)
             {
-                cartesians[i] = angles[i + 1];
+                angles[i] = cartesians[i + 1];
             }
-            return new Mpf(MathLib.Exp(angles[0]), cartesians, OperationFlags);
+            return new Mpf(MathLib.Exp(cartesians[0]), angles, OperationFlags);
         }
 
         /// <summary>
@@ -690,7 +690,7 @@ namespace Got.Libraries
         /// </summary>
         public bool IsZeroWithinEps()
         {
-            return MathLib.IsZeroWithinEps(Radius, 1e-12);
+            return MathLib.IsZeroWithinEps(Radius, MathLib.EqualityPrecision);
         }
 
         /// <summary>
@@ -739,8 +739,7 @@ namespace Got.Libraries
                 ValidateEqualDimensions(2);
             }
 
-            Mpf result = new Mpf(LnA()).Div(new Mpf(baseLog.LnA()));
-            return result;
+            return new Mpf(LnA()).Div(new Mpf(baseLog.LnA()));
         }
 
         /// <summary>
@@ -754,8 +753,7 @@ namespace Got.Libraries
                 ValidateEqualDimensions(2);
             }
 
-            Mpf result = new Mpf(LnS()).Div(new Mpf(baseLog.LnS()));
-            return result;
+            return new Mpf(LnS()).Div(new Mpf(baseLog.LnS()));
         }
 
         /// <summary>
@@ -818,8 +816,7 @@ namespace Got.Libraries
             {
                 ValidateEqualDimensions(2);
             }
-            Mpf result = new Mpf(LnA()).Mul(mpf).Exp();
-            return result;
+            return new Mpf(LnA()).Mul(mpf).Exp();
         }
 
         /// <summary>
@@ -832,8 +829,7 @@ namespace Got.Libraries
             {
                 ValidateEqualDimensions(2);
             }
-            Mpf result = new Mpf(LnS()).Mul(mpf).Exp();
-            return result;
+            return new Mpf(LnS()).Mul(mpf).Exp();
         }
 
         public Mpf PowDnD1A(double power)
@@ -1064,22 +1060,22 @@ namespace Got.Libraries
                 ValidateAnglePropagations(anglePropagations);
             }
 
-            Mpf tmp = reduceFirst ? Reduced() : this;
+            Mpf source = reduceFirst ? Reduced() : this;
 
             double radius;
-            double[] angles = new double[tmp.Dimensions - 1];
+            double[] angles = new double[source.Dimensions - 1];
 
-            if (tmp.Dimensions == 2)
+            if (source.Dimensions == 2)
             {
                 if (radiusPropagation)
                 {
-                    radius = -tmp.Radius;
-                    angles[0] = tmp.Angles[0] + Math.PI;
+                    radius = -source.Radius;
+                    angles[0] = source.Angles[0] + Math.PI;
                 }
                 else
                 {
-                    radius = tmp.Radius;
-                    angles[0] = tmp.Angles[0];
+                    radius = source.Radius;
+                    angles[0] = source.Angles[0];
                 }
                 if (anglePeriods != null)
                 {
@@ -1088,45 +1084,45 @@ namespace Got.Libraries
             }
             else
             {
-                bool propag = false;
+                bool propagation = false;
                 if (radiusPropagation)
                 {
-                    radius = -tmp.Radius;
-                    propag = true;
+                    radius = -source.Radius;
+                    propagation = true;
                 }
                 else
                 {
-                    radius = tmp.Radius;
+                    radius = source.Radius;
                 }
 
                 // Runs in the same high-to-low order as Reduced, so the pending flip meets the
                 // angles in the order in which it was created.
-                for (int i = tmp.Dimensions - 1; i > 1; i--)
+                for (int i = source.Dimensions - 1; i > 1; i--)
                 {
-                    if (propag)
+                    if (propagation)
                     {
                         // A mirror seen while a flip is pending is undone as angle + pi, and that
                         // ends the flip. Otherwise the angle is only negated.
                         if (anglePropagations != null && anglePropagations[i - 2])
                         {
-                            angles[i - 1] = tmp.Angles[i - 1] + Math.PI;
-                            propag = false;
+                            angles[i - 1] = source.Angles[i - 1] + Math.PI;
+                            propagation = false;
                         }
                         else
                         {
-                            angles[i - 1] = -tmp.Angles[i - 1];
+                            angles[i - 1] = -source.Angles[i - 1];
                         }
                     }
                     else
                     {
                         if (anglePropagations != null && anglePropagations[i - 2])
                         {
-                            angles[i - 1] = Math.PI - tmp.Angles[i - 1];
-                            propag = true;
+                            angles[i - 1] = Math.PI - source.Angles[i - 1];
+                            propagation = true;
                         }
                         else
                         {
-                            angles[i - 1] = tmp.Angles[i - 1];
+                            angles[i - 1] = source.Angles[i - 1];
                         }
                     }
                     if (anglePeriods != null)
@@ -1134,17 +1130,17 @@ namespace Got.Libraries
                         angles[i - 1] += anglePeriods[i - 1] * MathLib.Pi2;
                     }
                 }
-                if (propag)
+                if (propagation)
                 {
                     // The pi shift picks its direction so that the result stays near the wrapped
                     // first angle: +pi below pi, -pi from pi up.
-                    double as1 = MathLib.Rest(tmp.Angles[0], MathLib.Pi2);
-                    angles[0] = tmp.Angles[0] +
-                        (as1 < MathLib.Pi ? Math.PI : -Math.PI);
+                    double wrappedFirstAngle = MathLib.Rest(source.Angles[0], MathLib.Pi2);
+                    angles[0] = source.Angles[0] +
+                        (wrappedFirstAngle < MathLib.Pi ? Math.PI : -Math.PI);
                 }
                 else
                 {
-                    angles[0] = tmp.Angles[0];
+                    angles[0] = source.Angles[0];
                 }
                 if (anglePeriods != null)
                 {
