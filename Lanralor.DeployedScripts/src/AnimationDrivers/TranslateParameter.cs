@@ -12,7 +12,7 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
         >
     {
         /// <summary>
-        /// Rejects an Undefined parameter up front so a bad configuration fails at validation
+        /// Rejects a None parameter up front so a bad configuration fails at validation
         /// rather than on the first frame.
         /// </summary>
         public override
@@ -46,7 +46,7 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
 
         /// <summary>
         /// Maps each animatable parameter to its configuration field; origin and projector vector
-        /// entries use axis indices 0, 1 and 2 for the M1, M2 and M3 suffixes.
+        /// entries use axis indices 0, 1 and 2 for the _X, _Y and _Z suffixes.
         /// </summary>
         protected static
         void
@@ -65,7 +65,7 @@ namespace Lanralor.DeployedScripts.AnimationDrivers
                         new System.InvalidOperationException(
                             "A fluon configuration parameter to animate must be specified."
                         );
-                // DomainOriginM1, M2 and M3 address axes 0, 1 and 2 of the domain origin.
+                // DomainOrigin_X, _Y and _Z address axes 0, 1 and 2 of the domain origin.
                 case Dependz.AnimatedConfigurationParameter.DomainOrigin_X:
                     fc.DomainOrigin.SetOnAxis( 0, progress );
                     break;

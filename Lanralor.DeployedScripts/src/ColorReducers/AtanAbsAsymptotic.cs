@@ -22,7 +22,7 @@ namespace Lanralor.DeployedScripts.ColorReducers
         {
             // Dividing by pi/2 maps atan onto (-1, 1), and the absolute value gives [0, 1); e.g. x
             // = 1 gives 0.5.
-            return MathLib.Abs( MathLib.Atan( x ) / ( Math.PI / 2 ) );
+            return MathLib.Abs( MathLib.Atan( x ) / MathLib.Pi1_2 );
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Lanralor.DeployedScripts.ColorReducers
         {
             // S1 sets how many repeats fit in one unit of input, and the absolute cosine keeps the
             // output in [0, 1].
-            return MathLib.Abs( MathLib.Cos( 2 * Math.PI * x * crp.S1 + crp.S2 ) );
+            return MathLib.Abs( MathLib.Cos( MathLib.Pi2 * x * crp.S1 + crp.S2 ) );
         }
     }
 }

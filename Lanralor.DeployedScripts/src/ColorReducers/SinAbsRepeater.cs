@@ -17,7 +17,7 @@ namespace Lanralor.DeployedScripts.ColorReducers
         {
             // S1 sets the number of half-waves per unit and S2 the phase; for example S1 = 2 gives
             // four peaks over x from 0 to 1.
-            return MathLib.Abs(MathLib.Sin(Math.PI * 2 * x * crp.S1 + crp.S2));
+            return MathLib.Abs(MathLib.Sin(MathLib.Pi2 * x * crp.S1 + crp.S2));
         }
     }
 }

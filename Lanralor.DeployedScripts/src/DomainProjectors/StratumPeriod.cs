@@ -40,12 +40,12 @@ namespace Lanralor.DeployedScripts.DomainProjectors
             int axisWidth = fc.AxisIndexForStratumWidth;
             int axisHeight = fc.AxisIndexForStratumHeight;
 
-            double sx2 = MathLib.Rest( x[ axisWidth ], fc.DomainProjectorS1 );
-            double sy2 = MathLib.Rest( x[ axisHeight ], fc.DomainProjectorS2 );
+            double sxRest = MathLib.Rest( x[ axisWidth ], fc.DomainProjectorS1 );
+            double syRest = MathLib.Rest( x[ axisHeight ], fc.DomainProjectorS2 );
 
             // Both axes are written in one call after both remainders are computed, so the second
             // remainder still reads the unchanged coordinate.
-            x.SetOnAxes( axisWidth, sx2, axisHeight, sy2 );
+            x.SetOnAxes( axisWidth, sxRest, axisHeight, syRest );
 
             return x;
         }

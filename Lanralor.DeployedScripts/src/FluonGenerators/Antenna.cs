@@ -22,8 +22,7 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             double b = 2 * MathLib.LnA(m1[1] + y[0] * y[1]) + y[1] + x[1];
             double c = m1[2] + y[2] + x[2];
 
-            Mdn v = new(new[] { a, b, c });
-            return v;
+            return new Mdn(new[] { a, b, c });
         }
     }
 }

@@ -21,8 +21,7 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             double b = m1[1] + y[0] * y[1] + x[1];
             double c = m1[2] + y[2] + x[2];
 
-            Mdn v = new(new[] { a, b, c });
-            return v;
+            return new Mdn(new[] { a, b, c });
         }
     }
 }

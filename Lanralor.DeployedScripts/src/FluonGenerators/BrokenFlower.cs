@@ -24,8 +24,7 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             // two stay bounded by the reducer.
             double c = 2 * y[2] + MathLib.SqrtA(MathLib.Sqr(y[0]) + MathLib.Sqr(y[1])) + x[1] * m1[2];
 
-            Mdn v = new(new[] { a, b, c });
-            return v;
+            return new Mdn(new[] { a, b, c });
         }
     }
 }

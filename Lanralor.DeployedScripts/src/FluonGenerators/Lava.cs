@@ -22,8 +22,7 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             // The cosine bounds c to [-1, 1] however large y[2] or the modulus become.
             double c = MathLib.Cos(m1[2] + 2 * y[2] * MathLib.SqrtA(MathLib.Sqr(y[0]) + MathLib.Sqr(y[1])));
 
-            Mdn v = new(new[] { a, b, c });
-            return v;
+            return new Mdn(new[] { a, b, c });
         }
     }
 }

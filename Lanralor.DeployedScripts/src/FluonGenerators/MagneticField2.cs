@@ -23,8 +23,7 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             // Sine bounds c to [-1, 1], as it does a; only b is unbounded above.
             double c = MathLib.Sin(m1[2] + 2 * y[2] + MathLib.SqrtA(MathLib.Sqr(y[0]) + MathLib.Sqr(y[1])));
 
-            Mdn v = new(new[] { a, b, c });
-            return v;
+            return new Mdn(new[] { a, b, c });
         }
     }
 }

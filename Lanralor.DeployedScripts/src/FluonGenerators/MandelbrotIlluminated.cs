@@ -27,10 +27,6 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             double s1 = fc.FluonGeneratorS1;
             double s2 = fc.FluonGeneratorS2;
 
-            // The local named m1 actually holds the pixel, so the added constant is x.
-            Mdn m1 = x;
-
-
             // Exact comparison with 1: any other s2, however close, takes the general path at the
             // bottom.
             if ( s2 == 1 )
@@ -39,14 +35,14 @@ namespace Lanralor.DeployedScripts.FluonGenerators
                 {
                     // Special case for s1 = 2 in three dimensions; it must give the same result as
                     // the general path below.
-                    return y.OptimizedSqrAdd3D( m1 );
+                    return y.OptimizedSqrAdd3D( x );
                 }
 
-                return y.OptimizedPowDnD1A( s1 ) + m1;
+                return y.OptimizedPowDnD1A( s1 ) + x;
             }
 
 
-            return ( y.OptimizedPowDnD1A( s1 ) + m1 ).OptimizedPowDnD1A( s2 );
+            return ( y.OptimizedPowDnD1A( s1 ) + x ).OptimizedPowDnD1A( s2 );
         }
     }
 }

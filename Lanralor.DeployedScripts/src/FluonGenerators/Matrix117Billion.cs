@@ -24,8 +24,7 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             // whole vector and not with y[2] alone.
             double c = y.CartesiansSum() + x[2] + m1[2];
 
-            Mdn v = new(new[] { a, b, c });
-            return v;
+            return new Mdn(new[] { a, b, c });
         }
     }
 }

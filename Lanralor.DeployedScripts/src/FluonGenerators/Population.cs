@@ -28,9 +28,7 @@ namespace Lanralor.DeployedScripts.FluonGenerators
             Mdn m2 = fc.FluonGeneratorM2;
 
             // With m2 + x = 0 and s1 > 0 the factor is 0, so the orbit becomes 0 after one step.
-            Mdn result = y * ( m2 + x ).OptimizedPowDnD1A( s1 );
-
-            return result;
+            return y * ( m2 + x ).OptimizedPowDnD1A( s1 );
         }
     }
 }

@@ -37,8 +37,8 @@ namespace Lanralor.DeployedScripts.MdnReducers
          var s1 = ( int )fc.MdnReducerS1;
          var s2 = fc.MdnReducerS2;
 
-         var evMin = ev - et;
-         return 1.0 - s2 * evMin.LoopLnA( s1 ) / EtLoopLn;
+         var evMinusEt = ev - et;
+         return 1.0 - s2 * evMinusEt.LoopLnA( s1 ) / EtLoopLn;
       }
    }
 }

@@ -25,10 +25,10 @@ namespace Lanralor.DeployedScripts.MdnReducers
       {
          var et = fc.EscapeThreshold;
 
-         var evMin = ev - evp;
+         var evMinusEvp = ev - evp;
          // Adds one term per iteration. With ev - evp = 2, s1 = 2, et = 4 and s2 = 1, the term is
          // 1 - 4/4 = 0.
-         return a.Add( 1 - evMin.PowA( fc.MdnReducerS1 ) / et.PowA( fc.MdnReducerS2 ) );
+         return a.Add( 1 - evMinusEvp.PowA( fc.MdnReducerS1 ) / et.PowA( fc.MdnReducerS2 ) );
       }
    }
 }

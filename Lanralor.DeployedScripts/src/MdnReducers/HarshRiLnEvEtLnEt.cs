@@ -38,8 +38,8 @@ namespace Lanralor.DeployedScripts.MdnReducers
 
          // The base class avoids ev converging to et, keeping ev - et away from zero inside the
          // logarithm.
-         var evMin = ev - et;
-         return ri + 1 - s2 * evMin.LoopLnA( s1 ) / EtLoopLn;
+         var evMinusEt = ev - et;
+         return ri + 1 - s2 * evMinusEt.LoopLnA( s1 ) / EtLoopLn;
       }
    }
 }

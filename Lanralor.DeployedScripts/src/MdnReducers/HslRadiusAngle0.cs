@@ -23,7 +23,7 @@ public class HslRadiusAngle0: Lanralor.Dependz.MdnReducer <Configuration>
    {
       // Dividing the angle by 2π maps a full turn to one unit, so the fractional part gives a hue
       // in [0, 1); for example, an angle of π gives 0.5.
-      var h = ( y.GetAngle( 0 ) / ( 2 * Pi ) ).FractionalPart( false );
+      var h = ( y.GetAngle( 0 ) / Pi2 ).FractionalPart( false );
       
       return new ( y.RadiusA, h );
    }

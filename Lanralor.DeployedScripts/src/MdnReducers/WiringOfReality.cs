@@ -28,11 +28,11 @@ public class WiringOfReality: Lanralor.Dependz.MdnReducers.MdnReducerWithAccumul
    {
       var et = fc.EscapeThreshold;
       // Truncation is exact because Validate has already ensured s1 is a positive integer.
-      var ss = ( int )fc.MdnReducerS1;
+      var s1 = ( int )fc.MdnReducerS1;
       
       // The denominator depends only on the settings, so it is computed once for all pixels rather
       // than on each iteration.
-      EtLoopLn = et.LoopLnA( ss - 1 );
+      EtLoopLn = et.LoopLnA( s1 - 1 );
    }
    
    public override Dependz.Color.ColorDeterminant Accumulate (
@@ -43,10 +43,10 @@ public class WiringOfReality: Lanralor.Dependz.MdnReducers.MdnReducerWithAccumul
       double ev, double evp,
       Lanralor.Dependz.Color.ColorDeterminant a, int ri )
    {
-      var ss = ( int )fc.MdnReducerS1;
+      var s1 = ( int )fc.MdnReducerS1;
 
       // Each term is one minus the looped log of the escape gap, normalised by the threshold's
       // looped log with one fewer loop.
-      return a.Add( 1 - ( ev - evp ).LoopLnA( ss ) / EtLoopLn );
+      return a.Add( 1 - ( ev - evp ).LoopLnA( s1 ) / EtLoopLn );
    }
 }

@@ -28,11 +28,11 @@ public class WiringOfRealityEtSigned: Lanralor.Dependz.MdnReducers.MdnReducerWit
    {
       var et = fc.EscapeThreshold;
       // Casting is safe to rely on only after Validate has confirmed an integer value.
-      var ss = ( int )fc.MdnReducerS1;
+      var s1 = ( int )fc.MdnReducerS1;
       
       // Uses the signed looped log for the threshold, unlike WiringOfReality, so the sign of et
       // carries into every term.
-      EtLoopLn = et.LoopLnS( ss - 1 );
+      EtLoopLn = et.LoopLnS( s1 - 1 );
    }
    
    public override Dependz.Color.ColorDeterminant Accumulate (
@@ -43,9 +43,9 @@ public class WiringOfRealityEtSigned: Lanralor.Dependz.MdnReducers.MdnReducerWit
       double ev, double evp,
       Lanralor.Dependz.Color.ColorDeterminant a, int ri )
    {
-      var ss = ( int )fc.MdnReducerS1;
+      var s1 = ( int )fc.MdnReducerS1;
 
       // The gap still uses the absolute variant, so only the denominator is signed.
-      return a.Add( 1 - ( ev - evp ).LoopLnA( ss ) / EtLoopLn );
+      return a.Add( 1 - ( ev - evp ).LoopLnA( s1 ) / EtLoopLn );
    }
 }

@@ -27,11 +27,11 @@ public class WiringOfRealityEvEtSigned: Lanralor.Dependz.MdnReducers.MdnReducerW
    {
       var et = fc.EscapeThreshold;
       // Exact conversion, because Validate has rejected any fractional s1.
-      var ss = ( int )fc.MdnReducerS1;
+      var s1 = ( int )fc.MdnReducerS1;
       
       // The signed threshold denominator is fixed for a render, so it is computed once per
       // configuration.
-      EtLoopLn = et.LoopLnS( ss - 1 );
+      EtLoopLn = et.LoopLnS( s1 - 1 );
    }
    
    public override Dependz.Color.ColorDeterminant Accumulate (
@@ -42,10 +42,10 @@ public class WiringOfRealityEvEtSigned: Lanralor.Dependz.MdnReducers.MdnReducerW
       double ev, double evp,
       Lanralor.Dependz.Color.ColorDeterminant a, int ri )
    {
-      var ss = ( int )fc.MdnReducerS1;
+      var s1 = ( int )fc.MdnReducerS1;
 
       // Both the gap and the threshold use the signed looped log, so the gap's sign can flip each
       // term's contribution.
-      return a.Add( 1 - ( ev - evp ).LoopLnS( ss ) / EtLoopLn );
+      return a.Add( 1 - ( ev - evp ).LoopLnS( s1 ) / EtLoopLn );
    }
 }

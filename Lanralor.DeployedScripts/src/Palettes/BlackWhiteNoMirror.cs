@@ -51,11 +51,11 @@ namespace Lanralor.DeployedScripts.Palettes
 
             // With no mirroring, the ramp covers the whole table, from index 0 to index ActualSize
             // - 1.
-            int h = ActualSize - 1;
+            int lastIndex = ActualSize - 1;
 
-            for (int ix = 0; ix <= h; ++ix)
+            for (int ix = 0; ix <= lastIndex; ++ix)
             {
-                double xs = ix / (double)h;
+                double xs = ix / (double)lastIndex;
 
                 // A negative slope starts the channel at 1, so its value stays within 0 to 1 for
                 // xs in [0, 1].

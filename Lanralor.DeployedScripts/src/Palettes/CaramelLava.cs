@@ -6,7 +6,7 @@ namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
 /// Two-tone gradient with Ruby as the first tone and Caramel as the second, drawn with the
-/// V2_BigMid variant.
+/// CaramelLava variant.
 /// </summary>
 public class CaramelLava : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {

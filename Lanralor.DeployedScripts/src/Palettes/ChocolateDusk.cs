@@ -5,7 +5,7 @@ using Lanralor.DeployedScripts.Libraries;
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// Mellow caramel and Sapphire with the V3_SmallMid variant. The Chocolate palettes share these
+/// Mellow caramel and Sapphire with the ChocolateDusk variant. The Chocolate palettes share these
 /// tones and differ only in variant.
 /// </summary>
 public class ChocolateDusk : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>

@@ -5,7 +5,7 @@ using Lanralor.DeployedScripts.Libraries;
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// Mellow caramel and Sapphire with the V4_SmallBig variant. This is the same tone pair as
+/// Mellow caramel and Sapphire with the ChocolateEclipse variant. This is the same tone pair as
 /// ChocolateDusk.
 /// </summary>
 public class ChocolateEclipse : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>

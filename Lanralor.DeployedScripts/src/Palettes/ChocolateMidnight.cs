@@ -5,7 +5,7 @@ using Lanralor.DeployedScripts.Libraries;
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// Mellow caramel and Sapphire with the V5_SmallSmall variant. This is the same tone pair as
+/// Mellow caramel and Sapphire with the ChocolateMidnight variant. This is the same tone pair as
 /// ChocolateDusk.
 /// </summary>
 public class ChocolateMidnight : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>

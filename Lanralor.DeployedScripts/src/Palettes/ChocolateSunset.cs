@@ -5,7 +5,7 @@ using Lanralor.DeployedScripts.Libraries;
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// Mellow caramel and Sapphire with the V7_MidSmall variant. This is the same tone pair as
+/// Mellow caramel and Sapphire with the ChocolateSunset variant. This is the same tone pair as
 /// ChocolateDusk.
 /// </summary>
 public class ChocolateSunset : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>

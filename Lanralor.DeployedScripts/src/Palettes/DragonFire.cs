@@ -5,7 +5,7 @@ using Lanralor.DeployedScripts.Libraries;
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// Sapphire and Caramel with the V8_AltSmall variant. The Caramel tone gets an extra argument of
+/// Sapphire and Caramel with the DragonFire variant. The Caramel tone gets an extra argument of
 /// 300.
 /// </summary>
 public class DragonFire : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>

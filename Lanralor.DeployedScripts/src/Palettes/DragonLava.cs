@@ -5,7 +5,7 @@ using Lanralor.DeployedScripts.Libraries;
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// Ruby and Caramel with the V9_AltBig variant. The Caramel tone gets the extra argument 300, as in
+/// Ruby and Caramel with the DragonLava variant. The Caramel tone gets the extra argument 300, as in
 /// DragonFire.
 /// </summary>
 public class DragonLava : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>

@@ -4,13 +4,13 @@ using Lanralor.Dependz;
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// Monotone cubic gradient of seven marks that passes through three hues. Only Luvw and Jch are
+/// Monotone cubic gradient of seven marks that passes through three hues. Only Hcl and Hcj are
 /// supported.
 /// </summary>
 public class EarthAndSky : MonotoneCubicGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
   /// <summary>
-  /// In SelectForColorModel the first value is for Luvw and the second for Jch, matching the order
+  /// In SelectForColorModel the first value is for Hsl/Hcl and the second for Hcj, matching the order
   /// labelled in EmeraldFuchsia.
   /// </summary>
   protected int Hue1( ColorModelName colorModel )
@@ -33,7 +33,7 @@ public class EarthAndSky : MonotoneCubicGradientPalette<Dependz.Configuration.Du
     var cm = PX.OC.ColorModel.Value;
     switch( cm )
     {
-      // These literal hues 1200, 0000 and 7400 are the Luvw results of Hue1, Hue2 and Hue3. Change
+      // These literal hues 1200, 0000 and 7400 are the Hcl results of Hue1, Hue2 and Hue3. Change
       // both places together.
       case ColorModelName.Hcl:
         return new GradientPaletteMarkList
@@ -46,7 +46,7 @@ public class EarthAndSky : MonotoneCubicGradientPalette<Dependz.Configuration.Du
           Hsl( 0.90, 7400, 10000, 8000, false ),
           Hsl( 1.00, 7400, 0000, 10000, false ),
         };
-      // The Jch marks go through the hue helpers. They keep the Luvw positions but use different
+      // The Hcj marks go through the hue helpers. They keep the Hcl positions but use different
       // lightness values.
       case ColorModelName.Hcj:
         return new GradientPaletteMarkList

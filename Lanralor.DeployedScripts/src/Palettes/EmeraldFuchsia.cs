@@ -8,18 +8,18 @@ public class EmeraldFuchsia : BitonalGradientPaletteWithHues<Dependz.Configurati
 {
   protected override int ToneHue1( ColorModelName colorModel )
   {
-    // The Luvw value comes first and the Jch value second.
+    // The Hsl/Hcl value comes first and the Hcj value second.
     return PaletteExtensions.SelectForColorModel( colorModel,
-      3200,   // Luvw
-      4000    // Jch
+      3200,   // Hsl/Hcl
+      4000    // Hcj
     );
   }
 
   protected override int ToneHue2( ColorModelName colorModel )
   {
     return PaletteExtensions.SelectForColorModel( colorModel,
-      8500,  // Luvw
-      9000   // Jch
+      8500,  // Hsl/Hcl
+      9000   // Hcj
     );
   }
 }

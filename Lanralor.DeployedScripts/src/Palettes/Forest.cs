@@ -6,7 +6,7 @@ using Lanralor.DeployedScripts.Libraries;
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// Caramel paired with a forest tone. It also supplies its own hand-tuned marks for Luvw.
+/// Caramel paired with a forest tone. It also supplies its own hand-tuned marks for Hcl.
 /// </summary>
 public class Forest : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>
 {
@@ -31,7 +31,7 @@ public class Forest : BitonalGradientPalette<Dependz.Configuration.DummyScriptCo
 
   protected override IGradientPaletteMarkList GetSpecificVariantMarks( IFluonConfiguration fc )
   {
-    // Only Luvw is handled, and any other model throws. Positions rise from 0 to 1, and both ends
+    // Only Hcl is handled, and any other model throws. Positions rise from 0 to 1, and both ends
     // have lightness 0.
     var cm = PX.OC.ColorModel.Value;
     switch( cm )

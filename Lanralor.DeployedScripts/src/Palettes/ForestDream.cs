@@ -63,8 +63,8 @@ public class ForestDream : BitonalGradientPalette<Dependz.Configuration.DummyScr
     var ts = BGPC.OC.TintSaturation.GetValueOrDefault( 10000 );
     var tl = BGPC.OC.TintLightness.GetValueOrDefault( 9800 );
     // The value is truncated to int. After validation it is already whole, so 7700.0 becomes 7700.
-    int t2 = (int)PX.OC.PaletteS1!.Value;
-    // Only Luvw is supported. The marks switch from hue h1 to h2 between 0.6000 and 0.7500.
+    int markSaturation = (int)PX.OC.PaletteS1!.Value;
+    // Only Hcl is supported. The marks switch from hue h1 to h2 between 0.6000 and 0.7500.
     switch( cm )
     {
       case ColorModelName.Hcl:
@@ -78,7 +78,7 @@ public class ForestDream : BitonalGradientPalette<Dependz.Configuration.DummyScr
             { 0.4900, h1,   ts, tl, true },
             { 0.6000, h1, 10000, 5200, false },
             { 0.7500, h2, 10000, 7100, false },
-            { 0.8167, h2,   t2, 5200, false },
+            { 0.8167, h2, markSaturation, 5200, false },
             { 0.8833, h2, 10000, 3200, false },
             { 0.9500, h2, 10000, 1600, false },
             { 1.0000, h2,   es,  el, false },

@@ -30,7 +30,7 @@ public class ForestEnchanted : BitonalGradientPalette<Dependz.Configuration.Dumm
 
   protected override IGradientPaletteMarkList GetSpecificVariantMarks( IFluonConfiguration fc )
   {
-    // Only Luvw is supported. The hue goes 2800, then 900, 4000 and 4300 across the gradient. Both
+    // Only Hcl is supported. The hue goes 2800, then 900, 4000 and 4300 across the gradient. Both
     // ends have lightness 0.
     var cm = PX.OC.ColorModel.Value;
     switch( cm )

@@ -5,7 +5,7 @@ using Lanralor.DeployedScripts.Libraries;
 namespace Lanralor.DeployedScripts.Palettes;
 
 /// <summary>
-/// Amber and Caramel with the V8_AltSmall variant. The Caramel tone gets the extra argument 300, as
+/// Amber and Caramel with the DragonFire variant. The Caramel tone gets the extra argument 300, as
 /// in DragonFire.
 /// </summary>
 public class GoldenDragon : BitonalGradientPalette<Dependz.Configuration.DummyScriptConfiguration>

@@ -20,7 +20,7 @@ public class Lips : BitonalGradientPalette<DummyScriptConfiguration>
 
         if (PX.OC.PaletteVariant == PaletteVariant.Specific)
         {
-            // Tone presets are applied only for the Normal variant, so other variants keep the
+            // Tone presets are applied only for the Specific variant, so other variants keep the
             // base configuration tones.
             conf.PassionTone1(colorModel);
             conf.TawnyTone2(colorModel);

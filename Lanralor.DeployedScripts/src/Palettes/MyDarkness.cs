@@ -61,7 +61,7 @@ public class MyDarkness : BitonalGradientPalette<DummyScriptConfiguration>
         var tintSaturation = BGPC.OC.TintSaturation ?? 10000;
         var tintLightness = BGPC.OC.TintLightness ?? 5000;
         // The cast drops any fraction, which Validate already rules out for overrides.
-        var greyscaleLightness = (int)PX.OC.PaletteS1!.Value;
+        var markSaturation = (int)PX.OC.PaletteS1!.Value;
 
         // In the 0.60 mark, PaletteS1 is the saturation field and lightness stays fixed at 7000.
         if (colorModel == ColorModelName.Oklch)
@@ -74,7 +74,7 @@ public class MyDarkness : BitonalGradientPalette<DummyScriptConfiguration>
                     { 0.00, angle, edgesSaturation, edgesLightness, false },
                     { 0.37, angle, 10000, 7000, false },
                     { 0.50, angle, tintSaturation, tintLightness, true },
-                    { 0.60, angle, greyscaleLightness, 7000, false },
+                    { 0.60, angle, markSaturation, 7000, false },
                     { 1.00, angle, edgesSaturation, edgesLightness, false },
                 }
             ).ToMarkList();

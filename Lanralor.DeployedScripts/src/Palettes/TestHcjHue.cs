@@ -29,14 +29,14 @@ public class TestHcjHue : Palette<DummyScriptConfiguration>
     {
         // Bitonal overrides replace the defaults only when non-null; ToneSaturation1 is used as
         // the chroma.
-        var y1 = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue1 ?? H1;
-        var y2 = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue2 ?? H2;
+        var hue1 = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue1 ?? H1;
+        var hue2 = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue2 ?? H2;
         var c = fc.BitonalGradientPaletteOverridingConfiguration.ToneSaturation1 ?? C;
 
         const double RATIO = 10000.0d;
         // Linear hue blend on a 0 to 10000 scale; for example, scalar 0.5 gives (2200 + 900) /
         // 10000 = 0.31.
-        var hue = (y1 + (scalar * (y2 - y1))) / RATIO;
+        var hue = (hue1 + (scalar * (hue2 - hue1))) / RATIO;
         var chroma = c / RATIO;
         var lightness = J / RATIO;
         var rgb = ColorManagement.ColorModels.Rgb16Bits.FromRgbScalar(

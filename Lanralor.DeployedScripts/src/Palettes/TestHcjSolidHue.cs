@@ -40,9 +40,6 @@ namespace Lanralor.DeployedScripts.Palettes
             int realHue = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue1.HasValue ?
                 fc.BitonalGradientPaletteOverridingConfiguration.ToneHue1.Value : H;
 
-            int realHue2 = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue2.HasValue ?
-                fc.BitonalGradientPaletteOverridingConfiguration.ToneHue2.Value : H;
-
             int realSatu = fc.BitonalGradientPaletteOverridingConfiguration.ToneSaturation1.HasValue ?
                 fc.BitonalGradientPaletteOverridingConfiguration.ToneSaturation1.Value : C;
 

@@ -23,9 +23,6 @@ namespace Lanralor.DeployedScripts.Palettes
             int realHue = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue1.HasValue ?
                 fc.BitonalGradientPaletteOverridingConfiguration.ToneHue1.Value : Hue1;
 
-            int realHue2 = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue2.HasValue ?
-                fc.BitonalGradientPaletteOverridingConfiguration.ToneHue2.Value : Hue2;
-
             var gm = new GradientPaletteMarkList();
             // Marks at p and 1 − p share the same j, so editing one side without the other breaks
             // the symmetry.

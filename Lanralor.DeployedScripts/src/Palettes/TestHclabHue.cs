@@ -44,7 +44,7 @@ namespace Lanralor.DeployedScripts.Palettes
             int sa = 1;
             double li = 0.5;
 
-            var rgb = Rgb16Bits.FromRgbScalar(HclabConverter.ToRgb(new Hcl(hu, (double)sa, li), fc.HclColorSpace, fc.BringHclInGamutOfColorSpace));
+            var rgb = Rgb16Bits.FromRgbScalar(HclabConverter.ToRgb(new Hcl(hu, sa, li), fc.HclColorSpace, fc.BringHclInGamutOfColorSpace));
 
             return PixelRgbColor.FromRgb16Bits(rgb.R, rgb.G, rgb.B);
         }

@@ -45,7 +45,7 @@ namespace Lanralor.DeployedScripts.Palettes
             int sa = 1;
             double li = 0.7;
 
-            var rgb = Rgb16Bits.FromRgbScalar(HcluvConverter.ToRgb(new Hcl(hu, (double)sa, li), fc.HclColorSpace, fc.BringHclInGamutOfColorSpace));
+            var rgb = Rgb16Bits.FromRgbScalar(HcluvConverter.ToRgb(new Hcl(hu, sa, li), fc.HclColorSpace, fc.BringHclInGamutOfColorSpace));
 
             return PixelRgbColor.FromRgb16Bits(rgb.R, rgb.G, rgb.B);
         }

@@ -24,9 +24,6 @@ namespace Lanralor.DeployedScripts.Palettes
             int realHue = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue1.HasValue ?
                 fc.BitonalGradientPaletteOverridingConfiguration.ToneHue1.Value : Hue1;
 
-            int realHue2 = fc.BitonalGradientPaletteOverridingConfiguration.ToneHue2.HasValue ?
-                fc.BitonalGradientPaletteOverridingConfiguration.ToneHue2.Value : Hue2;
-
             var gm = new GradientPaletteMarkList();
             gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.0, h: realHue, s: Saturation1, l: 0, ColorModelName.Hsl, isTint: false));
             gm.Add(PaletteExtensions.GetFixedMarkFromTypeableColor(inflection: 0.1, h: realHue, s: Saturation1, l: 2500, ColorModelName.Hsl, isTint: false));

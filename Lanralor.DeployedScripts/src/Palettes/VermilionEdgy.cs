@@ -37,16 +37,16 @@ namespace Lanralor.DeployedScripts.Palettes
          var tintLightness = 6500;
          // Edge saturation and lightness default to 10000 when unset, so without configuration
          // both ends of the gradient are fully saturated and at full lightness.
-         var innerSaturation = BGPC.OC.EdgesSaturation.GetValueOrDefault( 10000 );
-         var innerLightness = BGPC.OC.EdgesLightness.GetValueOrDefault( 10000 );
+         var edgesSaturation = BGPC.OC.EdgesSaturation.GetValueOrDefault( 10000 );
+         var edgesLightness = BGPC.OC.EdgesLightness.GetValueOrDefault( 10000 );
          var hue = 300;
 
          switch( colorModel )
          {
             case ColorModelName.Hsv:
-               var hsbVariant = new BitonalGradientPaletteVariant( fc , PX , BGPC , new BitonalGradientPaletteToneMarkDatas()
+               var hsvVariant = new BitonalGradientPaletteVariant( fc , PX , BGPC , new BitonalGradientPaletteToneMarkDatas()
                {
-                  { 0.0 , hue , innerSaturation , innerLightness },
+                  { 0.0 , hue , edgesSaturation , edgesLightness },
                   { 0.15 , hue , tintSaturation , 6500 },
                   { 0.35 , hue , tintSaturation , 8300 },
                   { 0.45 , hue , tintSaturation , 9500 },
@@ -54,11 +54,11 @@ namespace Lanralor.DeployedScripts.Palettes
                   { 0.55 , hue , tintSaturation , 9500 },
                   { 0.65 , hue , tintSaturation , 8300 },
                   { 0.85 , hue , tintSaturation , 6500 },
-                  { 1.0 , hue , innerSaturation , innerLightness },
+                  { 1.0 , hue , edgesSaturation , edgesLightness },
                } , true );
 
-               return hsbVariant.ToMarkList();
-            // Only HSB has marks here; any other color model fails at mark-building time instead
+               return hsvVariant.ToMarkList();
+            // Only Hsv has marks here; any other color model fails at mark-building time instead
             // of rendering.
             default:
                throw new InvalidOperationException( $"Unhandled color model \"{colorModel}\"" );

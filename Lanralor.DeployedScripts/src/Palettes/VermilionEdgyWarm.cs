@@ -33,18 +33,18 @@ namespace Lanralor.DeployedScripts.Palettes
          var colorModel = PX.OC.ColorModel.Value;
          var tintSaturation = 10000;
          var tintLightness = 6500;
-         var innerSaturation = BGPC.OC.EdgesSaturation.GetValueOrDefault( 10000 );
+         var edgesSaturation = BGPC.OC.EdgesSaturation.GetValueOrDefault( 10000 );
          // The 9400 default matches the first argument above, so an unset edge lightness still
          // agrees with what this configuration would set.
-         var innerLightness = BGPC.OC.EdgesLightness.GetValueOrDefault( 9400 );
+         var edgesLightness = BGPC.OC.EdgesLightness.GetValueOrDefault( 9400 );
          var hue = 300;
 
          switch( colorModel )
          {
             case ColorModelName.Hsv:
-               var hsbVariant = new BitonalGradientPaletteVariant( fc , PX , BGPC , new BitonalGradientPaletteToneMarkDatas()
+               var hsvVariant = new BitonalGradientPaletteVariant( fc , PX , BGPC , new BitonalGradientPaletteToneMarkDatas()
                {
-                  { 0.0 , hue , innerSaturation , innerLightness },
+                  { 0.0 , hue , edgesSaturation , edgesLightness },
                   { 0.05 , hue , tintSaturation , 1200 },
                   { 0.20 , hue , tintSaturation , 3800 },
                   { 0.35 , hue , tintSaturation , 7000 },
@@ -54,11 +54,11 @@ namespace Lanralor.DeployedScripts.Palettes
                   { 0.65 , hue , tintSaturation , 7000 },
                   { 0.80 , hue , tintSaturation , 3800 },
                   { 0.95 , hue , tintSaturation , 1200 },
-                  { 1.0 , hue , innerSaturation , innerLightness },
+                  { 1.0 , hue , edgesSaturation , edgesLightness },
                } , true );
 
-               return hsbVariant.ToMarkList();
-            // Unsupported color models throw rather than falling back to HSB marks.
+               return hsvVariant.ToMarkList();
+            // Unsupported color models throw rather than falling back to Hsv marks.
             default:
                throw new InvalidOperationException( $"Unhandled color model \"{colorModel}\"" );
          }

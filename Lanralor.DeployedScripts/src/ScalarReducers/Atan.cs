@@ -14,7 +14,7 @@ namespace Lanralor.DeployedScripts.ScalarReducers
         {
             // Dividing by pi/2 scales the arctangent range (-pi/2, pi/2) to (-1, 1); for example,
             // an input of 1 gives 0.5.
-            return a.Replace(MathLib.Atan(a.Main) / (Math.PI / 2));
+            return a.Replace(MathLib.Atan(a.Main) / MathLib.Pi1_2);
         }
     }
 }

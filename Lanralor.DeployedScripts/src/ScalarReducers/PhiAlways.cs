@@ -16,7 +16,7 @@ namespace Lanralor.DeployedScripts.ScalarReducers
 
             // The description divides by expressions built from S1, so a limit within 1e-12 of
             // zero is rejected to keep the formula well defined.
-            if (MathLib.IsZeroWithinEps(fc.ScalarReducerS1, 1e-12))
+            if (MathLib.IsZeroWithinEps(fc.ScalarReducerS1, MathLib.EqualityPrecision))
             {
                 throw new ArgumentException("PhiAlways: Limit == 0");
             }

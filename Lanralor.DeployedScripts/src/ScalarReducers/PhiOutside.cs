@@ -19,7 +19,7 @@ namespace Lanralor.DeployedScripts.ScalarReducers
 
             // A zero limit would collapse every value outside it, so any S1 within 1e-12 of zero
             // is refused.
-            if (MathLib.IsZeroWithinEps(fc.ScalarReducerS1, 1e-12))
+            if (MathLib.IsZeroWithinEps(fc.ScalarReducerS1, MathLib.EqualityPrecision))
             {
                 throw new ArgumentException("PhiOutside: Limit == 0");
             }

@@ -42,7 +42,7 @@ namespace Lanralor.DeployedScripts.DeployedScripts.Abstracts.AnimationDrivers
             if ( MathLib.IsEqualWithinEps(
                     atc.TargetValueBeginning,
                     atc.TargetValueEnd,
-                    1e-12
+                    MathLib.EqualityPrecision
                     )
             )
             {

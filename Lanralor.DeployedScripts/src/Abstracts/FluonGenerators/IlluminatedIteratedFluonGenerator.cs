@@ -56,14 +56,14 @@ namespace Lanralor.DeployedScripts.DeployedScripts.Abstracts.FluonGenerators
         {
             // An axis number of 0 or less falls back to the stratum's own axes. Axis numbers start
             // at 1, hence the minus 1 in the offsets below.
-            var alfw = ( SC.AxisNumberForWidth > 0 ? SC.AxisNumberForWidth : fc.AxisNumberForStratumWidth );
-            var alfh = ( SC.AxisNumberForHeight > 0 ? SC.AxisNumberForHeight : fc.AxisNumberForStratumHeight );
+            var axisNumberForWidth = ( SC.AxisNumberForWidth > 0 ? SC.AxisNumberForWidth : fc.AxisNumberForStratumWidth );
+            var axisNumberForHeight = ( SC.AxisNumberForHeight > 0 ? SC.AxisNumberForHeight : fc.AxisNumberForStratumHeight );
             // These step sizes must match the ones DetermineSurface uses, or the normal would be
             // built with the wrong spacing.
             var pw = ( SC.UseSmallestOrbitSeparation ? px.SmallestDistanceBetweenPixels : px.StratumWidthPixelDistance );
             var ph = ( SC.UseSmallestOrbitSeparation ? px.SmallestDistanceBetweenPixels : px.StratumHeightPixelDistance );
-            var x1 = x.AddOnAxis( alfw - 1, SC.OrbitSeparationFraction * pw );
-            var x2 = x.AddOnAxis( alfh - 1, SC.OrbitSeparationFraction * ph );
+            var x1 = x.AddOnAxis( axisNumberForWidth - 1, SC.OrbitSeparationFraction * pw );
+            var x2 = x.AddOnAxis( axisNumberForHeight - 1, SC.OrbitSeparationFraction * ph );
             return
                 new[]
                 {
@@ -92,16 +92,16 @@ namespace Lanralor.DeployedScripts.DeployedScripts.Abstracts.FluonGenerators
             DetermineSurface( SC, px, generationContexts, out var sx, out var sy, out var sz );
             this.PerturbateSurface( fc, SC, ref sx, ref sy, ref sz );
             var dt = ApplyLight( SC, LightX, LightY, LightZ, sx, sy, sz );
-            var lc = generationContexts[ 0 ];
+            var mainContext = generationContexts[ 0 ];
             // Replacing the support makes the lit value carry the same support as the unshifted
             // orbit.
-            dt = dt.ReplaceSupport( lc.ReducedMdn.Support );
+            dt = dt.ReplaceSupport( mainContext.ReducedMdn.Support );
             return
                 new Dependz.Contexts.GeneratedCodomainContextForReducedMdn(
                     x,
                     dt,
-                    lc.RealizedIterations,
-                    lc.HasEscaped
+                    mainContext.RealizedIterations,
+                    mainContext.HasEscaped
                 );
         }
 
