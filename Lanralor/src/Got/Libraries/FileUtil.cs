@@ -206,10 +206,10 @@ namespace Got.Libraries
 				// Shell execution lets documents open in their associated application, not only
 				// executables.
 				processStartInfo.UseShellExecute = true;
-				using var processA = Process.Start(processStartInfo);
+				using var process = Process.Start(processStartInfo);
 				if (waitToFinish) {
-					processA?.WaitForExit();
-					exitCode = processA?.ExitCode ?? 0;
+					process?.WaitForExit();
+					exitCode = process?.ExitCode ?? 0;
 				}
 			} catch (Exception x) {
 				throw new ApplicationException(
@@ -249,7 +249,7 @@ namespace Got.Libraries
 			try {
 				// "/select," opens the containing folder with the file highlighted; "/e," adds the
 				// folder-tree view.
-				using var processA = Process.Start("explorer.exe", verb + "/select,\"" + fileName + "\"");
+				using var process = Process.Start("explorer.exe", verb + "/select,\"" + fileName + "\"");
 			} catch (Exception x) {
 				throw new ApplicationException(
 					string.Format(

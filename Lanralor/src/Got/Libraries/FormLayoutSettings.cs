@@ -9,11 +9,6 @@ namespace Got.Libraries
 	/// </summary>
 	public class FormLayoutSettings
 	{
-		/// <summary>
-		/// Win32 SW_SHOWMAXIMIZED value for WINDOWPLACEMENT.showCmd.
-		/// </summary>
-		private const int ShowMaximized = 3;
-
 		private Form TargetForm;
 
 		private bool _IsMaximized = false;
@@ -112,7 +107,7 @@ namespace Got.Libraries
 			var wp = new NativeApi.NativeApiUtil.WINDOWPLACEMENT();
 			GetWindowPlacement(
 				ref wp);
-			IsMaximized = wp.showCmd == ShowMaximized;
+			IsMaximized = wp.showCmd == NativeApi.NativeApiUtil.SW_MAXIMIZE;
 			FormLeft = wp.rcNormalPosition.Left;
 			FormTop = wp.rcNormalPosition.Top;
 			FormRight = wp.rcNormalPosition.Right;
@@ -146,7 +141,7 @@ namespace Got.Libraries
 				FormBottom = FormTop + (wp.rcNormalPosition.Bottom - wp.rcNormalPosition.Top);
 			}
 			if (IsMaximized) {
-				wp.showCmd = ShowMaximized;
+				wp.showCmd = NativeApi.NativeApiUtil.SW_MAXIMIZE;
 			}
 			wp.rcNormalPosition.Left = FormLeft;
 			wp.rcNormalPosition.Top = FormTop;
@@ -169,7 +164,7 @@ namespace Got.Libraries
 					ref wp);
 			} catch (TypeLoadException) {
 				var bounds = TargetForm.WindowState == FormWindowState.Normal ? TargetForm.Bounds : TargetForm.RestoreBounds;
-				wp.showCmd = TargetForm.WindowState == FormWindowState.Maximized ? ShowMaximized : NativeApi.NativeApiUtil.SW_NORMAL;
+				wp.showCmd = TargetForm.WindowState == FormWindowState.Maximized ? NativeApi.NativeApiUtil.SW_MAXIMIZE : NativeApi.NativeApiUtil.SW_NORMAL;
 				wp.rcNormalPosition = new NativeApi.NativeApiUtil.RECT { Left = bounds.Left, Top = bounds.Top, Right = bounds.Right, Bottom = bounds.Bottom };
 			}
 		}
@@ -183,7 +178,7 @@ namespace Got.Libraries
 					ref wp);
 			} catch (TypeLoadException) {
 				TargetForm.Bounds = System.Drawing.Rectangle.FromLTRB(wp.rcNormalPosition.Left, wp.rcNormalPosition.Top, wp.rcNormalPosition.Right, wp.rcNormalPosition.Bottom);
-				if (wp.showCmd == ShowMaximized) {
+				if (wp.showCmd == NativeApi.NativeApiUtil.SW_MAXIMIZE) {
 					TargetForm.WindowState = FormWindowState.Maximized;
 				}
 			}

@@ -5,7 +5,7 @@ using Got.Libraries.NativeApi;
 namespace Got.Libraries
 {
 	/// <summary>
-	/// 10/12/22 (B203)
+	/// 10/12/22
 	/// 
 	/// Procedures that support all manners of control input.
 	/// 
@@ -47,7 +47,7 @@ namespace Got.Libraries
 
 			try
 			{
-				return ((NativeApiUtil.GetKeyState((int)key) & 0x8000) != 0);
+				return ((NativeApiUtil.GetKeyState((int)key) & NativeApiUtil.KEY_PRESSED) != 0);
 			}
 			catch (TypeLoadException) // no user32 (Mono): only the modifier keys can be read
 			{

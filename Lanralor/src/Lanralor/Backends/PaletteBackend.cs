@@ -103,7 +103,7 @@ namespace Lanralor.Backends
 
         private static bool HasGap(double leftInflection, double rightInflection)
         {
-            return MathLib.IsEqualWithinEpsOrHigher(rightInflection - leftInflection, Dependz.PaletteExtensions.MinimumInflectionBetweenMarks, 1e-12);
+            return MathLib.IsEqualWithinEpsOrHigher(rightInflection - leftInflection, Dependz.PaletteExtensions.MinimumInflectionBetweenMarks, MathLib.EqualityPrecision);
         }
 
         private static ITypeableColor SetHslComponent(ITypeableColor color, HslComponentName hslComponentName, int newValue)

@@ -113,12 +113,12 @@ namespace Lanralor.Backends
                 var isBigEnoughToBeACrop = MathLib.Abs(this.CropX - e.X) >= CropSizeThreshold && MathLib.Abs(this.CropY - e.Y) >= CropSizeThreshold;
                 // True while the pointer stays within the render area widened by the leeway on
                 // every side. For a render width of 800, X may range from -10 to 810.
-                var isOutsideAreaToIgnore = e.X >= -CropOutsideLeeway &&
-                                            e.Y >= -CropOutsideLeeway &&
-                                            e.X <= this.FR.FluonFrame.RenderWidth + CropOutsideLeeway &&
-                                            e.Y <= this.FR.FluonFrame.RenderHeight + CropOutsideLeeway;
+                var isWithinLeewayArea = e.X >= -CropOutsideLeeway &&
+                                         e.Y >= -CropOutsideLeeway &&
+                                         e.X <= this.FR.FluonFrame.RenderWidth + CropOutsideLeeway &&
+                                         e.Y <= this.FR.FluonFrame.RenderHeight + CropOutsideLeeway;
 
-                if (isBigEnoughToBeACrop && isOutsideAreaToIgnore)
+                if (isBigEnoughToBeACrop && isWithinLeewayArea)
                 {
                     this.FluonPictureBox.Cursor = Cursors.Cross;
                     this.IsCropping = true;
@@ -129,9 +129,9 @@ namespace Lanralor.Backends
                 // outline.
                 if (this.IsCropping)
                 {
-                    if (isOutsideAreaToIgnore)
+                    if (isWithinLeewayArea)
                     {
-                        this.AjustCropRectangle(e);
+                        this.AdjustCropRectangle(e);
                     }
                     else
                     {
@@ -141,7 +141,7 @@ namespace Lanralor.Backends
             }
         }
 
-        private void AjustCropRectangle(MouseEventArgs e)
+        private void AdjustCropRectangle(MouseEventArgs e)
         {
             this.CropWidth = MathLib.Abs(e.X - this.CropX);
             this.CropHeight = MathLib.Abs(e.Y - this.CropY);
@@ -196,14 +196,14 @@ namespace Lanralor.Backends
 
             // The zoom centre is the middle of the selection. For example, an anchor at 100
             // released at 40 with width 60 gives 40 + 30 = 70.
-            var ZoomToX = MathLib.Lowest(this.CropX, x) + this.CropWidth / 2;
-            var ZoomToY = MathLib.Lowest(this.CropY, y) + this.CropHeight / 2;
+            var zoomToX = MathLib.Lowest(this.CropX, x) + this.CropWidth / 2;
+            var zoomToY = MathLib.Lowest(this.CropY, y) + this.CropHeight / 2;
             // Converts the selection size from render pixels to stratum units by the frame's
             // ratio. For example, stratum width 4, selection 200 and render width 800 give 4 * 200
             // / 800 = 1.
             var zoomToWidth = this.FR.FluonFrame.StratumWidth * this.CropWidth / this.FR.FluonFrame.RenderWidth;
             var zoomToHeight = this.FR.FluonFrame.StratumHeight * this.CropHeight / this.FR.FluonFrame.RenderHeight;
-            this.MB.ZoomStratum(ZoomToX, ZoomToY, true, 1.0, zoomToWidth, zoomToHeight);
+            this.MB.ZoomStratum(zoomToX, zoomToY, true, 1.0, zoomToWidth, zoomToHeight);
         }
     }
 }

@@ -244,7 +244,7 @@ namespace Lanralor.Processing
 
             // Parsed only for validation, so an out-of-range width throws here and is never
             // stored. The valid range is 100 to 65000.
-            ImageSizeParser.Parse(value, 100, 65000, true, true, nameof(MediumAndLargeRenderWidthOverrideInt));
+            ImageSizeParser.Parse(value, AppConfiguration.RenderWidthMin, AppConfiguration.RenderWidthMax, true, true, nameof(MediumAndLargeRenderWidthOverrideInt));
 
             #endregion
 
@@ -256,7 +256,7 @@ namespace Lanralor.Processing
       /// Re-parses the stored string on every read instead of caching it.
       /// </summary>
       [Browsable(false)]
-      public Int32 MediumAndLargeRenderWidthOverrideInt => ImageSizeParser.Parse(MediumAndLargeRenderWidthOverride, 100, 65000, true, true, nameof(MediumAndLargeRenderWidthOverrideInt));
+      public Int32 MediumAndLargeRenderWidthOverrideInt => ImageSizeParser.Parse(MediumAndLargeRenderWidthOverride, AppConfiguration.RenderWidthMin, AppConfiguration.RenderWidthMax, true, true, nameof(MediumAndLargeRenderWidthOverrideInt));
 
       [Category("1 - General")]
       [Description("If this value is not 0, the rendered height (in pixels) will be equal with its width multiplied with this value.")]
@@ -457,7 +457,7 @@ namespace Lanralor.Processing
 
             // Tiny positive widths within 1E-12 of zero are rejected as well as zero and negative
             // values.
-            if ((value <= 0.0) || MathLib.IsZeroWithinEps(value, 1E-12))
+            if ((value <= 0.0) || MathLib.IsZeroWithinEps(value, MathLib.EqualityPrecision))
             {
                throw new ArgumentException($"{nameof(StratumWidth)} <= 0");
             }
@@ -492,7 +492,7 @@ namespace Lanralor.Processing
             // and not within 1E-12 of zero.
             if (value != 0.0)
             {
-               if ((value < 0.0) || MathLib.IsZeroWithinEps(value, 1E-12))
+               if ((value < 0.0) || MathLib.IsZeroWithinEps(value, MathLib.EqualityPrecision))
                {
                   throw new ArgumentException($"{nameof(StratumHeight)} <= 0");
                }
@@ -2429,9 +2429,7 @@ namespace Lanralor.Processing
       /// </summary>
       public IEditableConfiguration CloneEditableConfiguration()
       {
-         FluonConfiguration clone = (FluonConfiguration)this.Clone();
-
-         return clone;
+         return (FluonConfiguration)this.Clone();
       }
 
       public void Validate(Object validationContext = null)
@@ -2559,7 +2557,7 @@ namespace Lanralor.Processing
          // Two checks are used: the near-equality test with a tolerance of 1E-12 also rejects
          // values like 0.5 and 0.5 + 1E-13, which the strict ordering test alone would let
          // through.
-         if (MathLib.IsEqualWithinEps(this.ManualReducedScalarMin, this.ManualReducedScalarMax, 1E-12))
+         if (MathLib.IsEqualWithinEps(this.ManualReducedScalarMin, this.ManualReducedScalarMax, MathLib.EqualityPrecision))
          {
             throw new InvalidOperationException(nameof(this.ManualReducedScalarMin) + " == " + nameof(this.ManualReducedScalarMax));
          }
@@ -2586,7 +2584,7 @@ namespace Lanralor.Processing
 
          // Same pairing as above: the palette range within [0, 1] must be strictly increasing and
          // not degenerate.
-         if (MathLib.IsEqualWithinEps(this.PaletteScalarMin, this.PaletteScalarMax, 1E-12))
+         if (MathLib.IsEqualWithinEps(this.PaletteScalarMin, this.PaletteScalarMax, MathLib.EqualityPrecision))
          {
             throw new InvalidOperationException(nameof(this.PaletteScalarMin) + " == " + nameof(this.PaletteScalarMax));
          }
@@ -2692,9 +2690,9 @@ namespace Lanralor.Processing
          this.ComputedReducedScalarMidFraction = fluonConfiguration.ComputedReducedScalarMidFraction;
          // Reference-typed settings are cloned rather than shared, so later edits to the argument
          // do not leak into this instance.
-         this.LowRangeColorReducer = (IColorReducerConfiguration)fluonConfiguration.LowRangeColorReducer.Clone();
-         this.HighRangeColorReducer = (IColorReducerConfiguration)fluonConfiguration.HighRangeColorReducer.Clone();
-         this.InfiniteRangeColorReducer = (IColorReducerConfiguration)fluonConfiguration.InfiniteRangeColorReducer.Clone();
+         this.LowRangeColorReducer = fluonConfiguration.LowRangeColorReducer.Clone();
+         this.HighRangeColorReducer = fluonConfiguration.HighRangeColorReducer.Clone();
+         this.InfiniteRangeColorReducer = fluonConfiguration.InfiniteRangeColorReducer.Clone();
          this.ReducedColorOffset = fluonConfiguration.ReducedColorOffset;
          this.MirrorWhenReducedColorFrequencyAndOffset = fluonConfiguration.MirrorWhenReducedColorFrequencyAndOffset;
          this.ColorExtractorName = fluonConfiguration.ColorExtractorName;
@@ -2750,15 +2748,12 @@ namespace Lanralor.Processing
       /// </summary>
       public static new FluonConfiguration Load(String fileName)
       {
-         FluonConfiguration result = (FluonConfiguration)ConfigurationFile.Load(fileName, typeof(FluonConfiguration), false);
-
-         return result;
+         return (FluonConfiguration)ConfigurationFile.Load(fileName, typeof(FluonConfiguration), false);
       }
 
       public override String ToString()
       {
-         String result = System.IO.Path.GetFileName(FileName) + " | " + this.FluonGeneratorName + " | " + this.PaletteName;
-         return result;
+         return System.IO.Path.GetFileName(FileName) + " | " + this.FluonGeneratorName + " | " + this.PaletteName;
       }
 
       protected override void OnConfigurationLoaded()

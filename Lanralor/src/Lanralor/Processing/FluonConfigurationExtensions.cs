@@ -33,14 +33,13 @@ namespace Lanralor.Processing
         /// </summary>
         public static int GetMdnDegree(this IFluonConfiguration fluonConfiguration)
         {
-            int defaultDomainDegree = fluonConfiguration.DomainOrigin.Degree();
+            int domainOriginDegree = fluonConfiguration.DomainOrigin.Degree();
             int domainProjectorM1Degree = fluonConfiguration.DomainProjectorM1.Degree();
             int domainProjectorM2Degree = fluonConfiguration.DomainProjectorM2.Degree();
             int fluonGeneratorM1Degree = fluonConfiguration.FluonGeneratorM1.Degree();
             int fluonGeneratorM2Degree = fluonConfiguration.FluonGeneratorM2.Degree();
 
-            int mdnDegree = MathLib.FindMax(MathLib.FindMax(defaultDomainDegree, domainProjectorM1Degree, domainProjectorM2Degree), fluonGeneratorM1Degree, fluonGeneratorM2Degree);
-            return mdnDegree;
+            return MathLib.FindMax(MathLib.FindMax(domainOriginDegree, domainProjectorM1Degree, domainProjectorM2Degree), fluonGeneratorM1Degree, fluonGeneratorM2Degree);
         }
     }
 }

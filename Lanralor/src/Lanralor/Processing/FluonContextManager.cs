@@ -21,8 +21,7 @@ namespace Lanralor.Processing
 
             IFluonConfiguration fluonConfigurationCopy = fluonConfiguration.Clone();
 
-            IFluonContext fluonContext = GetFluonContext(fluonConfigurationCopy, validate, useFullPaletteSize);
-            return fluonContext;
+            return GetFluonContext(fluonConfigurationCopy, validate, useFullPaletteSize);
         }
 
         /// <summary>
@@ -285,16 +284,16 @@ namespace Lanralor.Processing
 
             // Drivers are built per thread in configuration order, so the per-segment lists line
             // up index for index with the thread configurations.
-            foreach (var segmentConfigutation in fluonConfiguration.AnimationSegments)
+            foreach (var segmentConfiguration in fluonConfiguration.AnimationSegments)
             {
                 var animationDriversForThreads = new List<IAnimationDriverForThread>();
-                foreach (var threadConfiguration in segmentConfigutation.Threads)
+                foreach (var threadConfiguration in segmentConfiguration.Threads)
                 {
-                    IAnimationDriver? animationDriver = GetAnimationDriverInterface(threadConfiguration.AnimationDriverName, fluonConfiguration, segmentConfigutation, threadConfiguration, validate);
+                    IAnimationDriver? animationDriver = GetAnimationDriverInterface(threadConfiguration.AnimationDriverName, fluonConfiguration, segmentConfiguration, threadConfiguration, validate);
                     AnimationDriverForThread animationDriverForThread = new AnimationDriverForThread(threadConfiguration, animationDriver);
                     animationDriversForThreads.Add(animationDriverForThread);
                 }
-                AnimationDriversForSegment animationDriversForSegment = new AnimationDriversForSegment(segmentConfigutation, animationDriversForThreads);
+                AnimationDriversForSegment animationDriversForSegment = new AnimationDriversForSegment(segmentConfiguration, animationDriversForThreads);
                 fluonContext.AnimationDriversForSegments.Add(animationDriversForSegment);
             }
 

@@ -591,8 +591,8 @@ namespace Lanralor.Processing
                     {
                         if (driverForThread.Configuration.HasAnimation())
                         {
-                        	// The frame context counts frames over the whole segment, reverse
-                        	// frames included, so drivers see the same frame count in both the
+                        	// The frame context counts the segment's forward frames, reverse
+                        	// frames excluded, so drivers see the same frame count in both the
                         	// per-pixel and the per-frame calls.
                         	var animationFrameContext = new AnimationFrameContext(animationDriversForSegment.Configuration.GetFrameCount(reduceAnimationFrames), segmentFrameIndex, stratumWidth, stratumHeight);
                             domain = driverForThread.Driver.AffectStratumPoint(fluonContext, driverForThread.Configuration, animationFrameContext, domain);
@@ -684,10 +684,10 @@ namespace Lanralor.Processing
                     // The NFT named color uses the average color of the first frame only, which
                     // was captured at global index 0.
                     var roughNamedColor = RoughNamedColor.Get(firstFrameAverageColor.GetChromaticPixelsAverageColor());
-                    var descriptorFilePath = NftDescriptorFileGenerator.CreateForAnimation(GenartFilePathProvider.Animation!, AnimationNftDescriptorTemplate, GenartFilePathProvider.GenartName, fluonConfigurationAtStart.Project, fluonConfigurationAtStart.Author, fluonConfigurationAtStart.NftDecryptionKeyPrefix, fluonConfigurationAtStart.License, fluonConfigurationAtStart.Autograph, mdnDegree, true, globalFrameCount, roughNamedColor);
+                    var privateContentKey = NftDescriptorFileGenerator.CreateForAnimation(GenartFilePathProvider.Animation!, AnimationNftDescriptorTemplate, GenartFilePathProvider.GenartName, fluonConfigurationAtStart.Project, fluonConfigurationAtStart.Author, fluonConfigurationAtStart.NftDecryptionKeyPrefix, fluonConfigurationAtStart.License, fluonConfigurationAtStart.Autograph, mdnDegree, true, globalFrameCount, roughNamedColor);
                     ProcessingProgress.ReportStepDetailProgress("Starting NFT packer...");
-                    var nftPackagerBatchFileContent = NftPackerGenerator.GetAnimationPackingBatch(LightNft, GenartFilePathProvider.Animation!, NftPackerFilePath, NftPackerBatchTemplate, descriptorFilePath);
-                    PackerManager.Pack(GenartFilePathProvider.Animation!.PackerBatchFilePath, batchFileContent, nftPackagerBatchFileContent, PackAnimations);
+                    var nftPackerBatchFileContent = NftPackerGenerator.GetAnimationPackingBatch(LightNft, GenartFilePathProvider.Animation!, NftPackerFilePath, NftPackerBatchTemplate, privateContentKey);
+                    PackerManager.Pack(GenartFilePathProvider.Animation!.PackerBatchFilePath, batchFileContent, nftPackerBatchFileContent, PackAnimations);
                 }
                 else
                 {
@@ -721,12 +721,12 @@ namespace Lanralor.Processing
                 NftExtraPrivateContent.Copy(NftExtraPrivateContentFilePaths, GenartFilePathProvider.Image!.NftExtraPrivateContentFolder);
                 ProcessingProgress.ReportStepDetailProgress("Creating NFT descriptor...");
                 var roughNamedColor = RoughNamedColor.Get(fluonResult.FluonFrame.FrameAverageColor.GetChromaticPixelsAverageColor());
-                var descriptorFilePath = NftDescriptorFileGenerator.CreateForImage(GenartFilePathProvider.Image!, ImageNftDescriptorTemplate, GenartFilePathProvider.GenartName, fluonConfigurationAtStart.Project, fluonConfigurationAtStart.Author, fluonConfigurationAtStart.NftDecryptionKeyPrefix, fluonConfigurationAtStart.License, fluonConfigurationAtStart.Autograph, mdnDegree, true, GenerateMosaics, roughNamedColor);
+                var privateContentKey = NftDescriptorFileGenerator.CreateForImage(GenartFilePathProvider.Image!, ImageNftDescriptorTemplate, GenartFilePathProvider.GenartName, fluonConfigurationAtStart.Project, fluonConfigurationAtStart.Author, fluonConfigurationAtStart.NftDecryptionKeyPrefix, fluonConfigurationAtStart.License, fluonConfigurationAtStart.Autograph, mdnDegree, true, GenerateMosaics, roughNamedColor);
                 ProcessingProgress.ReportStepDetailProgress("Starting NFT packer...");
-                var nftPackagerBatchFileContent = NftPackerGenerator.GetImagePackingBatch(LightNft, GenartFilePathProvider.Image!, NftPackerFilePath, NftPackerBatchTemplate, descriptorFilePath, GenerateMosaics);
+                var nftPackerBatchFileContent = NftPackerGenerator.GetImagePackingBatch(LightNft, GenartFilePathProvider.Image!, NftPackerFilePath, NftPackerBatchTemplate, privateContentKey, GenerateMosaics);
                 // For images, the packer always runs when an NFT is being created. For animations,
                 // whether it runs is governed by PackAnimations.
-                PackerManager.Pack(GenartFilePathProvider.Image!.PackerBatchFilePath, packerBatchFileContent, nftPackagerBatchFileContent, true);
+                PackerManager.Pack(GenartFilePathProvider.Image!.PackerBatchFilePath, packerBatchFileContent, nftPackerBatchFileContent, true);
             }
 
             ProcessingProgress.ReportStepDetailProgress("Finished generating image.");
@@ -738,12 +738,12 @@ namespace Lanralor.Processing
         {
             var animationSegmentConfiguration = animationDriversForSegment.Configuration;
             FluonResult? fluonResult = null;
-            var frameCountWithReverse = animationSegmentConfiguration.GetFrameCount(ReduceAnimationFrames);
+            var segmentFrameCount = animationSegmentConfiguration.GetFrameCount(ReduceAnimationFrames);
             // This is the global index of the segment's first frame, captured before the loop
             // advances it. Reverse frame paths are computed relative to it.
-            var globalFrameIndexCopy = globalFrameIndex;
+            var segmentStartGlobalFrameIndex = globalFrameIndex;
             var stratumHeightWithAspectRatio = GetRenderHeightWithAspectRatio(fluonConfigurationOfFrame, RenderWidth, true).Item1;
-            for (var f = 0; f < frameCountWithReverse; f++)
+            for (var f = 0; f < segmentFrameCount; f++)
             {
                 foreach (var driverForThread in animationDriversForSegment.Threads)
                 {
@@ -751,7 +751,7 @@ namespace Lanralor.Processing
                     {
                         if (driverForThread.Configuration.HasAnimation())
                         {
-                        	var animationFrameContext = new AnimationFrameContext(frameCountWithReverse, f, fluonConfigurationOfFrame.StratumWidth, stratumHeightWithAspectRatio);
+                        	var animationFrameContext = new AnimationFrameContext(segmentFrameCount, f, fluonConfigurationOfFrame.StratumWidth, stratumHeightWithAspectRatio);
                             driverForThread.Driver?.AffectFluonConfigurationOfFrame(fluonContext, fluonConfigurationOnSegmentStart, fluonConfigurationOfFrame, driverForThread.Configuration, animationFrameContext);
                         }
                     }
@@ -759,7 +759,7 @@ namespace Lanralor.Processing
 
                 fluonContext.InitializeFrameState(fluonConfigurationOfFrame);
                 var animationFrameFilePath = GenartFilePathProvider.Animation!.GetAnimationFrameFilePath(globalFrameIndex);
-                var animationReverseFrameFilePath = GenartFilePathProvider.Animation!.GetAnimationReverseFrameFilePath(animationSegmentConfiguration.IncludeReverseFrames, frameCountWithReverse, f, globalFrameIndexCopy);
+                var animationReverseFrameFilePath = GenartFilePathProvider.Animation!.GetAnimationReverseFrameFilePath(animationSegmentConfiguration.IncludeReverseFrames, segmentFrameCount, f, segmentStartGlobalFrameIndex);
                 (var highlightFrameLosslessFilePath, var highlightFrameLossyFilePath) = GenartFilePathProvider.Animation!.GetHighlightFrameFilePaths(globalFrameIndex);
                 // The poster frame is chosen by a fraction of the whole animation, capped at the
                 // last frame index of this segment. For example, 200 global frames at fraction
@@ -767,9 +767,9 @@ namespace Lanralor.Processing
                 // With a 30-frame segment the cap is 29. The result is compared with the global
                 // index, so the poster is saved at most once per segment, and only when that
                 // global index is reached.
-                var animationPosterGlobalFrameIndex = Got.Libraries.MathLib.Lowest(Got.Libraries.MathLib.RoundInt(globalFrameCount * fluonConfigurationOnSegmentStart.AnimationPosterGlobalFrameFraction), frameCountWithReverse - 1);
+                var animationPosterGlobalFrameIndex = Got.Libraries.MathLib.Lowest(Got.Libraries.MathLib.RoundInt(globalFrameCount * fluonConfigurationOnSegmentStart.AnimationPosterGlobalFrameFraction), segmentFrameCount - 1);
                 var saveAnimationPoster = globalFrameIndex == animationPosterGlobalFrameIndex;
-                var isLastFrameOfLastSegment = isLastSegment && f == frameCountWithReverse - 1;
+                var isLastFrameOfLastSegment = isLastSegment && f == segmentFrameCount - 1;
                 // Only the final frame of the final segment builds a display bitmap, and only when
                 // no NFT is being created, so the other frames avoid that cost.
                 fluonResult = GenerateAndSaveImage(fluonConfigurationOfFrame, renderHeight, animationDriversForSegment, numberOfFramesToGenerate, globalFrameCount, globalFrameIndex, f, isLastFrameOfLastSegment && !CreateNft, processingStartTime, false, false, GenartFilePathProvider.GenartFolder, GenartFilePathProvider.Image, animationFrameFilePath, animationReverseFrameFilePath, highlightFrameLosslessFilePath, highlightFrameLossyFilePath, saveAnimationPoster, GenartFilePathProvider.Animation!.AnimationPosterFilePath, GenartFilePathProvider.Animation!.AnimationPosterCopyFilePath, true, SignatureWriterConfiguration, out var signatureColors);
@@ -804,7 +804,7 @@ namespace Lanralor.Processing
             // slots. The running global index therefore skips those slots, so the next segment's
             // frames don't overwrite them. For example, 60 frames with reverse moves the index
             // from 0 to 60 in the loop, then to 120 here.
-            globalFrameIndex += animationSegmentConfiguration.IncludeReverseFrames ? frameCountWithReverse : 0;
+            globalFrameIndex += animationSegmentConfiguration.IncludeReverseFrames ? segmentFrameCount : 0;
             return fluonResult;
         }
 
@@ -860,7 +860,7 @@ namespace Lanralor.Processing
             {
                 MaxDegreeOfParallelism = GetMaximumDegreeOfParallelism()
             };
-            var loopResult1 = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
+            var loopResult = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
             {
                 {
                     for (var column = 0; column < RenderWidth; ++column)
@@ -890,7 +890,7 @@ namespace Lanralor.Processing
                     return;
                 }
             });
-            if (!loopResult1.IsCompleted)
+            if (!loopResult.IsCompleted)
             {
                 return null;
             }
@@ -1105,7 +1105,7 @@ namespace Lanralor.Processing
             };
             var computedPixels = 0;
             //extract scalar values
-            var loopResult1 = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
+            var loopResult = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
             {
                 {
                     for (var column = 0; column < renderWidth; ++column)
@@ -1152,8 +1152,8 @@ namespace Lanralor.Processing
                             // The mid value is recomputed from the running bounds only for the
                             // progress text. The values actually used come from
                             // SetReducedScalarBounds after the pass.
-                            var (_, _, computedReducedScalarMidTmp, _) = FluonEngineColorReducer.GetReducedScalarBounds(fluonConfiguration, isAnimation, computedReducedScalarMin, computedReducedScalarMax);
-                            ReportRecoloringProgress(ref startTime, totalPixels, ref computedPixels, "#1/4: scalar reducer", computedReducedScalarMin, computedReducedScalarMidTmp, computedReducedScalarMax, processingProgress);
+                            var (_, _, computedReducedScalarMid, _) = FluonEngineColorReducer.GetReducedScalarBounds(fluonConfiguration, isAnimation, computedReducedScalarMin, computedReducedScalarMax);
+                            ReportRecoloringProgress(ref startTime, totalPixels, ref computedPixels, "#1/4: scalar reducer", computedReducedScalarMin, computedReducedScalarMid, computedReducedScalarMax, processingProgress);
                             if (GetFluonEngineCancellationPending(fluonEngineThread))
                             {
                                 state.Stop();
@@ -1165,7 +1165,7 @@ namespace Lanralor.Processing
                     return;
                 }
             });
-            if (!loopResult1.IsCompleted)
+            if (!loopResult.IsCompleted)
             {
                 return null;
             }
@@ -1179,7 +1179,7 @@ namespace Lanralor.Processing
             // does not change during recoloring.
             var kaleidoscopeInflection = fluonContext.ActivePalette.FindKaleidoscopeInflection();
             //apply color reducers
-            loopResult1 = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
+            loopResult = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
             {
                 {
                     for (var column = 0; column < renderWidth; ++column)
@@ -1252,7 +1252,7 @@ namespace Lanralor.Processing
                 }
             });
 
-            if (!loopResult1.IsCompleted)
+            if (!loopResult.IsCompleted)
             {
                 return null;
             }
@@ -1275,7 +1275,7 @@ namespace Lanralor.Processing
             // The antialiased array is allocated only when antialiasing applies, and its null
             // state tells the later passes which color source to use.
             var antialiasedColors = fluonConfiguration.Antialiasing.GetApplyAntialiasing(isAnimation) ? new PixelRgbColor[renderHeight, renderWidth] : null;
-            loopResult1 = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
+            loopResult = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
             {
                 for (var column = 0; column < renderWidth; ++column)
                 {
@@ -1313,7 +1313,7 @@ namespace Lanralor.Processing
                 return;
             });
 
-            if (!loopResult1.IsCompleted)
+            if (!loopResult.IsCompleted)
             {
                 return null;
             }
@@ -1328,7 +1328,7 @@ namespace Lanralor.Processing
                     var imageDataToDisplay = imageToDisplay?.LockBits(fullRect, ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
                     var pixelsToDisplay = (byte*)imageDataToDisplay!.Scan0.ToPointer();
                     var strideToDisplay = imageDataToDisplay.Stride;
-                    loopResult1 = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
+                    loopResult = Parallel.For(0, renderHeight, parallelOptions, (row, state) =>
                     {
                         for (var column = 0; column < renderWidth; ++column)
                         {
@@ -1352,7 +1352,7 @@ namespace Lanralor.Processing
                     // The bits are unlocked before the cancellation check, so a cancelled run
                     // still leaves the bitmap in a usable state before it is dropped.
                     imageToDisplay?.UnlockBits(imageDataToDisplay);
-                    if (!loopResult1.IsCompleted)
+                    if (!loopResult.IsCompleted)
                     {
                         return null;
                     }
@@ -1399,8 +1399,8 @@ namespace Lanralor.Processing
                 {
                     // The palette position runs from 0 at the first column to 1 at the last. For
                     // example, width 5 gives 0, 0.25, 0.5, 0.75 and 1.
-                    var nDegree = (double)column / (width - 1);
-                    var color = palette.GetColorForShowcase(nDegree);
+                    var palettePosition = (double)column / (width - 1);
+                    var color = palette.GetColorForShowcase(palettePosition);
                     for (var row = 0; row < height; ++row)
                     {
                         pixels[row * widthStride + 3 * column] = color.B8Bits;

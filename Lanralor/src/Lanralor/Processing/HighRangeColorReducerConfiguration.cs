@@ -17,7 +17,7 @@ namespace Lanralor.Processing
         private string _Name = null;
 
 
-        [DefaultValue("Linear")]
+        [DefaultValue(NameDef)]
         [NotifyParentProperty(true)]
         [System.ComponentModel.Editor(typeof(HighRangeColorReducerNamePropertyEditor), typeof(UITypeEditor))]
         [TypeConverter(typeof(ScriptFileNameTypeConverter))]

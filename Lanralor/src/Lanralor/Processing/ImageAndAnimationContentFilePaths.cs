@@ -74,7 +74,7 @@ namespace Lanralor.Processing
             NoColorProfileImageFilePathTemplate = GenartFilePathProvider.GetFilePath(ExportableContentFolder, NoColorProfileImageFileNamePrefix + GenartName, LossyImageFileExtension);
             MasterImageCoverFilePath = GenartFilePathProvider.GetFilePath(ExportableContentFolder, ForWeb(ImageCoverFileNamePrefix + GenartName), LosslessImageFileExtension);
             MasterImageSrgbCoverFilePath = GenartFilePathProvider.GetFilePath(ExportableContentFolder, ForWeb(ImageSrgbCoverFileNamePrefix + GenartName), LossyImageFileExtension);
-            MasterImageGalleryFilePath = GenartFilePathProvider.GetFilePath(ExportableContentFolder, ForWeb("Image gallery - " + GenartName), LossyImageFileExtension);
+            MasterImageGalleryFilePath = GenartFilePathProvider.GetFilePath(ExportableContentFolder, ForWeb(ImageGalleryFileNamePrefix + GenartName), LossyImageFileExtension);
             MasterImageThumbnailFilePath = GenartFilePathProvider.GetFilePath(ExportableContentFolder, ForWeb(ImageThumbnailFileNamePrefix + GenartName), LossyImageFileExtension);
 
             // The main mosaic is lossless and the secondary mosaics lossy, with the same prefix
@@ -109,7 +109,7 @@ namespace Lanralor.Processing
 
             // The gallery HTML block sits in the content folder, not the exportable one, and
             // shares its base name with the gallery image.
-            NftGalleryHtmlBlockFilePath = GenartFilePathProvider.GetFilePath(ContentFolder, "Image gallery - " + GenartName, GalleryHtmlBlockFileExtension);
+            NftGalleryHtmlBlockFilePath = GenartFilePathProvider.GetFilePath(ContentFolder, ImageGalleryHtmlBlockFileNamePrefix + GenartName, GalleryHtmlBlockFileExtension);
             NftGalleryHtmlBlockCopyFolder = GenartFilePathProvider.GetFolder(NftAssetCopiesFolder, NftGalleryHtmlBlockCopyFolderName);
             NftGalleryHtmlBlockCopyFilePath = GenartFilePathProvider.GetFilePath(NftGalleryHtmlBlockCopyFolder, Path.GetFileName(NftGalleryHtmlBlockFilePath));
         }
@@ -173,7 +173,7 @@ namespace Lanralor.Processing
             // Cover, gallery and social paths are built without an extension, unlike the poster,
             // which is lossy.
             AnimationCoverFilePath = GenartFilePathProvider.GetFilePath(ExportableContentFolder, ForWeb(AnimationCoverFileNamePrefix + GenartName));
-            AnimationGalleryFilePath = GenartFilePathProvider.GetFilePath(ExportableContentFolder, ForWeb("Animation gallery - " + GenartName));
+            AnimationGalleryFilePath = GenartFilePathProvider.GetFilePath(ExportableContentFolder, ForWeb(AnimationGalleryFileNamePrefix + GenartName));
             AnimationSocialFilePath = GenartFilePathProvider.GetFilePath(ExportableContentFolder, ForWeb(AnimationSocialFileNamePrefix + GenartName));
             AnimationPosterCopyFolder = GenartFilePathProvider.GetFolder(NftAssetCopiesFolder, AnimationPosterCopyFolderName);
             AnimationPosterCopyFilePath = GenartFilePathProvider.GetFilePath(AnimationPosterCopyFolder, Path.GetFileName(AnimationPosterFilePath));
@@ -188,7 +188,7 @@ namespace Lanralor.Processing
             NftCoverCopyFilePath = GenartFilePathProvider.GetFilePath(NftCoverCopyFolder, Path.GetFileName(NftCoverFilePath));
             NftGalleryCopyFilePath = GenartFilePathProvider.GetFilePath(NftGalleryCopyFolder, Path.GetFileName(NftGalleryFilePath));
 
-            NftGalleryHtmlBlockFilePath = GenartFilePathProvider.GetFilePath(ContentFolder, "Animation gallery - " + GenartName, GalleryHtmlBlockFileExtension);
+            NftGalleryHtmlBlockFilePath = GenartFilePathProvider.GetFilePath(ContentFolder, AnimationGalleryHtmlBlockFileNamePrefix + GenartName, GalleryHtmlBlockFileExtension);
             NftGalleryHtmlBlockCopyFolder = GenartFilePathProvider.GetFolder(NftAssetCopiesFolder, NftGalleryHtmlBlockCopyFolderName);
             NftGalleryHtmlBlockCopyFilePath = GenartFilePathProvider.GetFilePath(NftGalleryHtmlBlockCopyFolder, Path.GetFileName(NftGalleryHtmlBlockFilePath));
         }
@@ -206,7 +206,7 @@ namespace Lanralor.Processing
         {
             // Uses the same prefix and padding as the frame image, so a frame and its
             // configuration share a base name and differ only in folder and extension.
-            string animationFrameConfigurationFileName = string.Format("{0}{1:00000}{2}", AnimationFramePrefix, globalFrameIndex, ".flc");
+            string animationFrameConfigurationFileName = string.Format("{0}{1:00000}{2}", AnimationFramePrefix, globalFrameIndex, FluonConfiguration.FileNameExt);
             return Path.Combine(AnimationFrameConfigurationsFolder, animationFrameConfigurationFileName);
         }
 
@@ -224,7 +224,7 @@ namespace Lanralor.Processing
             // Reverse frames mirror the forward ones: a segment of N frames starting at S spans 2N
             // indices, so forward frame i maps to S + 2N - 1 - i. With S = 100, N = 10, i = 3 this
             // gives 116.
-            int reverseFrameSegmentIndexStart =
+            int reverseFrameGlobalIndex =
                 //Absolute index start for the segment.
                 segmentFrameIndexStart
 
@@ -238,8 +238,7 @@ namespace Lanralor.Processing
                 //because we want the last rendered reverse frame.
                 - segmentFrameIndex;
 
-            string? reverseFrameFilePath = GetAnimationFrameFilePath(reverseFrameSegmentIndexStart);
-            return reverseFrameFilePath;
+            return GetAnimationFrameFilePath(reverseFrameGlobalIndex);
         }
 
         /// <summary>

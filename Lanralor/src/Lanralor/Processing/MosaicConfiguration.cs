@@ -58,13 +58,13 @@ namespace Lanralor.Processing
 		{
 			// The ordered position acts as the key, so at most one tile is kept for each ordered
 			// row and column.
-			var tile2 = GetTile(tile.OrderedRow, tile.OrderedColumn);
+			var existingTile = GetTile(tile.OrderedRow, tile.OrderedColumn);
 
-			if (tile2 != null)
+			if (existingTile != null)
 			{
 				// The values are copied into the stored tile instead of replacing it, so existing
 				// references to that tile see the update; the passed tile itself is not stored.
-				tile2.Copy(tile);
+				existingTile.Copy(tile);
 			}
 			else
 			{

@@ -100,8 +100,7 @@ namespace Lanralor.Processing
 
 			foreach(var script in scripts)
 			{
-				var syntaxTree = CSharpSyntaxTree.ParseText(script, path: sourceCodePath, encoding: encoding);
-				syntaxTrees.Add(syntaxTree);
+				syntaxTrees.Add(CSharpSyntaxTree.ParseText(script, path: sourceCodePath, encoding: encoding));
 			}
 
 			var compilation    = CSharpCompilation.Create(assemblyName, syntaxTrees, assemblyReferences, compilationOptions);
@@ -129,9 +128,7 @@ namespace Lanralor.Processing
 			// Emit leaves the stream positioned at its end; loading must start from the beginning.
 			byteCode.Seek(0, SeekOrigin.Begin);
 
-			var compiledAssembly = Assembly.Load(byteCode.ToArray());
-
-			return compiledAssembly;
+			return Assembly.Load(byteCode.ToArray());
 		}
 
 		private static TInstance GetNewScriptInstance<TInstance>(Assembly compiledAssembly) where TInstance : Lanralor.Dependz.IScript
@@ -152,20 +149,14 @@ namespace Lanralor.Processing
 
 			foreach(var type in exportedTypes)
 			{
-				var isAbstract = type.IsAbstract;
-
-				if(isAbstract) continue;
+				if(type.IsAbstract) continue;
 
 				// Matches the interface by simple name only, so a same-named interface from
 				// another namespace also matches.
-				var typeOfTInstance = type.GetInterface(typeof(TInstance).Name);
-
-				if(typeOfTInstance == null) continue;
+				if(type.GetInterface(typeof(TInstance).Name) == null) continue;
 
 				// Needs a public parameterless constructor; the first matching exported type wins.
-				var tInstance = (TInstance)Activator.CreateInstance(type);
-
-				return tInstance;
+				return (TInstance)Activator.CreateInstance(type);
 			}
 
 			throw new InvalidOperationException($"Missing type derived from interface \"{typeof(TInstance).Name}\"");
@@ -179,17 +170,11 @@ namespace Lanralor.Processing
 
 			foreach(var type in exportedTypes)
 			{
-				var isAbstract = type.IsAbstract;
+				if(type.IsAbstract) continue;
 
-				if(isAbstract) continue;
+				if(!type.IsSubclassOf(typeof(TInstance))) continue;
 
-				var isSubclassOfTInstance = type.IsSubclassOf(typeof(TInstance));
-
-				if(!isSubclassOfTInstance) continue;
-
-				var tInstance = (TInstance)Activator.CreateInstance(type);
-
-				return tInstance;
+				return (TInstance)Activator.CreateInstance(type);
 			}
 
 			throw new InvalidOperationException($"Missing type derived from class \"{typeof(TInstance).Name}\"");

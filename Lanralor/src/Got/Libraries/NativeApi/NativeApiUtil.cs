@@ -318,8 +318,8 @@ public static class NativeApiUtil
 
     public static bool IsControlKeyPressed()
     {
-        // The value 17 (0x11) is used here as a virtual-key code, the code for Ctrl.
-        return IsKeyPressed(WM_QUERYENDSESSION);
+        // 0x11 is the virtual-key code for Ctrl.
+        return IsKeyPressed(0x11);
     }
 
     public static bool IsShiftKeyPressed()

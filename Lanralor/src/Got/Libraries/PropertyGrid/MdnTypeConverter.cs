@@ -141,11 +141,11 @@ namespace Got.Libraries.PropertyGrid
 			public override object GetValue(object component) => Parent.RadiusA;
 			public override void SetValue(object component, object value)
 			{
-				double value1 = (double)value;
+				double radius = (double)value;
 				// Zero is allowed even though the message says positive. Only negative values are
 				// refused.
-				if (value1 < 0) { throw new InvalidOperationException("An MDN radius may be only a positive value."); }
-				Parent.RadiusA = value1;
+				if (radius < 0) { throw new InvalidOperationException("An MDN radius may be only a positive value."); }
+				Parent.RadiusA = radius;
 				UpdateParentWithChildren(component);
 			}
 		}

@@ -98,11 +98,11 @@ namespace Got.Libraries.PropertyGrid
 
 				if (isRealValue)
 				{
-					value = isNullableValue ? new double?(doubleValue) : (double?)doubleValue;
+					value = doubleValue;
 				}
 				else
 				{
-					value = isNullableValue ? new int?((int)doubleValue) : (int?)doubleValue;
+					value = (int)doubleValue;
 				}
 			}
 
@@ -144,12 +144,12 @@ namespace Got.Libraries.PropertyGrid
 			{
 				var ratio = (double)value / IntegerSteps;
 				// Inverse of the split mapping: ratio 1.5 with Max 10 gives 1 + 0.5 × 9 = 5.5.
-				var realValue_ = ratio <= 1 ? Min + (ratio * (1 - Min)) : 1 + ((ratio - 1) * (Max - 1));
-				realValue_ = ratio <= 1 ? Math.Round(realValue_, SubunitaryRoundingDecimals, MidpointRounding.AwayFromZero) :
-					Math.Round(realValue_, SupraunitaryRoundingDecimals, MidpointRounding.AwayFromZero);
+				var realValue = ratio <= 1 ? Min + (ratio * (1 - Min)) : 1 + ((ratio - 1) * (Max - 1));
+				realValue = ratio <= 1 ? Math.Round(realValue, SubunitaryRoundingDecimals, MidpointRounding.AwayFromZero) :
+					Math.Round(realValue, SupraunitaryRoundingDecimals, MidpointRounding.AwayFromZero);
 				// Rounding can push the value past a bound, so the result is clamped back into Min
 				// to Max.
-				return Math.Min(Math.Max(realValue_, Min), Max);
+				return Math.Min(Math.Max(realValue, Min), Max);
 			}
 			else
 			{
@@ -207,8 +207,8 @@ namespace Got.Libraries.PropertyGrid
 			double realValue = PropertyEditor.StepsToValue(TrackBar.Value);
 
 			object value = IsRealValue ?
-				(object)(IsNullableValue ? new double?(realValue) : (double?)realValue) :
-				IsNullableValue ? new int?((int)realValue) : (int?)realValue;
+				(object)realValue :
+				(int)realValue;
 
 			PropertyEditorContext.PropertyDescriptor.SetValue(PropertyEditorContext.Instance, value);
 			PropertyEditor.OnChangeValue(PropertyEditorContext.PropertyDescriptor);

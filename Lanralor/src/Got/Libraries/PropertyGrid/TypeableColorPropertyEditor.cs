@@ -19,9 +19,9 @@ namespace Got.Libraries.PropertyGrid
 		{
 			var typeableColor = (TypeableColor)value;
 
-			IRgb16Bits rgb16Bits8 = TypeableColorConverter.ParseAnyIntoRgb16Bits(typeableColor);
+			IRgb16Bits rgb16Bits = TypeableColorConverter.ParseAnyIntoRgb16Bits(typeableColor);
 			ColorDialog colorDialog = new ColorDialog { FullOpen = true,
-				Color = Color.FromArgb((int)rgb16Bits8.R8Bits, (int)rgb16Bits8.G8Bits, (int)rgb16Bits8.B8Bits) };
+				Color = Color.FromArgb(rgb16Bits.R8Bits, rgb16Bits.G8Bits, rgb16Bits.B8Bits) };
 			if (colorDialog.ShowDialog() == DialogResult.OK)
 			{
 				var color = colorDialog.Color;

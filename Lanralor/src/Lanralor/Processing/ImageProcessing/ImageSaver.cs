@@ -20,8 +20,7 @@ namespace Lanralor.Processing.ImageProcessing
 	public static class ImageSaver
 	{
 		/// <summary>
-		/// Not read by SaveJpg, which sets quality 95 directly, so changing this constant alone
-		/// does not change the output.
+		/// The quality SaveJpg encodes with.
 		/// </summary>
 		public const int JpegQuality = 95;
 
@@ -41,7 +40,7 @@ namespace Lanralor.Processing.ImageProcessing
 			{
 				BmpEncoder bmpEncoder = new BmpEncoder
 				{
-					BitsPerPixel = new Nullable<BmpBitsPerPixel>(BmpBitsPerPixel.Pixel24)
+					BitsPerPixel = BmpBitsPerPixel.Pixel24
 				};
 				image.SaveAsBmp(memoryStream, bmpEncoder);
 				return memoryStream.ToArray();
@@ -59,9 +58,9 @@ namespace Lanralor.Processing.ImageProcessing
 				PngEncoder pngEncoder = new PngEncoder
 				{
 					CompressionLevel = PngCompressionLevel.Level0,
-					InterlaceMethod = new Nullable<PngInterlaceMode>(PngInterlaceMode.None),
+					InterlaceMethod = PngInterlaceMode.None,
 					TransparentColorMode = PngTransparentColorMode.Preserve,
-					BitDepth = new Nullable<PngBitDepth>(PngBitDepth.Bit16)
+					BitDepth = PngBitDepth.Bit16
 				};
 				image.SaveAsPng(memoryStream, pngEncoder);
 				return memoryStream.ToArray();
@@ -90,23 +89,23 @@ namespace Lanralor.Processing.ImageProcessing
 			{
 				progressReporter("Saving \"" + Path.GetFileName(filePath) + "\"...");
 			}
-			Image<Rgb48> image2 = image;
-			bool flag = false;
+			Image<Rgb48> imageToSave = image;
+			bool isResizedCopy = false;
 			try
 			{
 				// The resize runs only when a positive size differs from the current one.
 				// Otherwise the caller's image is encoded directly.
 				if ((newWidth > 0 && newWidth != image.Width) || (newHeight > 0 && newHeight != image.Height))
 				{
-					image2 = ImageSaver.ResizeClone(image, newWidth, newHeight);
-					flag = true;
+					imageToSave = ImageSaver.ResizeClone(image, newWidth, newHeight);
+					isResizedCopy = true;
 				}
 				// A null or empty profile path may clear any profile already held, so that the
 				// file carries none.
-				image2.Metadata.IccProfile = FileResources.GetColorProfile(colorProfileFilePathToAdd);
+				imageToSave.Metadata.IccProfile = FileResources.GetColorProfile(colorProfileFilePathToAdd);
 				if (TextUtil.HasText(project) || TextUtil.HasText(author))
 				{
-					PngMetadata pngMetadata = image2.Metadata.GetPngMetadata();
+					PngMetadata pngMetadata = imageToSave.Metadata.GetPngMetadata();
 					// Old text chunks are cleared only when new project or author text is present.
 					// With neither, any existing chunks are kept.
 					pngMetadata.TextData.Clear();
@@ -126,20 +125,19 @@ namespace Lanralor.Processing.ImageProcessing
 				PngEncoder pngEncoder = new PngEncoder
 				{
 					CompressionLevel = PngCompressionLevel.Level1,
-					InterlaceMethod = new Nullable<PngInterlaceMode>(PngInterlaceMode.None),
+					InterlaceMethod = PngInterlaceMode.None,
 					TransparentColorMode = PngTransparentColorMode.Preserve,
-					BitDepth = (useRgb24ForPng ? new Nullable<PngBitDepth>(PngBitDepth.Bit8) : null)
+					BitDepth = (useRgb24ForPng ? PngBitDepth.Bit8 : null)
 				};
-				PngEncoder pngEncoder2 = pngEncoder;
-				image2.SaveAsPng(filePath, pngEncoder2);
+				imageToSave.SaveAsPng(filePath, pngEncoder);
 			}
 			finally
 			{
 				// Only a copy made by ResizeClone is disposed. The caller's image is never
 				// disposed here.
-				if (flag)
+				if (isResizedCopy)
 				{
-					image2.Dispose();
+					imageToSave.Dispose();
 				}
 			}
 		}
@@ -154,16 +152,16 @@ namespace Lanralor.Processing.ImageProcessing
 			{
 				progressReporter("Saving \"" + Path.GetFileName(filePath) + "\"...");
 			}
-			Image<Rgb48> image2 = image;
-			bool flag = false;
+			Image<Rgb48> imageToSave = image;
+			bool isResizedCopy = false;
 			try
 			{
 				if ((newWidth > 0 && newWidth != image.Width) || (newHeight > 0 && newHeight != image.Height))
 				{
-					image2 = ImageSaver.ResizeClone(image, newWidth, newHeight);
-					flag = true;
+					imageToSave = ImageSaver.ResizeClone(image, newWidth, newHeight);
+					isResizedCopy = true;
 				}
-				image2.Metadata.IccProfile = FileResources.GetColorProfile(colorProfileFilePathToAdd);
+				imageToSave.Metadata.IccProfile = FileResources.GetColorProfile(colorProfileFilePathToAdd);
 				if (TextUtil.HasText(project) || TextUtil.HasText(author))
 				{
 					// A new EXIF profile replaces any existing one, but only when project or
@@ -181,20 +179,20 @@ namespace Lanralor.Processing.ImageProcessing
 					{
 						exifProfile.SetValue(ExifTag.Copyright, author);
 					}
-					image2.Metadata.ExifProfile = exifProfile;
+					imageToSave.Metadata.ExifProfile = exifProfile;
 				}
 				JpegEncoder jpegEncoder = new JpegEncoder
 				{
-					ColorType = new Nullable<JpegColorType>(JpegColorType.YCbCrRatio444),
-					Quality = new Nullable<int>(95)
+					ColorType = JpegColorType.YCbCrRatio444,
+					Quality = JpegQuality
 				};
-				image2.SaveAsJpeg(filePath, jpegEncoder);
+				imageToSave.SaveAsJpeg(filePath, jpegEncoder);
 			}
 			finally
 			{
-				if (flag)
+				if (isResizedCopy)
 				{
-					image2.Dispose();
+					imageToSave.Dispose();
 				}
 			}
 		}
@@ -213,20 +211,20 @@ namespace Lanralor.Processing.ImageProcessing
 			// Print copies are converted from the given profile to the "Adobe" profile before
 			// saving.
 			ImageSaver.SavePrintImages(image, printImageWidths, colorProfileFilePathToAdd, "Adobe", project, author, printImageFilePathTemplate, progressReporter);
-			foreach (int num in secondaryImageWidths)
+			foreach (int secondaryImageWidth in secondaryImageWidths)
 			{
 				// Each width is capped before it goes into the file name. For example, with a
 				// source 4000 wide, a request for 6000 names and sizes the file at 4000.
-				int num2 = MathLib.Lowest(num, image.Width);
-				string filePath = string.Format(secondaryImageFilePathTemplate, ImageSizeParser.ToString(num2));
-				ImageSaver.SavePngAndJpg(image, filePath, null, colorProfileFilePathToAdd, colorProfileFilePathToAdd, project, author, false, num2, 0, progressReporter);
+				int imageWidth = MathLib.Lowest(secondaryImageWidth, image.Width);
+				string filePath = string.Format(secondaryImageFilePathTemplate, ImageSizeParser.ToString(imageWidth));
+				ImageSaver.SavePngAndJpg(image, filePath, null, colorProfileFilePathToAdd, colorProfileFilePathToAdd, project, author, false, imageWidth, 0, progressReporter);
 			}
-			foreach (int num3 in noColorProfileImageWidths)
+			foreach (int noColorProfileImageWidth in noColorProfileImageWidths)
 			{
-				int num4 = MathLib.Lowest(num3, image.Width);
-				string filePath2 = string.Format(noColorProfileImageFilePathTemplate, ImageSizeParser.ToString(num4));
+				int imageWidth = MathLib.Lowest(noColorProfileImageWidth, image.Width);
+				string noColorProfileFilePath = string.Format(noColorProfileImageFilePathTemplate, ImageSizeParser.ToString(imageWidth));
 				// Files with no embedded colour profile are written as JPEG only.
-				ImageSaver.SaveJpg(image, filePath2, null, project, author, num4, 0, progressReporter);
+				ImageSaver.SaveJpg(image, noColorProfileFilePath, null, project, author, imageWidth, 0, progressReporter);
 			}
 			// The return value is ignored here. The true argument may make the check fail loudly
 			// instead of skipping the cover signature.
@@ -324,14 +322,14 @@ namespace Lanralor.Processing.ImageProcessing
 			{
 				return;
 			}
-			Uri colorProfileUri = FileResources.GetColorProfileUri(sourceColorProfileFilePath);
-			Uri colorProfileUri2 = FileResources.GetColorProfileUri(targetColorProfileFilePath);
-			using (Image<Rgb48> image2 = BitmapIccConverter.ConvertBetweenIccProfilesToImageSharp48(image, colorProfileUri, colorProfileUri2))
+			Uri sourceColorProfileUri = FileResources.GetColorProfileUri(sourceColorProfileFilePath);
+			Uri targetColorProfileUri = FileResources.GetColorProfileUri(targetColorProfileFilePath);
+			using (Image<Rgb48> convertedImage = BitmapIccConverter.ConvertBetweenIccProfilesToImageSharp48(image, sourceColorProfileUri, targetColorProfileUri))
 			{
 				// The width is checked against the unconverted image. This assumes the conversion
 				// keeps the size.
 				int newWidth = MathLib.Lowest(newImageWidth, image.Width);
-				ImageSaver.SaveJpg(image2, filePathToSave, null, project, author, newWidth, 0, progressReporter);
+				ImageSaver.SaveJpg(convertedImage, filePathToSave, null, project, author, newWidth, 0, progressReporter);
 			}
 		}
 
@@ -345,15 +343,15 @@ namespace Lanralor.Processing.ImageProcessing
 			{
 				return;
 			}
-			Uri colorProfileUri = FileResources.GetColorProfileUri(sourceColorProfileFilePath);
-			Uri colorProfileUri2 = FileResources.GetColorProfileUri(printColorProfileFilePath);
-			using (Image<Rgb48> image2 = BitmapIccConverter.ConvertBetweenIccProfilesToImageSharp48(image, colorProfileUri, colorProfileUri2))
+			Uri sourceColorProfileUri = FileResources.GetColorProfileUri(sourceColorProfileFilePath);
+			Uri targetColorProfileUri = FileResources.GetColorProfileUri(printColorProfileFilePath);
+			using (Image<Rgb48> convertedImage = BitmapIccConverter.ConvertBetweenIccProfilesToImageSharp48(image, sourceColorProfileUri, targetColorProfileUri))
 			{
-				foreach (int num in printImageWidths)
+				foreach (int printImageWidth in printImageWidths)
 				{
-					int num2 = MathLib.Lowest(num, image.Width);
-					string filePath = string.Format(printImageFilePathTemplate, ImageSizeParser.ToString(num2));
-					ImageSaver.SavePngAndJpg(image2, filePath, null, printColorProfileFilePath, printColorProfileFilePath, project, author, false, num2, 0, progressReporter);
+					int imageWidth = MathLib.Lowest(printImageWidth, image.Width);
+					string filePath = string.Format(printImageFilePathTemplate, ImageSizeParser.ToString(imageWidth));
+					ImageSaver.SavePngAndJpg(convertedImage, filePath, null, printColorProfileFilePath, printColorProfileFilePath, project, author, false, imageWidth, 0, progressReporter);
 				}
 			}
 		}
@@ -374,69 +372,68 @@ namespace Lanralor.Processing.ImageProcessing
 			mosaicThumbnailWidth = MathLib.Lowest(mosaicThumbnailWidth, image.Width);
 			for (int i = 0; i < mosaicColumns.Count; i++)
 			{
-				int num = mosaicColumns[i];
+				int columns = mosaicColumns[i];
 				// A row count of 0 or less is worked out from the image's aspect ratio.
-				int mosaicRowsWithAspectRatio = ImageSaver.GetMosaicRowsWithAspectRatio(image.Width, image.Height, mosaicRows[i], num);
+				int mosaicRowsWithAspectRatio = ImageSaver.GetMosaicRowsWithAspectRatio(image.Width, image.Height, mosaicRows[i], columns);
 				for (int j = 0; j < numberOfMosaicsForEachGridSize; j++)
 				{
 					// Numbers run from 1 across all grids. For example, with 3 per grid, grid
 					// index 1 and j=0 give mosaic #4.
-					int num2 = i * numberOfMosaicsForEachGridSize + j + 1;
-					bool flag = num2 == 1;
-					string configurationFilePath = string.Format(mosaicConfigurationFilePathTemplate, num2);
+					int mosaicNumber = i * numberOfMosaicsForEachGridSize + j + 1;
+					bool isFirstMosaic = mosaicNumber == 1;
+					string configurationFilePath = string.Format(mosaicConfigurationFilePathTemplate, mosaicNumber);
 					if (progressReporter != null)
 					{
-						progressReporter(string.Format("Generating mosaic #{0}...", num2));
+						progressReporter(string.Format("Generating mosaic #{0}...", mosaicNumber));
 					}
-					if (flag)
+					if (isFirstMosaic)
 					{
 						MosaicConfiguration mosaicConfiguration;
-						using (Image<Rgb48> image2 = MosaicGenerator.Generate(image, mosaicRowsWithAspectRatio, num, out mosaicConfiguration))
+						using (Image<Rgb48> mosaic = MosaicGenerator.Generate(image, mosaicRowsWithAspectRatio, columns, out mosaicConfiguration))
 						{
 							mosaicConfiguration.Save(configurationFilePath);
-							string filePath = string.Format(mosaicFilePathTemplate, num2);
-							ImageSaver.SavePngAndJpg(image2, filePath, null, colorProfileFilePathToAdd, colorProfileFilePathToAdd, project, author, false, 0, 0, progressReporter);
-							string filePath2 = string.Format(noColorProfileMosaicFilePathTemplate, num2);
-							ImageSaver.SaveJpg(image2, filePath2, null, project, author, 0, 0, progressReporter);
+							string filePath = string.Format(mosaicFilePathTemplate, mosaicNumber);
+							ImageSaver.SavePngAndJpg(mosaic, filePath, null, colorProfileFilePathToAdd, colorProfileFilePathToAdd, project, author, false, 0, 0, progressReporter);
+							string noColorProfileFilePath = string.Format(noColorProfileMosaicFilePathTemplate, mosaicNumber);
+							ImageSaver.SaveJpg(mosaic, noColorProfileFilePath, null, project, author, 0, 0, progressReporter);
 							if (mosaicCoverWidth > 0 && TextUtil.HasText(mosaicCoverFilePath))
 							{
 								if (SignatureWriter.CanWriteSignature(signatureWriterConfiguration, author, false))
 								{
 									// Throws when the shift is null, which happens when the caller
 									// passed null signatureColors.
-									int backgroundColorLightnessShift2 = backgroundColorLightnessShift.Value;
-									SignatureColors colors = SignatureWriter.GetColors(image2, frameAverageColor, signatureWriterConfiguration, backgroundColorLightnessShift2, borderColorLightnessOverrideDistance, author, false);
-									using (SignatureResult signatureResult = SignatureWriter.WriteSignatureOnImage(image2, signatureWriterConfiguration, colors, author, true))
+									SignatureColors colors = SignatureWriter.GetColors(mosaic, frameAverageColor, signatureWriterConfiguration, backgroundColorLightnessShift.Value, borderColorLightnessOverrideDistance, author, false);
+									using (SignatureResult signatureResult = SignatureWriter.WriteSignatureOnImage(mosaic, signatureWriterConfiguration, colors, author, true))
 									{
 										ImageSaver.SavePngAndJpg(signatureResult.Image, mosaicCoverFilePath, null, colorProfileFilePathToAdd, colorProfileFilePathToAdd, project, author, false, mosaicCoverWidth, 0, progressReporter);
 									}
 								}
 								else
 								{
-									ImageSaver.SavePngAndJpg(image2, mosaicCoverFilePath, null, colorProfileFilePathToAdd, colorProfileFilePathToAdd, project, author, false, mosaicCoverWidth, 0, progressReporter);
+									ImageSaver.SavePngAndJpg(mosaic, mosaicCoverFilePath, null, colorProfileFilePathToAdd, colorProfileFilePathToAdd, project, author, false, mosaicCoverWidth, 0, progressReporter);
 								}
 							}
 							if (mosaicGalleryWidth > 0 && TextUtil.HasText(mosaicGalleryFilePath))
 							{
-								ImageSaver.SaveJpg(image2, mosaicGalleryFilePath, colorProfileFilePathToAdd, project, author, mosaicGalleryWidth, 0, progressReporter);
+								ImageSaver.SaveJpg(mosaic, mosaicGalleryFilePath, colorProfileFilePathToAdd, project, author, mosaicGalleryWidth, 0, progressReporter);
 							}
 							if (mosaicThumbnailWidth > 0 && TextUtil.HasText(mosaicThumbnailFilePath))
 							{
-								ImageSaver.SaveJpg(image2, mosaicThumbnailFilePath, colorProfileFilePathToAdd, project, author, mosaicThumbnailWidth, 0, progressReporter);
+								ImageSaver.SaveJpg(mosaic, mosaicThumbnailFilePath, colorProfileFilePathToAdd, project, author, mosaicThumbnailWidth, 0, progressReporter);
 							}
 						}
 					}
 					else
 					{
-						MosaicConfiguration mosaicConfiguration2;
-						using (Image<Rgb48> image3 = MosaicGenerator.Generate(image, mosaicRowsWithAspectRatio, num, out mosaicConfiguration2))
+						MosaicConfiguration mosaicConfiguration;
+						using (Image<Rgb48> mosaic = MosaicGenerator.Generate(image, mosaicRowsWithAspectRatio, columns, out mosaicConfiguration))
 						{
-							mosaicConfiguration2.Save(configurationFilePath);
-							string filePath3 = string.Format(secondaryMosaicsFilePathTemplate, num2);
+							mosaicConfiguration.Save(configurationFilePath);
+							string secondaryMosaicFilePath = string.Format(secondaryMosaicsFilePathTemplate, mosaicNumber);
 							// The target size comes from GetAlignedSize, not the plain width. Both
 							// sides are passed so the resize lands exactly on that size.
-							var tuple = MosaicGenerator.GetAlignedSize(image, mosaicRowsWithAspectRatio, num, secondaryMosaicsWidth);
-							ImageSaver.SaveJpg(image3, filePath3, colorProfileFilePathToAdd, project, author, tuple.Item1, tuple.Item2, progressReporter);
+							var alignedSize = MosaicGenerator.GetAlignedSize(image, mosaicRowsWithAspectRatio, columns, secondaryMosaicsWidth);
+							ImageSaver.SaveJpg(mosaic, secondaryMosaicFilePath, colorProfileFilePathToAdd, project, author, alignedSize.Item1, alignedSize.Item2, progressReporter);
 						}
 					}
 				}
@@ -460,7 +457,7 @@ namespace Lanralor.Processing.ImageProcessing
 			// For example, 10 columns on a 3000x2000 image give round(10*2000/3000) = 7 rows.
 			if (mosaicRows <= 0)
 			{
-				return MathLib.RoundInt((double)mosaicColumns * (double)renderHeight / (double)renderWidth);
+				return MathLib.RoundInt((double)mosaicColumns * renderHeight / (double)renderWidth);
 			}
 			return mosaicRows;
 		}

@@ -32,7 +32,6 @@ namespace Lanralor.Processing.ImageProcessing
             AreaAverageColor averageColor = this.ComputeAreaAverageColor(left, top, width, height);
 
             PixelRgbColor allPixelsAverageBackgroundColor = averageColor.GetAllPixelsAverageColor();
-            PixelRgbColor backgroundColor = allPixelsAverageBackgroundColor;
             PixelRgbColor? chromaticColor = averageColor.ChromaticColor;
 
             // Settings are in ten-thousandths, so 1500 becomes 0.15 on the 0..1 lightness scale.
@@ -45,7 +44,7 @@ namespace Lanralor.Processing.ImageProcessing
             PixelRgbColor backgroundColorWithLightnessShift = this.GetBackgroundColorWithLightnessShift(allPixelsAverageBackgroundColor, backgroundColorLightnessShift);
             // The shifted background is the reference for the border lightness, while the
             // unshifted average supplies the signature's own hue and chroma.
-            PixelRgbColor borderColorWithLightnessLowContrastDistance = this.GetBorderColorWithLightnessLowContrastDistance(backgroundColorWithLightnessShift, backgroundColor, chromaticColor, signatureBorderColorLightnessLowContrastDistance, borderColorLightnessOverrideDistance);
+            PixelRgbColor borderColorWithLightnessLowContrastDistance = this.GetBorderColorWithLightnessLowContrastDistance(backgroundColorWithLightnessShift, allPixelsAverageBackgroundColor, chromaticColor, signatureBorderColorLightnessLowContrastDistance, borderColorLightnessOverrideDistance);
 
             return new SignatureColors(averageColor, backgroundColorWithLightnessShift, borderColorWithLightnessLowContrastDistance,
                                        this.BackgroundColorLightnessShift, this.BorderColorLightnessLowContrastDistance, this.BorderColorLightnessOverrideDistance);
@@ -104,9 +103,7 @@ namespace Lanralor.Processing.ImageProcessing
 
             ColorManagement.ColorModels.IHcj backgroundShiftedHcjColor = new ColorManagement.ColorModels.Hcj(backgroundBaseHcjColor.H, backgroundBaseHcjColor.C, MathLib.Limit(backgroundBaseHcjColor.J + shift, 0, 1));
             ColorManagement.ColorModels.IRgbScalar backgroundShiftedRgbColor = ColorManagement.Conversions.HcjConverter.ToRgb(backgroundShiftedHcjColor);
-            PixelRgbColor backgroundColor = PixelRgbColor.FromRgbScalar(backgroundShiftedRgbColor);
-
-            return backgroundColor;
+            return PixelRgbColor.FromRgbScalar(backgroundShiftedRgbColor);
         }
 
         private PixelRgbColor GetBorderColorWithLightnessLowContrastDistance(PixelRgbColor backgroundColor, PixelRgbColor signatureChromaticColor, PixelRgbColor? frameChromaticColor, double lowContrastDistance, double? overrideDistance)

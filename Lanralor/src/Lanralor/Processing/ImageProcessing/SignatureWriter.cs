@@ -47,19 +47,19 @@ namespace Lanralor.Processing.ImageProcessing
 
             Size renderArea = new Size(image.Width, image.Height);
 
-            DrawingOptions dopt = new DrawingOptions { GraphicsOptions = new GraphicsOptions() };
-            FontCollection fc = new FontCollection();
-            FontFamily family = fc.Add(swc.FontFilePath);
+            DrawingOptions drawingOptions = new DrawingOptions { GraphicsOptions = new GraphicsOptions() };
+            FontCollection fontCollection = new FontCollection();
+            FontFamily family = fontCollection.Add(swc.FontFilePath);
             // Square images count as landscape; both percentages are of the width, so a
             // 4000-pixel-wide landscape at 2.5 gets a 100-point font.
             double percentage = image.Width >= image.Height ? swc.LandscapeFontSizePercentageFromRenderWidth : swc.PortraitFontSizePercentageFromRenderWidth;
             int fontSize = ComputeFontSize(renderArea.Width, percentage);
             Font font = new Font(family, fontSize, fontStyle);
-            TextOptions to = new TextOptions(font);
+            TextOptions textOptions = new TextOptions(font);
 
-            FontRectangle textSize = TextMeasurer.MeasureSize(signature, to);
+            FontRectangle textSize = TextMeasurer.MeasureSize(signature, textOptions);
 
-            Point return_position = GetRenderAreaAnchorPosition(swc.RenderAreaAnchor, textSize, renderArea, swc.HorizontalPaddingPercentageFromRenderWidth, swc.VerticalPaddingPercentageFromRenderWidth);
+            Point textPosition = GetRenderAreaAnchorPosition(swc.RenderAreaAnchor, textSize, renderArea, swc.HorizontalPaddingPercentageFromRenderWidth, swc.VerticalPaddingPercentageFromRenderWidth);
         
             IBrush fillBrush = GetBrush(signatureColors.BackgroundColor);
             Pen strokePen = GetPen(signatureColors.BorderColor, swc.StrokeThicknessPercentageFromFontSize, fontSize);
@@ -68,11 +68,11 @@ namespace Lanralor.Processing.ImageProcessing
             // drawn on and returned.
             if (cloneImage)
             {
-                image = image.Clone(x => x.DrawText(dopt, signature, font, fillBrush, strokePen, return_position));
+                image = image.Clone(x => x.DrawText(drawingOptions, signature, font, fillBrush, strokePen, textPosition));
             }
             else
             {
-                image.Mutate(x => x.DrawText(dopt, signature, font, fillBrush, strokePen, return_position));
+                image.Mutate(x => x.DrawText(drawingOptions, signature, font, fillBrush, strokePen, textPosition));
             }
 
             return new SignatureResult(image, signatureColors);
@@ -98,28 +98,28 @@ namespace Lanralor.Processing.ImageProcessing
 
             Size renderArea = new Size(image.Width, image.Height);
 
-            FontCollection fc = new FontCollection();
-            FontFamily family = fc.Add(swc.FontFilePath);
+            FontCollection fontCollection = new FontCollection();
+            FontFamily family = fontCollection.Add(swc.FontFilePath);
             double percentage = image.Width >= image.Height ? swc.LandscapeFontSizePercentageFromRenderWidth : swc.PortraitFontSizePercentageFromRenderWidth;
             int fontSize = ComputeFontSize(renderArea.Width, percentage);
-            TextOptions to = new TextOptions(new Font(family, fontSize, fontStyle));
+            TextOptions textOptions = new TextOptions(new Font(family, fontSize, fontStyle));
 
-            FontRectangle textSize = TextMeasurer.MeasureSize(signature, to);
-            Point return_position = GetRenderAreaAnchorPosition(swc.RenderAreaAnchor, textSize, renderArea, swc.HorizontalPaddingPercentageFromRenderWidth, swc.VerticalPaddingPercentageFromRenderWidth);
+            FontRectangle textSize = TextMeasurer.MeasureSize(signature, textOptions);
+            Point textPosition = GetRenderAreaAnchorPosition(swc.RenderAreaAnchor, textSize, renderArea, swc.HorizontalPaddingPercentageFromRenderWidth, swc.VerticalPaddingPercentageFromRenderWidth);
 
             // Unless allowed, the frame's chroma is dropped so only the pixels under the text
             // decide the colours.
             if (!swc.SignatureChromaMayUseEntireFrame)
                 frameAverageColor = null;
 
-            SignatureColorsComputer scc = new SignatureColorsComputer(image, frameAverageColor, backgroundColorLightnessShift, swc.SignatureBorderColorLightnessLowContrastDistance, borderColorLightnessOverrideDistance);
+            SignatureColorsComputer colorsComputer = new SignatureColorsComputer(image, frameAverageColor, backgroundColorLightnessShift, swc.SignatureBorderColorLightnessLowContrastDistance, borderColorLightnessOverrideDistance);
             if (getForAllImage)
             {
-                return scc.GetColors(0, 0, renderArea.Width, renderArea.Height);
+                return colorsComputer.GetColors(0, 0, renderArea.Width, renderArea.Height);
             }
             // Measured size is truncated to whole pixels, so the sampled box can be slightly
             // smaller than the drawn text.
-            return scc.GetColors(return_position.X, return_position.Y, (int)textSize.Width, (int)textSize.Height);
+            return colorsComputer.GetColors(textPosition.X, textPosition.Y, (int)textSize.Width, (int)textSize.Height);
         }
 
         private static IBrush GetBrush(PixelRgbColor paletteColor)
@@ -153,8 +153,6 @@ namespace Lanralor.Processing.ImageProcessing
 
             int renderAreaWidth = renderArea.Width;
             int renderAreaHeight = renderArea.Height;
-            int maxRenderAreaWidth = maxRenderAreaSize.Width;
-            int maxRenderAreaHeight = maxRenderAreaSize.Height;
             int textSizeWidth = (int)textSize.Width;
             int textSizeHeight = (int)textSize.Height;
 

@@ -10,12 +10,11 @@ public static class CleanText
   /// </summary>
   public static string FileForWeb(string filePath)
   {
-    string? result = filePath.Replace('-', ' ')
-                             .Replace("   ", " ")
-                             .Replace("  ", " ")
-                             .Replace(' ', '_')
-                             .ToLowerInvariant();
-    return result;
+    return filePath.Replace('-', ' ')
+                   .Replace("   ", " ")
+                   .Replace("  ", " ")
+                   .Replace(' ', '_')
+                   .ToLowerInvariant();
   }
 
   public static void ValidateForScript(string text)

@@ -179,7 +179,7 @@ public static class PaletteExtensions
       // A mark that does not move past the previous one by more than 1e-12 is dropped, which
       // removes the shared joint mark between chained ranges. The very first mark at 0 is kept
       // because lastInflection is still 0.
-      if (!Got.Libraries.MathLib.IsHigherOutsideEps(newInflection, lastInflection, 1e-12) && lastInflection > 0.0)
+      if (!Got.Libraries.MathLib.IsHigherOutsideEps(newInflection, lastInflection, Got.Libraries.MathLib.EqualityPrecision) && lastInflection > 0.0)
         continue;
       // A tint is kept only strictly inside (0, 1), so the ends of the new list are never tints.
       var isTint = mark.IsTint && newInflection > 0.0 && newInflection < 1.0;
@@ -207,7 +207,7 @@ public static class PaletteExtensions
       if (inflectionDivisor != 0.0 && inflectionDivisor != 1.0)
         inflection /= inflectionDivisor;
       var newInflection = lastInflection + inflection;
-      if (!Got.Libraries.MathLib.IsHigherOutsideEps(newInflection, lastInflection, 1e-12) && lastInflection > 0.0)
+      if (!Got.Libraries.MathLib.IsHigherOutsideEps(newInflection, lastInflection, Got.Libraries.MathLib.EqualityPrecision) && lastInflection > 0.0)
         continue;
       var isTint = mark.IsTint && newInflection > 0.0 && newInflection < 1.0;
       var newMark = new GradientPaletteMark(mark.IsActive, newInflection, mark.Color, isTint);

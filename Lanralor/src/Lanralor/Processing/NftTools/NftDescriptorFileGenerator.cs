@@ -148,8 +148,6 @@ public static class NftDescriptorFileGenerator
     string prefix        = new string(nftDecryptionKeyPrefix.Where(x => char.IsLetterOrDigit(x) || (x == '_')).ToArray());
     string keyHexPostfix = global::Got.Libraries.CryptoRandom.GetHexText(PrivateContentKeyLength);
 
-    string decryptionKey = (prefix + keyHexPostfix).ToLowerInvariant();
-
-    return decryptionKey;
+    return (prefix + keyHexPostfix).ToLowerInvariant();
   }
 }

@@ -19,16 +19,16 @@ public static class NftPackerGenerator
 
   public const string NftPrivateContentKeyPlaceholder           = "{NftPrivateContentKey}";
 
-  public const string NftDescriptorPostPackingFillerFilePath    = "{NftDescriptorPostPackingFillerFilePath}";
-  public const string NftDescriptorFilePath                     = "{NftDescriptorFilePath}";
-  public const string NftDescriptorCopyFilePath                 = "{NftDescriptorCopyFilePath}";
+  public const string NftDescriptorPostPackingFillerFilePathPlaceholder = "{NftDescriptorPostPackingFillerFilePath}";
+  public const string NftDescriptorFilePathPlaceholder          = "{NftDescriptorFilePath}";
+  public const string NftDescriptorCopyFilePathPlaceholder      = "{NftDescriptorCopyFilePath}";
 
-  public const string PcFilePath                                = "{PcFilePath}";
-  public const string MiFilePath                                = "{MiFilePath}";
-  public const string ApFilePath                                = "{ApFilePath}";
+  public const string PcFilePathPlaceholder                     = "{PcFilePath}";
+  public const string MiFilePathPlaceholder                     = "{MiFilePath}";
+  public const string ApFilePathPlaceholder                     = "{ApFilePath}";
 
-  public const string UrcFilePath                               = "{UrcFilePath}";
-  public const string RcFilePath                                = "{RcFilePath}";
+  public const string UrcFilePathPlaceholder                    = "{UrcFilePath}";
+  public const string RcFilePathPlaceholder                     = "{RcFilePath}";
 
   public static string GetImagePackingBatch(bool lightNft, 
                                             ImageContentFilePaths contentFilePaths,
@@ -42,10 +42,8 @@ public static class NftPackerGenerator
     string? miFilePath = hasMosaics ? contentFilePaths.MosaicCoverFilePath : null;
     string? apFilePath = null;
 
-    string imgPackingBatch = GetPackingBatch(lightNft, contentFilePaths, nftPackerFilePath, nftPackerBatchTemplate, privateContentKey,
-                                             miFilePath, apFilePath);
-
-    return imgPackingBatch;
+    return GetPackingBatch(lightNft, contentFilePaths, nftPackerFilePath, nftPackerBatchTemplate, privateContentKey,
+                           miFilePath, apFilePath);
   }
 
   public static string GetAnimationPackingBatch(bool lightNft, 
@@ -57,10 +55,8 @@ public static class NftPackerGenerator
     string? miFilePath = null;
     string? apFilePath = contentFilePaths.AnimationPosterFilePath;
 
-    string imgPackingBatch = GetPackingBatch(lightNft, contentFilePaths, nftPackerFilePath, nftPackerBatchTemplate, privateContentKey,
-                                             miFilePath, apFilePath);
-
-    return imgPackingBatch;
+    return GetPackingBatch(lightNft, contentFilePaths, nftPackerFilePath, nftPackerBatchTemplate, privateContentKey,
+                           miFilePath, apFilePath);
   }
 
   /// <summary>
@@ -92,23 +88,21 @@ public static class NftPackerGenerator
 
     // A bool fills the light flag through ToString, so the script sees "True" or "False" with a
     // capital first letter.
-    string result = nftPackerBatchTemplate.Replace(LightNftPlaceholder, lightNft.ToString())
-                                          .Replace(NftPackerFilePathPlaceholder, nftPackerFilePath)
-                                          .Replace(NftExportableContentFolderPlaceholder, contentFilePaths.ExportableContentFolder)
-                                          .Replace(NftUnencryptedContentFilePathPlaceholder, contentFilePaths.NftUnencryptedContentFilePath)
-                                          .Replace(NftEncryptedContentFilePathPlaceholder, contentFilePaths.NftEncryptedContentFilePath)
-                                          .Replace(NftUnencryptedContentCopyFilePathPlaceholder, contentFilePaths.NftUnencryptedContentCopyFilePath)
-                                          .Replace(NftEncryptedContentCopyFilePathPlaceholder, contentFilePaths.NftEncryptedContentCopyFilePath)
-                                          .Replace(NftPrivateContentKeyPlaceholder, privateContentKey)
-                                          .Replace(NftDescriptorPostPackingFillerFilePath, contentFilePaths.NftDescriptorPostPackingFillerFilePath)
-                                          .Replace(NftDescriptorFilePath, contentFilePaths.NftDescriptorFilePath)
-                                          .Replace(NftDescriptorCopyFilePath, contentFilePaths.NftDescriptorCopyFilePath)
-                                          .Replace(PcFilePath, contentFilePaths.NftCoverFilePath)
-                                          .Replace(MiFilePath, miFilePath)
-                                          .Replace(ApFilePath, apFilePath)
-                                          .Replace(UrcFilePath, contentFilePaths.NftUnencryptedContentFilePath)
-                                          .Replace(RcFilePath, contentFilePaths.NftEncryptedContentFilePath);
-
-    return result;
+    return nftPackerBatchTemplate.Replace(LightNftPlaceholder, lightNft.ToString())
+                                 .Replace(NftPackerFilePathPlaceholder, nftPackerFilePath)
+                                 .Replace(NftExportableContentFolderPlaceholder, contentFilePaths.ExportableContentFolder)
+                                 .Replace(NftUnencryptedContentFilePathPlaceholder, contentFilePaths.NftUnencryptedContentFilePath)
+                                 .Replace(NftEncryptedContentFilePathPlaceholder, contentFilePaths.NftEncryptedContentFilePath)
+                                 .Replace(NftUnencryptedContentCopyFilePathPlaceholder, contentFilePaths.NftUnencryptedContentCopyFilePath)
+                                 .Replace(NftEncryptedContentCopyFilePathPlaceholder, contentFilePaths.NftEncryptedContentCopyFilePath)
+                                 .Replace(NftPrivateContentKeyPlaceholder, privateContentKey)
+                                 .Replace(NftDescriptorPostPackingFillerFilePathPlaceholder, contentFilePaths.NftDescriptorPostPackingFillerFilePath)
+                                 .Replace(NftDescriptorFilePathPlaceholder, contentFilePaths.NftDescriptorFilePath)
+                                 .Replace(NftDescriptorCopyFilePathPlaceholder, contentFilePaths.NftDescriptorCopyFilePath)
+                                 .Replace(PcFilePathPlaceholder, contentFilePaths.NftCoverFilePath)
+                                 .Replace(MiFilePathPlaceholder, miFilePath)
+                                 .Replace(ApFilePathPlaceholder, apFilePath)
+                                 .Replace(UrcFilePathPlaceholder, contentFilePaths.NftUnencryptedContentFilePath)
+                                 .Replace(RcFilePathPlaceholder, contentFilePaths.NftEncryptedContentFilePath);
   }
 }
