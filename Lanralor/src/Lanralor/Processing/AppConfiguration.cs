@@ -251,7 +251,7 @@ namespace Lanralor.Processing {
 			// This is a shallow copy, except that SignatureWriter is copied through JSON, so edits
 			// made inside that nested object through the clone do not change the original.
 			var clone=(AppConfiguration)MemberwiseClone();
-			if(_SignatureWriter!=null) clone._SignatureWriter=JsonConvert.DeserializeObject<SignatureWriterConfiguration>(JsonConvert.SerializeObject(_SignatureWriter));
+			if(_SignatureWriter!=null) clone._SignatureWriter=JsonSerialization.Deserialize<SignatureWriterConfiguration>(JsonSerialization.Serialize(_SignatureWriter));
 			return clone;
 		}
 		/// <summary>
