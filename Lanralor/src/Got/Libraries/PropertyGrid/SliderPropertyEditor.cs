@@ -88,7 +88,7 @@ namespace Got.Libraries.PropertyGrid
 
 				PropertyGridSliderControl sliderControl = new PropertyGridSliderControl(propertyContext, this,
 					ValueToSteps(Min), ValueToSteps(Max), ValueToSteps(doubleValue),
-					isRealValue, isNullableValue);
+					isRealValue);
 
 				editorService.DropDownControl(sliderControl);
 
@@ -169,16 +169,15 @@ namespace Got.Libraries.PropertyGrid
 
 		ITypeDescriptorContext PropertyEditorContext;
 		ISliderPropertyEditor PropertyEditor;
-		bool IsRealValue, IsNullableValue;
+		bool IsRealValue;
 		TrackBar TrackBar;
 
 		internal PropertyGridSliderControl(ITypeDescriptorContext context, ISliderPropertyEditor propertyEditor,
-			int min, int max, int value, bool isRealValue, bool isNullableValue)
+			int min, int max, int value, bool isRealValue)
 		{
 			this.PropertyEditorContext = context;
 			this.PropertyEditor = propertyEditor;
 			this.IsRealValue = isRealValue;
-			this.IsNullableValue = isNullableValue;
 
 			base.Size = new Size(100, 40);
 
