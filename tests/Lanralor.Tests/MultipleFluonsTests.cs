@@ -14,7 +14,8 @@ public class MultipleFluonsTests
     /// Runs the real main window on its own UI thread on the first of four configurations that sit
     /// beside a file of another kind, picks the "Multiple small images" mode and clicks Generate.
     /// The third file fails to load: that is shown and ends the batch, and a later generation (as
-    /// a live edit starts it) does not take the rest of it up.
+    /// a live edit starts it) does not take the rest of it up. The same holds for a folder whose
+    /// first file fails to load: nothing of it is generated.
     /// </summary>
     [Fact]
     public void MultipleSmallImagesGeneratesEachConfigurationOfTheFolderAndEnds()
@@ -27,20 +28,27 @@ public class MultipleFluonsTests
         }
         File.WriteAllText(Path.Combine(folder, "C" + FluonConfiguration.FileNameExt), "not a configuration");
         File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a configuration");
+        var brokenFirstFolder = Directory.CreateDirectory(Path.Combine(folder, "BrokenFirst")).FullName;
+        File.WriteAllText(Path.Combine(brokenFirstFolder, "E" + FluonConfiguration.FileNameExt), "not a configuration");
+        foreach (var name in new[] { "F", "Z" })
+        {
+            FluonConfiguration.GetNewFilledToCapacity("", "", "", "").Save(Path.Combine(brokenFirstFolder, name + FluonConfiguration.FileNameExt));
+        }
         var appConfiguration = new AppConfiguration { FileName = Path.GetTempFileName(), GenartAutoSaveFolder = autoSaveFolder, SmallRenderWidth = "100" };
-        Exception? failure = null, shown = null;
-        string? lastConfigurationFileName = null;
+        Exception? failure = null;
+        var shown = new List<Exception>();
+        var lastConfigurationFileNames = new List<string>();
         var thread = new Thread(() =>
         {
             ThreadExceptionEventHandler onThreadException = (sender, e) => { failure = e.Exception; Application.ExitThread(); };
-            ExceptionManager.ShowExceptionDelegate onException = (message, exception, allowCancelThrow) => { shown ??= exception; return false; };
+            ExceptionManager.ShowExceptionDelegate onException = (message, exception, allowCancelThrow) => { shown.Add(exception); return false; };
             Application.ThreadException += onThreadException;
             ExceptionManager.ShowExceptionEvent += onException;
             try
             {
                 using var form = new MainForm(appConfiguration, Path.Combine(folder, "A" + FluonConfiguration.FileNameExt));
                 var idleTicks = 0;
-                var generatedAgain = false;
+                var phase = 0;
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
                 form.Shown += (sender, e) =>
                 {
@@ -53,16 +61,35 @@ public class MultipleFluonsTests
                 timer.Tick += (sender, e) =>
                 {
                     idleTicks = form.FluonEngineIsBusy ? 0 : idleTicks + 1;
-                    if (idleTicks >= 5 && !generatedAgain)
+                    if (idleTicks < 5)
                     {
-                        (generatedAgain, idleTicks) = (true, 0);
-                        form.GenerateFluon(null, null, false, false, false, false, false, false, false, false, false, false, null);
+                        return;
                     }
-                    else if (idleTicks >= 5)
+                    idleTicks = 0;
+                    switch (phase++)
                     {
-                        timer.Stop();
-                        lastConfigurationFileName = Path.GetFileName(form.FAS.FluonConfiguration.FileName) + " " + form.MB.MFG!.GetProgress();
-                        form.Close();
+                        case 0:
+                        case 2:
+                            form.GenerateFluon(null, null, false, false, false, false, false, false, false, false, false, false, null);
+                            break;
+                        case 1:
+                            lastConfigurationFileNames.Add(Path.GetFileName(form.FAS.FluonConfiguration.FileName) + " " + form.MB.MFG!.GetProgress());
+                            form.FAS.FluonConfiguration = FluonConfigurationExtensions.LoadFluonConfiguration(Path.Combine(brokenFirstFolder, "Z" + FluonConfiguration.FileNameExt));
+                            try
+                            {
+                                AllControls(form).OfType<Button>().Single(x => x.Text == "&Generate").PerformClick();
+                            }
+                            catch (Exception exc)
+                            {
+                                // Where Program.Main's handler takes a real click's exception.
+                                ExceptionManager.Show(null, exc);
+                            }
+                            break;
+                        default:
+                            timer.Stop();
+                            lastConfigurationFileNames.Add(Path.GetFileName(form.FAS.FluonConfiguration.FileName) + " " + form.MB.MFG!.GetProgress());
+                            form.Close();
+                            break;
                     }
                 };
                 Application.Run(form);
@@ -83,9 +110,9 @@ public class MultipleFluonsTests
 
         Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "The batch did not end.");
         Assert.Null(failure);
-        Assert.NotNull(shown);
-        Assert.Equal("B.flc 3 / 4", lastConfigurationFileName);
-        Assert.Equal(new[] { "A", "B" }, Directory.GetDirectories(Path.Combine(autoSaveFolder, "Genarts")).Select(Path.GetFileName).OrderBy(x => x));
+        Assert.Equal(2, shown.Count);
+        Assert.Equal(new[] { "B.flc 3 / 4", "Z.flc 1 / 3" }, lastConfigurationFileNames);
+        Assert.Equal(new[] { "A", "B", "Z" }, Directory.GetDirectories(Path.Combine(autoSaveFolder, "Genarts")).Select(Path.GetFileName).OrderBy(x => x));
         Assert.True(File.Exists(Path.Combine(autoSaveFolder, "Genarts", "B", "Image", "B", "Master - B.png")));
         Directory.Delete(folder, true);
     }

@@ -13,8 +13,8 @@ public class ScriptManagerCollection
 }
 
 /// <summary>
-/// The deployed scripts (005), copied by the build into the DeployedScripts folder, compiled at
-/// run time through ScriptManager as FluonContextManager asks for them.
+/// The deployed scripts (Lanralor.DeployedScripts), copied by the build into the DeployedScripts
+/// folder, compiled at run time through ScriptManager as FluonContextManager asks for them.
 /// </summary>
 [Collection(nameof(ScriptManager))]
 public class ScriptCompilationTests

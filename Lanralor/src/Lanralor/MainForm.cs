@@ -239,8 +239,8 @@ namespace Lanralor
                 return;
             }
 
-            this.MultipleFluonGenerationIsRunning = true;
             this.MB.MFG!.GenerateMultipleFluons(renderSizeMode, Path.Combine(Path.GetDirectoryName(fileName), FluonConfiguration.SearchPattern), lightNft);
+            this.MultipleFluonGenerationIsRunning = this.FluonEngineIsBusy;
         }
 
         private void GenerateFluonInMode(FluonGenerationMode mode)
