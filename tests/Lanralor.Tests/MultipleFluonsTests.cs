@@ -50,6 +50,7 @@ public class MultipleFluonsTests
                 var idleTicks = 0;
                 var phase = 0;
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                void RecordActiveConfiguration() => lastConfigurationFileNames.Add(Path.GetFileName(form.FAS.FluonConfiguration.FileName) + " " + form.MB.MFG!.GetProgress());
                 form.Shown += (sender, e) =>
                 {
                     var controls = AllControls(form).ToList();
@@ -73,7 +74,7 @@ public class MultipleFluonsTests
                             form.GenerateFluon(null, null, false, false, false, false, false, false, false, false, false, false, null);
                             break;
                         case 1:
-                            lastConfigurationFileNames.Add(Path.GetFileName(form.FAS.FluonConfiguration.FileName) + " " + form.MB.MFG!.GetProgress());
+                            RecordActiveConfiguration();
                             form.FAS.FluonConfiguration = FluonConfigurationExtensions.LoadFluonConfiguration(Path.Combine(brokenFirstFolder, "Z" + FluonConfiguration.FileNameExt));
                             try
                             {
@@ -87,7 +88,7 @@ public class MultipleFluonsTests
                             break;
                         default:
                             timer.Stop();
-                            lastConfigurationFileNames.Add(Path.GetFileName(form.FAS.FluonConfiguration.FileName) + " " + form.MB.MFG!.GetProgress());
+                            RecordActiveConfiguration();
                             form.Close();
                             break;
                     }
