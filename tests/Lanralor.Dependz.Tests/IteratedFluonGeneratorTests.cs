@@ -46,4 +46,13 @@ public class IteratedFluonGeneratorTests
         Assert.Equal(main, result.ReducedMdn.Main, 9);
         Assert.Equal(previous, result.ReducedMdn.Support, 9);
     }
+
+    // A step may fold its orbit with PhiAlways(1): radius 0.5 maps to 1 / 1.5, where PhiOutside keeps it.
+    [Fact]
+    public void PhiAlwaysFoldsTheRadiusInsideTheLimitToo()
+    {
+        var y = new Mdn(new[] { 0.5, 0 });
+
+        Assert.Equal((1 / 1.5, 0.5), (y.PhiAlways(1).Radius, y.PhiOutside(1).Radius));
+    }
 }

@@ -131,6 +131,28 @@ public class PaletteEditorTests
         });
     }
 
+    private class PaletteNamePicker : PaletteNamePropertyEditor
+    {
+        public IScript? Pick(IFluonConfiguration fc) => OnNewFileName(FluonContextManager.GetContext(fc, false, false), fc, null!, fc.PaletteName);
+    }
+
+    /// <summary>
+    /// Picking a palette script in the settings while the manual palette is active turns it off and
+    /// hands on the script palette, not the manual one.
+    /// </summary>
+    [Fact]
+    public void PickingAPaletteScriptReplacesTheManualPalette()
+    {
+        MainFormSession.Run(UseSixManualMarks, form =>
+        {
+            var fc = form.FAS.FluonConfiguration;
+            var picked = new PaletteNamePicker().Pick(fc);
+
+            Assert.False(fc.UseManualPalette);
+            Assert.Equal(fc.PaletteName, picked!.GetType().Name);
+        });
+    }
+
     /// <summary>
     /// The copied source text lists the marks; reversed, it lists them from the last one, at the
     /// mirrored inflections. A palette without marks copies nothing.

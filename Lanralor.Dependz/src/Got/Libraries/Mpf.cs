@@ -795,7 +795,7 @@ namespace Got.Libraries
         public Mpf PhiAlways(double limit)
         {
             Mpf result = Clone();
-            result.Radius = MathLib.PhiOutside(result.Radius, limit, false);
+            result.Radius = MathLib.PhiAlways(result.Radius, limit, false);
             return result;
         }
 

@@ -18,9 +18,9 @@ public class PaletteNamePropertyEditor : ScriptFileNamePropertyEditor
     protected override IScript? OnNewFileName(IFluonContext fluonContext,
         IFluonConfiguration fc, IScriptConfigurationContainer configurationContainer, string fileName)
     {
-        fc.PaletteDescription = fluonContext.ActivePalette?.Description;
+        fc.PaletteDescription = fluonContext.ScriptPalette?.Description;
         fc.UseManualPalette = false;
         fc.PaletteScriptConfiguration = "";
-        return fluonContext.ActivePalette;
+        return fluonContext.ScriptPalette;
     }
 }
