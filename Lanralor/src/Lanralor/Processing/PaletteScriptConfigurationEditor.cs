@@ -13,7 +13,7 @@ public class PaletteScriptConfigurationEditor : ScriptConfigurationEditor
     }
 
     /// <summary>
-    /// Uses ScriptPalette, not the ActivePalette that the name editor reads.
+    /// Uses ScriptPalette, as the name editor does, not the ActivePalette.
     /// </summary>
     protected override IScript GetScript(IFluonContext fluonContext, IScriptConfigurationContainer configurationContainer)
     {
